@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IControlsUi
+{
+    void init();
+    void stop();
+    void changeOption();
+}

@@ -1,0 +1,6 @@
+public interface IItemContainer
+{
+    void RemoveItem(int slot);
+
+    string Id();
+}

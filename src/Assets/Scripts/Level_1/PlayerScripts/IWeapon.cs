@@ -1,0 +1,7 @@
+public interface IWeapon
+{
+    
+    void ChangeLastAttack(float LastAttack);
+    float GetLastAttack();
+    void DestroyThisComponent();
+}

@@ -1,0 +1,8 @@
+public enum BuffType
+{
+        Nothing,
+        Damage,
+        Shield,
+        Heal,
+        Immortal
+}

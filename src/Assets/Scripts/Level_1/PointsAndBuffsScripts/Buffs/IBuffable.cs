@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface IBuffable
+{
+    void HealForDebuff();
+    void InitDefenseAndDamageBuff();
+    void DisableDefenseAndDamageBuff();
+
+
+}

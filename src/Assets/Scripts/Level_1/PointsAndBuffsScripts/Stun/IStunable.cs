@@ -1,0 +1,5 @@
+public interface IStunable
+{
+    public void StunEntity();
+    public void CleanseEntity();
+}

@@ -1,0 +1,4 @@
+public interface IPetSlot
+{
+    public void DeactivateThis();
+}

@@ -1,0 +1,9 @@
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+namespace Player.Quest.Quests
+{
+    public class HuntQuest
+    {
+    }
+}

@@ -1,0 +1,5 @@
+internal interface IPausable
+{
+    public void OnPause();
+    public void OnContinue();
+}

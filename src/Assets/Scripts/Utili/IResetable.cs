@@ -1,0 +1,5 @@
+public interface IResetable
+{
+    public void ResetThis();
+    public void StandartStats();
+}

@@ -1,0 +1,8 @@
+public interface IWorldDungeon
+{
+    void clearEnemies();
+
+    void StartDungeon();
+
+    void ResetDungeon();
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DaggerAbility : WeaponAbility
+{
+    protected override void Start()
+    {
+        AbilityAnimationTime = 0;
+        coolDown = 5;
+        base.Start();
+    }
+}
