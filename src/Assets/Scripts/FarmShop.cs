@@ -124,4 +124,8 @@ public class FarmShop : Table, ILoadSave, IResetable
             currentItemTypes[i] = Item.Itemtype.ItemNull;
         }
     }
+
+    public void StandartStats()
+    {
+    }
 }

@@ -102,7 +102,7 @@ public class GeneralItemSlot : MonoBehaviour, IDropHandler, IItemContainer
         d._generalItemSlot = this;
     }
     
-    public void RemoveItem(int slot)
+    public void RemoveItem(int slot = -1)
     {
         Debug.Log("Removed");
         if(itemInThisSlot != null) {onRemovedItem?.Invoke(itemInThisSlot, id);}

@@ -110,7 +110,7 @@ public class InteractableUi : MonoBehaviour, IResetable
         
     
 
-    public int SendInteractable(string Text, int Looped, int LvLNeeded)
+    public int SendInteractable(string Text, int Looped = 0, int LvLNeeded = 0)
     {
         if(Looped >= 9) {throw new Exception("There cant be more than 10 Interactables in one place!");}
         int loop = Looped;

@@ -7,7 +7,7 @@ using System;
 public class Item 
 {
     public enum Itemtype { ItemNull, Wed, Exp, Head, ChestPlate, Weapon,Lootbag,Healthpot,Recipe,Stone,Iron,Purpur,GoldOre,Emerald,Rawmeat,Cookedmeat,DamagePotion,ShieldPotion, PotionOfChanging, Potion3, Emptybottle, Wood, Mirror, Bone, BlueHerb, RedHerb, YellowHerb, OrangeHerb, 
-        Pickaxe, Axe, Hoe, CraftingTableRepairHammer, RitualKey, BlueKey, GreenKey, YellowKey, RedKey, Hammer, ExtraStatsHolder,AnimaCrystal, AnimaPile, ChestMod, SkullKey
+        Pickaxe, Axe, Hoe, CraftingTableRepairHammer, RitualKey, BlueKey, GreenKey, YellowKey, RedKey, Hammer, ExtraStatsHolder,AnimaCrystal, AnimaPile, ChestMod, SkullKey, Reward, Clothing, Seed, GoldCoin, ChestBuff, Dynamite, None = ItemNull
         
     }
 

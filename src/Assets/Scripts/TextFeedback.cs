@@ -69,6 +69,12 @@ public class TextFeedback : MonoBehaviour
         StartCoroutine(Action(info, Time));
     }
 
+    public void InitFeedback(int Amount, string TextToShow, GameObject FloatingOverObject, bool isCrit, bool duplicationsAllowed, Color color, bool SetPlus = true)
+    {
+        if(!duplicationsAllowed && PositionForInitiatedTextList.Exists(infoHold => infoHold.holdingObject == FloatingOverObject && infoHold.StartText.EndsWith(TextToShow))) {return;}
+        InitFeedback(Amount, TextToShow, FloatingOverObject, SetPlus, false, isCrit ? Color.yellow : color);
+    }
+
     void Update()
     {
        if(TextAmount <= 0) {return;}

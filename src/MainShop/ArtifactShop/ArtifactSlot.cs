@@ -2,7 +2,6 @@ using TMPro;
 using UnityEngine;
 
 using UnityEngine.UI;
-using UnityEngine.UIElements;
 
 public class ArtifactSlot : Interactable, ILoadSave
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
-using MenuControllerLibrary;
 using UnityEngine.UI;
 
 [RequireComponent(typeof(ItemWorldManager))]

@@ -173,6 +173,7 @@ public class ToolTipInformation
         _toolTipBody = toolTipBody;
         _rarity = rarity;
     }
+    public ToolTipInformation(string enemyName, List<string> effectName, string moreInfo) : this(enemyName, effectName, moreInfo, -1) { }
 
 
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public interface IDamageable
 {
-    void takeDamage(float dmg, int whichWeapon, IDamageable caller);
+    void takeDamage(float dmg, int whichWeapon, IDamageable caller = null);
 
     void takeKnockBack(Vector3 positionOfKnocker, int strength);
 

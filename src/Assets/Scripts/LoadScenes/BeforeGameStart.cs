@@ -9,6 +9,7 @@ public class BeforeGameStart : MonoBehaviour
     private string FilePath;
 
     [SerializeField] private AudioClip Wed;
+    [SerializeField] private string updateServer = "https://updates.example/";
     private string VersionSaveFile = "VersionData";
     private string dataFileName = "DataToSave";
     private string saveNameFile = "NameData";
@@ -20,7 +21,7 @@ public class BeforeGameStart : MonoBehaviour
             using (var client = new WebClient()) {
                 var contents =
                     await client.DownloadStringTaskAsync(
-                        "https://updates.example/Version.txt");
+                        updateServer + "Version.txt");
                 var parts = contents.Split('.');
                 var thisVersion = new Version(Convert.ToInt32(parts[0]), Convert.ToInt32(parts[1]), Convert.ToInt32(parts[2]));
                 writeVersion(thisVersion.getVersion());
@@ -47,7 +48,7 @@ public class BeforeGameStart : MonoBehaviour
             using (var client = new WebClient()) {
                 var contents =
                     await client.DownloadStringTaskAsync(
-                        "https://updates.example/CheckStatus.txt");
+                        updateServer + "CheckStatus.txt");
                 switch (Convert.ToInt32(contents)) {
                     case 1:
                         CantConnectScreen();

@@ -7,6 +7,7 @@ using UnityEngine.SceneManagement;
 public class CantConnectScreen : MonoBehaviour
 {
     [SerializeField] Transform retryingText, CantConnectText, RetryButton;
+    [SerializeField] private string updateServer = "https://updates.example/";
     
     private string dataFileName = "DataToSave";
     private string saveNameFile = "NameData";
@@ -26,7 +27,7 @@ public class CantConnectScreen : MonoBehaviour
             using var client = new WebClient();
             var contents =
                 await client.DownloadStringTaskAsync(
-                    "https://updates.example/CheckStatus.txt");
+                    updateServer + "CheckStatus.txt");
             switch (Convert.ToInt32(contents)) {
                 case 0:
                     access();

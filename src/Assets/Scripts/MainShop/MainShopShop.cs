@@ -176,4 +176,8 @@ public class MainShopShop : MonoBehaviour, ILoadSave,IResetable
     {
         refreshing?.Invoke(true);
     }
+
+    public void StandartStats()
+    {
+    }
 }

@@ -5,7 +5,6 @@ using NavMeshPlus.Components;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Tilemaps;
-using UnityEngine.UIElements;
 
 public class UnlockShop : MonoBehaviour, IResetable, ILoadSave
 {

@@ -1,4 +1,3 @@
-using Unity.Mathematics;
 using Unity.VisualScripting;
 using UnityEngine;
 

@@ -1,0 +1,135 @@
+// What the scene builders share: creating objects, wiring serialized fields as the Unity scene would,
+// placeholder art, finding objects by path and reading what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static class SceneKit
+    {
+        /// <summary>A new object under parent (or at the scene root) with the given components.</summary>
+        public static GameObject Obj(string name, Transform parent = null, params Type[] components)
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
+        }
+
+        /// <summary>A UI text under parent.</summary>
+        public static TextMeshProUGUI Text(string name, Transform parent, string text)
+        {
+            var t = Obj(name, parent).AddComponent<TextMeshProUGUI>();
+            t.text = text;
+            return t;
+        }
+
+        /// <summary>A button under parent whose click calls the listener, with its label.</summary>
+        public static Button Button(string name, Transform parent, string label, UnityEngine.Events.UnityAction onClick)
+        {
+            var go = Obj(name, parent, typeof(Image));
+            var button = go.AddComponent<Button>();
+            button.image = go.GetComponent<Image>();
+            button.onClick.AddListener(onClick);
+            Text("Text", go.transform, label);
+            return button;
+        }
+
+        /// <summary>A blank placeholder for art or sound, named after its field.</summary>
+        public static T Blank<T>(string name) where T : Object, new() => new T { name = name };
+
+        /// <summary>Sets a serialized field (public or [SerializeField] private) as the scene would.</summary>
+        public static void Set(object target, string field, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f == null) continue;
+                f.SetValue(target, value);
+                return;
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
+
+        /// <summary>The object at PATH: names joined by '/', the first found anywhere in the scene.</summary>
+        public static GameObject Find(string path)
+        {
+            var parts = path.Split('/', 2);
+            foreach (var root in Engine.Roots)
+            {
+                var first = Search(root.transform, parts[0]);
+                if (first == null) continue;
+                var found = parts.Length == 1 ? first : first.Find(parts[1]);
+                if (found != null) return found.gameObject;
+            }
+            return null;
+        }
+
+        private static Transform Search(Transform t, string name)
+        {
+            if (t.name == name) return t;
+            foreach (Transform child in t)
+            {
+                var found = Search(child, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+        /// <summary>Every active text, image and slider of the UI, with its path.</summary>
+        public static string Screen()
+        {
+            var sb = new StringBuilder("scene " + Engine.SceneName + "\n");
+            foreach (var root in Engine.Roots.Where(r => r.activeInHierarchy))
+                foreach (var ui in root.transform.GetComponentsInChildren<Graphic>().Cast<Component>().Concat(root.transform.GetComponentsInChildren<Slider>()))
+                {
+                    string what = ui switch
+                    {
+                        TMP_Text text => "text \"" + text.text + "\"",
+                        Image image => "image " + (image.sprite != null ? image.sprite.name : "-") + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.##") : ""),
+                        Slider slider => "slider " + slider.value.ToString("0.##") + "/" + slider.maxValue.ToString("0.##"),
+                        _ => null
+                    };
+                    if (what != null && ((Behaviour)ui).enabled) sb.Append("  ").Append(PathOf(ui.transform)).Append(": ").Append(what).Append('\n');
+                }
+            return sb.ToString().TrimEnd();
+        }
+
+        /// <summary>One object: active or not, position, and the readable values of its components.</summary>
+        public static string Show(GameObject go)
+        {
+            var p = go.transform.position;
+            var sb = new StringBuilder($"{PathOf(go.transform)}: {(go.activeInHierarchy ? "active" : "inactive")} at ({p.x:0.##}, {p.y:0.##})\n");
+            foreach (var c in go.Components.Where(c => !(c is Transform)))
+            {
+                sb.Append("  ").Append(c.GetType().Name).Append(':');
+                for (var t = c.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (Readable(f.FieldType) && !f.Name.Contains('<')) sb.Append(' ').Append(f.Name).Append('=').Append(Describe(f.GetValue(c)));
+                sb.Append('\n');
+            }
+            return sb.ToString().TrimEnd();
+        }
+
+        private static bool Readable(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector2) || t == typeof(Vector3)
+            || typeof(Object).IsAssignableFrom(t) || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>);
+
+        private static string Describe(object v) => v switch
+        {
+            null => "null",
+            Object o => o == null ? "null" : o.name,
+            System.Collections.IDictionary d => "{" + string.Join(", ", d.Keys.Cast<object>().Select(k => k + ": " + d[k])) + "}",
+            float f => f.ToString("0.###"),
+            _ => v.ToString()
+        };
+    }
+}

@@ -1,0 +1,1 @@
+public enum DebuffTypes { None = -2, PoisonDmg = -4, Flame = 0 }

@@ -1,0 +1,1 @@
+public class DungeonCheck { public enum dungeons { BigDungeon = 1 } }

@@ -1,0 +1,1 @@
+public enum Artifacts { DMG = 0, MAX_HEALTH = 1, ANIMA = 2, GOLD = 3, PET_DMG = 5, ENEMY_SPEED_REDUCTION = 6, CHEST_GOLD = 8, ABILITY_POWER = 9 }

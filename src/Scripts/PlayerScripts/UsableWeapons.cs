@@ -1,0 +1,1 @@
+public enum UsableWeapons { MAIN_BLOW_GUN = 4, SKILL = -2 }

@@ -1,0 +1,1 @@
+public enum HitIcons { SKILL = -2 }

@@ -1,0 +1,1 @@
+public enum ShieldChangeType { INVINCIBILITY = 2 }

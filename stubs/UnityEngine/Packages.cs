@@ -1,0 +1,139 @@
+// Stand-in for Unity's navigation (UnityEngine.AI, NavMeshPlus.Components), scene loading (UnityEngine.SceneManagement),
+// tilemaps (UnityEngine.Tilemaps), audio mixer (UnityEngine.Audio), URP's Light2D and Visual Scripting's AddComponent extension.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityEngine.AI
+{
+    /// <summary>The whole plane is walkable: the agent moves straight at its speed toward its destination.</summary>
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f, radius = 0.5f, stoppingDistance;
+        public bool isStopped, updateRotation = true, updateUpAxis = true;
+        private Vector3? goal;
+
+        public bool isOnNavMesh => isActiveAndEnabled;
+        public Vector3 destination { get => goal ?? transform.position; set => goal = value; }
+        public Vector3 velocity { get; set; }
+        public bool SetDestination(Vector3 target)
+        {
+            goal = target;
+            return true;
+        }
+
+        public void ResetPath() => goal = null;
+
+        public bool Warp(Vector3 position)
+        {
+            transform.position = position;
+            goal = null;
+            return true;
+        }
+
+        internal override void Tick()
+        {
+            velocity = Vector3.zero;
+            if (goal is null || isStopped) return;
+            var here = transform.position;
+            var target = new Vector3(goal.Value.x, goal.Value.y, here.z);
+            if (Vector3.Distance(here, target) <= stoppingDistance) return;
+            var next = Vector3.MoveTowards(here, target, speed * Time.deltaTime);
+            velocity = (next - here) / Time.deltaTime;
+            transform.position = next;
+        }
+    }
+
+    public struct NavMeshHit
+    {
+        public Vector3 position;
+    }
+
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = sourcePosition };
+            return true;
+        }
+
+        public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
+        {
+            hit = new NavMeshHit { position = targetPosition };
+            return false;
+        }
+    }
+}
+
+namespace NavMeshPlus.Components
+{
+    public class NavMeshSurface : MonoBehaviour
+    {
+        public bool hideEditorLogs;
+        public void BuildNavMesh() { }
+        public AsyncOperation BuildNavMeshAsync() => new AsyncOperation();
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
+    }
+}
+
+namespace UnityEngine.Tilemaps
+{
+    public class TileBase : Object { }
+
+    public class GridLayout : Behaviour
+    {
+        public Vector3 cellSize = Vector3.one;
+
+        public Vector3Int WorldToCell(Vector3 worldPosition)
+        {
+            var local = worldPosition - transform.position;
+            return new Vector3Int((int)System.Math.Floor(local.x / cellSize.x), (int)System.Math.Floor(local.y / cellSize.y), 0);
+        }
+    }
+
+    public class Tilemap : GridLayout
+    {
+        public readonly Dictionary<Vector3Int, TileBase> tiles = new Dictionary<Vector3Int, TileBase>();
+        public void SetTile(Vector3Int position, TileBase tile) => tiles[position] = tile;
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        public bool SetFloat(string name, float value)
+        {
+            floats[name] = value;
+            return true;
+        }
+    }
+}
+
+namespace UnityEngine.Rendering.Universal
+{
+    public class Light2D : Behaviour
+    {
+        public Color color = Color.white;
+        public float intensity = 1f;
+    }
+}
+
+namespace Unity.VisualScripting
+{
+    public static class ComponentHolderProtocol
+    {
+        public static T AddComponent<T>(this Object uo) where T : Component =>
+            uo is GameObject go ? go.AddComponent<T>() : ((Component)uo).gameObject.AddComponent<T>();
+    }
+}

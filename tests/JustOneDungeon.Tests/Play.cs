@@ -1,0 +1,88 @@
+// Test helper: a temporary data folder, an update server on a free loopback port, and the host's commands.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace JustOneDungeon.Tests
+{
+    public sealed class Play : IDisposable
+    {
+        public readonly string Data = Directory.CreateTempSubdirectory("jod").FullName;
+        private readonly string served = Directory.CreateTempSubdirectory("jod-updates").FullName;
+        private readonly HttpListener server = new HttpListener();
+
+        public Play(string status = "0")
+        {
+            Serve("Version.txt", "1.0.3");
+            Serve("CheckStatus.txt", status);
+            int port;
+            using (var probe = new TcpListener(IPAddress.Loopback, 0))
+            {
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            }
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            Task.Run(Answer);
+            MenuScenes.UpdateServer = $"http://127.0.0.1:{port}/";
+            Engine.QuitRequested = false;
+        }
+
+        public void Serve(string file, string content) => File.WriteAllText(Path.Combine(served, file), content);
+        public void StopServer() => server.Stop();
+        public string Saved(string file) => File.Exists(Path.Combine(Data, file)) ? File.ReadAllText(Path.Combine(Data, file)) : null;
+        public void Save(string file, string content) => File.WriteAllText(Path.Combine(Data, file), content);
+
+        /// <summary>Starts the game as the host does, on this data folder.</summary>
+        public string Start(params string[] commands)
+        {
+            return Capture(() =>
+            {
+                Program.Start(Data);
+                foreach (var c in commands) Program.Run(c);
+            });
+        }
+
+        /// <summary>Types commands as a player would and returns what the host printed.</summary>
+        public string Do(params string[] commands) => Capture(() => { foreach (var c in commands) Program.Run(c); });
+
+        private static string Capture(Action act)
+        {
+            var old = Console.Out;
+            var text = new StringWriter();
+            Console.SetOut(text);
+            try { act(); }
+            finally { Console.SetOut(old); }
+            return text.ToString();
+        }
+
+        private async Task Answer()
+        {
+            while (server.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = await server.GetContextAsync(); }
+                catch (Exception) { return; }
+                var path = Path.Combine(served, context.Request.Url.AbsolutePath.TrimStart('/'));
+                var body = File.Exists(path) ? File.ReadAllBytes(path) : Array.Empty<byte>();
+                context.Response.StatusCode = File.Exists(path) ? 200 : 404;
+                await context.Response.OutputStream.WriteAsync(body);
+                context.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            if (server.IsListening) server.Stop();
+            Directory.Delete(served, true);
+            Directory.Delete(Data, true);
+        }
+    }
+}
