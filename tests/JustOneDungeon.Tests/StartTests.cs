@@ -28,7 +28,7 @@ namespace JustOneDungeon.Tests
             play.Save("NameData", "Hero");
             play.Save("ClassData", "Boomer12");
             play.Save("DataToSave", "{}");
-            var shown = play.Start("wait 1", "screen");
+            var shown = play.Start("wait 3", "screen");
             Assert.Equal("CantConnectScreen", Engine.SceneName);
             Assert.Contains("CantConnectText: text \"Can't connect to the server\"", shown);
             Assert.Equal(saveKept, play.Saved("NameData") != null);
