@@ -42,6 +42,7 @@ namespace Host
             Application.persistentDataPath = Path.GetFullPath(dataFolder);
             Directory.CreateDirectory(Application.persistentDataPath);
             MenuScenes.Register();
+            GameScene.Register();
             Engine.Load("StartAnimation");
         }
 

@@ -19,6 +19,7 @@ namespace Host
         {
             var go = new GameObject(name);
             if (parent != null) go.transform.SetParent(parent);
+            go.transform.localPosition = Vector3.zero;
             foreach (var t in components) go.AddComponent(t);
             return go;
         }
@@ -37,7 +38,7 @@ namespace Host
             var go = Obj(name, parent, typeof(Image));
             var button = go.AddComponent<Button>();
             button.image = go.GetComponent<Image>();
-            button.onClick.AddListener(onClick);
+            if (onClick != null) button.onClick.AddListener(onClick);
             Text("Text", go.transform, label);
             return button;
         }
@@ -56,6 +57,53 @@ namespace Host
                 return;
             }
             throw new MissingFieldException(target.GetType().Name, field);
+        }
+
+        /// <summary>
+        /// Fills what the scene leaves to the inspector and this builder did not set: art and sound get blank
+        /// placeholders named after their fields, prefabs an empty prefab, containers and UI parts an object of that
+        /// name under the script's object, references to scripts the scene's object of that type.
+        /// </summary>
+        public static void Fill(Component c, int artCount = 10)
+        {
+            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.IsInitOnly) continue;
+                    var value = f.GetValue(c);
+                    var type = f.FieldType;
+                    if (value is Object o && o != null || value is Array a && a.Length > 0 || value is System.Collections.IList l && l.Count > 0) continue;
+                    var made = Make(type, f.Name, c.transform, artCount);
+                    if (made != null) f.SetValue(c, made);
+                }
+        }
+
+        private static object Make(Type type, string name, Transform parent, int artCount)
+        {
+            if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(UnityEngine.Audio.AudioMixer) || type == typeof(Material))
+            {
+                var blank = (Object)Activator.CreateInstance(type);
+                blank.name = name;
+                return blank;
+            }
+            var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+            if (element == typeof(Sprite) || element == typeof(AudioClip))
+            {
+                var items = Enumerable.Range(0, artCount).Select(i => Make(element, name + i, parent, 0)).ToArray();
+                var array = Array.CreateInstance(element, artCount);
+                Array.Copy(items, array, artCount);
+                return type.IsArray ? array : Activator.CreateInstance(type, array);
+            }
+            if (element != null) return Activator.CreateInstance(type, 0);
+            bool prefab = name.EndsWith("Pf", StringComparison.OrdinalIgnoreCase) || name.Contains("Prefab") || name.EndsWith("PfTransform");
+            if (type == typeof(Transform) || type == typeof(GameObject))
+            {
+                var go = prefab ? GameObject.CreatePrefab(name) : Obj(name, parent);
+                return type == typeof(Transform) ? go.transform : go;
+            }
+            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+            if (type.Assembly == typeof(Object).Assembly) return Obj(name, parent, type).Components.First(type.IsInstanceOfType);
+            return Engine.Roots.SelectMany(r => r.transform.GetComponentsInChildren<Component>()).FirstOrDefault(type.IsInstanceOfType);
         }
 
         /// <summary>The object at PATH: names joined by '/', the first found anywhere in the scene.</summary>
@@ -99,7 +147,7 @@ namespace Host
                         Slider slider => "slider " + slider.value.ToString("0.##") + "/" + slider.maxValue.ToString("0.##"),
                         _ => null
                     };
-                    if (what != null && ((Behaviour)ui).enabled) sb.Append("  ").Append(PathOf(ui.transform)).Append(": ").Append(what).Append('\n');
+                    if (what != null && ((Behaviour)ui).enabled && ui.GetComponentInParent<Canvas>() != null) sb.Append("  ").Append(PathOf(ui.transform)).Append(": ").Append(what).Append('\n');
                 }
             return sb.ToString().TrimEnd();
         }
@@ -126,6 +174,7 @@ namespace Host
         private static string Describe(object v) => v switch
         {
             null => "null",
+            UnityEngine.Audio.AudioMixer m => m.name + Describe(m.floats),
             Object o => o == null ? "null" : o.name,
             System.Collections.IDictionary d => "{" + string.Join(", ", d.Keys.Cast<object>().Select(k => k + ": " + d[k])) + "}",
             float f => f.ToString("0.###"),

@@ -63,7 +63,7 @@ namespace UnityEngine
 
         private static bool IsEngine(Type t) => t.Assembly == typeof(Object).Assembly;
 
-        private static bool SerializableType(Type t)
+        internal static bool SerializableType(Type t)
         {
             if (t.IsArray) return SerializableType(t.GetElementType());
             if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && SerializableType(t.GetGenericArguments()[0]);

@@ -101,7 +101,7 @@ namespace UnityEngine
                 var fields = new List<MemberInfo>();
                 for (var t = type; t != null && t != typeof(object); t = t.BaseType)
                     fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .Where(f => !f.IsNotSerialized && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)));
+                        .Where(f => !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && Cloner.SerializableType(f.FieldType)));
                 return fields;
             }
 

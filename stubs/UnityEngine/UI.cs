@@ -105,7 +105,9 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float value, maxValue = 1f;
+        private float current, max = 1f;
+        public float value { get => current; set => current = Mathf.Clamp(value, 0, max); }
+        public float maxValue { get => max; set { max = value; current = Mathf.Clamp(current, 0, max); } }
     }
 }
 
