@@ -50,6 +50,14 @@ namespace JustOneDungeon.Tests
             });
         }
 
+        /// <summary>Starts with a saved name and class and goes through the start screen into the Game scene.</summary>
+        public string Game(params string[] commands)
+        {
+            if (Saved("NameData") == null) Save("NameData", "Hero");
+            if (Saved("ClassData") == null) Save("ClassData", "Boomer12");
+            return Start("wait 7.1", "click StartButton", "wait 1.6") + Do(commands);
+        }
+
         /// <summary>Types commands as a player would and returns what the host printed.</summary>
         public string Do(params string[] commands) => Capture(() => { foreach (var c in commands) Program.Run(c); });
 
