@@ -45,6 +45,13 @@ namespace Host
             var scripts = Managers.ToDictionary(t => t, t => Obj(t.Name, null, t).Components.Last());
             WorldDungeons((WorldDungeonManager)scripts[typeof(WorldDungeonManager)]);
             Items((ItemAssets)scripts[typeof(ItemAssets)]);
+            var tooltip = GameObject.CreatePrefab("ToolTipPf", typeof(Image));
+            var content = Obj("Content", Obj("Frame", tooltip.transform).transform);
+            foreach (var part in new[] { "Header", "Line", "Stats0", "Stats", "Line2", "Body", "Rarity" })
+                if (part.StartsWith("Line")) Obj(part, content.transform, typeof(Image));
+                else Text(part, content.transform, "");
+            Set(scripts[typeof(ToolTipManager)], "ToolTipPf", tooltip.transform);
+            Set(scripts[typeof(ToolTipManager)], "ToolTipContainer", Obj("ToolTipContainer", null, typeof(Canvas)).transform);
             var feedback = scripts[typeof(TextFeedback)];
             Obj("WorldCanvas", feedback.transform, typeof(Canvas));
             var feedbackPf = GameObject.CreatePrefab("TextFeedbackPf");
@@ -187,6 +194,7 @@ namespace Host
             {
                 var press = Obj("PressETo", parent, typeof(Canvas));
                 Text("Text", Obj("Panel", press.transform).transform, "");
+                press.SetActive(false);
                 return press.transform;
             }
             var shop = Add<Shop>(Obj("Shop"));
@@ -198,7 +206,14 @@ namespace Host
             var crafting = Add<CraftingTable>(Trigger("CraftingTable", null, 2, 4));
             Set(crafting, "PressETo", PressE(crafting.transform));
             var exchange = Add<ExchangeWeaponShopManager>(Obj("ExchangeWeaponShop", canvas));
-            Obj("Shop", exchange.transform);
+            var window = Obj("Shop", exchange.transform);
+            foreach (var text in new[] { "chooseAWeaponText", "priceText", "ChangedWeaponText", "NotEnoughFragmentsText", "WeaponNotUnlockedText" })
+                Set(exchange, text, Text(text, window.transform, ""));
+            foreach (var image in new[] { "CurrentWeapon", "WeaponToChange" }) Set(exchange, image, Obj(image, window.transform).AddComponent<Image>());
+            var noWeapon = Text("NoWeaponInInventoryText", exchange.transform, "");
+            Set(exchange, "NoWeaponInInventoryText", noWeapon);
+            foreach (var hidden in new[] { window, noWeapon.gameObject, window.transform.Find("ChangedWeaponText").gameObject, window.transform.Find("NotEnoughFragmentsText").gameObject, window.transform.Find("WeaponNotUnlockedText").gameObject })
+                hidden.SetActive(false);
             var main = Add<MainShop>(Trigger("MainShop", null, 0, 4));
             Set(main, "AllTabs", Enumerable.Range(0, 3).Select(i => Obj("Tab" + i, main.transform).transform).ToList());
             var skills = Add<SkillsManager>(Trigger("SkillStation", null, 4, 4));
@@ -273,7 +288,8 @@ namespace Host
             foreach (var counter in new[] { "Gold", "Exp", "Anima", "Shield", "Health" })
                 Set(parts.inventory, counter, canvas.Find(counter).GetComponent<TextMeshProUGUI>());
             var statsTab = Obj("StatsTab", window.transform);
-            foreach (var stat in new[] { "LvL", "Damage", "Defense", "Crit", "DoubleShot", "AttackSpeed", "AbilityPower", "Fragments", "SkillPoints", "SkillPointsOnUi", "Thornstat", "LifeSteal", "MovementSpeed", "Luck" })
+            Set(parts.inventory, "LvL", Text("LvL", canvas, ""));
+            foreach (var stat in new[] { "Damage", "Defense", "Crit", "DoubleShot", "AttackSpeed", "AbilityPower", "Fragments", "SkillPoints", "SkillPointsOnUi", "Thornstat", "LifeSteal", "MovementSpeed", "Luck" })
                 Set(parts.inventory, stat, Text(stat, statsTab.transform, ""));
             Set(parts.inventory, "StatsTab", statsTab);
             return parts;
@@ -354,7 +370,9 @@ namespace Host
             var bounce = GameObject.CreatePrefab("bouncingTextPf");
             Text("Text", bounce.transform, "OPTIONS");
             Set(manager, "bouncingTextPf", bounce.transform);
-            Set(manager, "redBackGroundForInteractable", Obj("RedBackGround", canvas, typeof(Image)).GetComponent<Image>());
+            var red = Obj("RedBackGround", canvas).AddComponent<Image>();
+            red.enabled = false;
+            Set(manager, "redBackGroundForInteractable", red);
             var volumes = new[] { "Master", "Effects", "Music" };
             for (int v = 0; v < 3; v++)
             {

@@ -142,7 +142,7 @@ namespace Host
                 {
                     string what = ui switch
                     {
-                        TMP_Text text => "text \"" + text.text + "\"",
+                        TMP_Text text => "text \"" + text.text.Replace("\n", "\\n") + "\"",
                         Image image => "image " + (image.sprite != null ? image.sprite.name : "-") + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.##") : ""),
                         Slider slider => "slider " + slider.value.ToString("0.##") + "/" + slider.maxValue.ToString("0.##"),
                         _ => null
