@@ -11,9 +11,12 @@ using static Host.SceneKit;
 
 namespace Host
 {
-    public static class GameScene
+    public static partial class GameScene
     {
         public static void Register() => Engine.Scenes["Game"] = Build;
+
+        /// <summary>Where screen-space UI sits, away from the world, so that the colliders of its icons touch nothing there.</summary>
+        private static readonly Vector3 ScreenSpace = new Vector3(-10000, -10000);
 
         private static readonly Type[] Managers =
         {
@@ -27,7 +30,7 @@ namespace Host
 
         private static readonly Type[] LateManagers =
         {
-            typeof(EnemyManager), typeof(QuestsManager), typeof(DebugClass), typeof(TutorialManager), typeof(SaveLoadManager)
+            typeof(EnemyManager), typeof(QuestsManager), typeof(DebugClass), typeof(TutorialManager)
         };
 
         private static void Build()
@@ -51,7 +54,9 @@ namespace Host
                 if (part.StartsWith("Line")) Obj(part, content.transform, typeof(Image));
                 else Text(part, content.transform, "");
             Set(scripts[typeof(ToolTipManager)], "ToolTipPf", tooltip.transform);
-            Set(scripts[typeof(ToolTipManager)], "ToolTipContainer", Obj("ToolTipContainer", null, typeof(Canvas)).transform);
+            var tooltips = Obj("ToolTipContainer", null, typeof(Canvas));
+            tooltips.transform.position = ScreenSpace;
+            Set(scripts[typeof(ToolTipManager)], "ToolTipContainer", tooltips.transform);
             var feedback = scripts[typeof(TextFeedback)];
             Obj("WorldCanvas", feedback.transform, typeof(Canvas));
             var feedbackPf = GameObject.CreatePrefab("TextFeedbackPf");
@@ -60,7 +65,9 @@ namespace Host
 
             var game = Obj("GameManager", null, typeof(ItemWorldManager));
             var gameManager = game.AddComponent<GameManager>();
+            var chest = Obj("PersonalPlayerChest", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AudioSource));
             var canvas = Obj("Canvas", null, typeof(Canvas));
+            canvas.transform.position = ScreenSpace;
             var hud = Hud(canvas.transform, gameManager);
             scripts[typeof(AnimationUi)] = Popups(canvas.transform, hud.health);
 
@@ -98,10 +105,13 @@ namespace Host
             scripts[typeof(ResourceManager)] = resources.AddComponent<ResourceManager>();
             Town();
             var options = OptionsRoom(canvas.transform);
-            var shops = Shops(canvas.transform, gameManager);
+            var shops = Shops(canvas.transform, gameManager, chest);
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
+            Inventory(canvas.transform, hud.inventory, inventory, scripts);
+            WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
+            scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);
         }
@@ -186,7 +196,7 @@ namespace Host
         }
 
         /// <summary>The tables and shops other managers point at; their own jobs complete them.</summary>
-        private static List<Component> Shops(Transform canvas, GameManager gameManager)
+        private static List<Component> Shops(Transform canvas, GameManager gameManager, GameObject chestGo)
         {
             var made = new List<Component>();
             T Add<T>(GameObject go) where T : Component { var c = go.AddComponent<T>(); made.Add(c); return c; }
@@ -223,21 +233,8 @@ namespace Host
             for (int i = 0; i < 12; i++) Button("Skill" + i, tree.transform, "", null);
             Set(skills, "UI", tree.transform);
             tree.SetActive(false);
-            var chest = Add<PersonalPlayerChest>(Obj("PersonalPlayerChest", null, typeof(SpriteRenderer), typeof(BoxCollider2D)));
-            chest.transform.position = new Vector3(-6, 4);
-            chest.GetComponent<BoxCollider2D>().isTrigger = true;
-            var chestUi = Obj("PersonalPlayerChestUi", canvas);
-            Set(chest, "PersonalPlayerChestUi", chestUi.transform);
-            Transform[] Row(string name) => Enumerable.Range(0, 5).Select(i => Obj(name + i, chestUi.transform, typeof(Image)).transform).ToArray();
-            var tabs = Row("Tab");
-            foreach (var tab in tabs)
-                for (int i = 0; i < 16; i++) Obj("ChestSlot" + i, tab, typeof(Image), typeof(Animator), typeof(ChestSlot));
-            Set(chest, "Tabs", tabs);
-            Set(chest, "TabsFront", Row("TabFront"));
-            Set(chest, "TabsBack", Row("TabBack"));
-            Set(chest, "TabsGrayMaker", Row("TabGray"));
-            Set(chest, "ChestModSlots", new List<GeneralItemSlot> { Obj("ChestModSlot", chestUi.transform, typeof(Image)).AddComponent<GeneralItemSlot>() });
-            Set(chest, "playerInv", null);
+            var chest = PersonalChest(chestGo, canvas).GetComponent<PersonalPlayerChest>();
+            made.Add(chest);
             Set(gameManager, "personalPlayerChest", chest);
             Add<Portal>(Trigger("Portal", null, 0, -4));
             return made;
@@ -274,24 +271,33 @@ namespace Host
             Set(gameManager, "DragDropContainer", Obj("DragDropContainer", canvas).transform);
 
             var window = Obj("Inventory", canvas);
+            Obj("DropSpace", window.transform, typeof(Image), typeof(DropSpace));
             var slots = Obj("Slots", window.transform);
             for (int i = 0; i < 16; i++) Obj("Slot" + i, slots.transform, typeof(Image), typeof(Animator), typeof(InventorySlot));
-            var equipment = Obj("Equipment", window.transform);
+            var tabs = new[] { "EquipmentTab", "StatsTab", "ItemsTab", "EnemiesTab" };
+            parts.inventory = window.AddComponent<UIPlayerInventory>();
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                int tab = i;
+                Set(parts.inventory, tabs[i] + "Front", Button(tabs[i] + "Front", window.transform, tabs[i].Replace("Tab", ""), () => parts.inventory.ChangeTab(tab)).gameObject);
+                Set(parts.inventory, tabs[i] + "Back", Obj(tabs[i] + "Back", window.transform, typeof(Image)));
+                Set(parts.inventory, tabs[i], Obj(tabs[i], window.transform));
+            }
+            var equipment = Obj("Equipment", window.transform.Find("EquipmentTab"));
             foreach (var slot in new[] { "Head", "Chest", "Weapon" }) Obj(slot, equipment.transform, typeof(Image), typeof(Animator), typeof(EquipmentSlot));
+            foreach (var stat in new[] { "Damage", "Defense", "Crit", "DoubleShot", "AttackSpeed", "AbilityPower", "Fragments", "SkillPoints", "SkillPointsOnUi", "Thornstat", "LifeSteal", "MovementSpeed", "Luck" })
+                Set(parts.inventory, stat, Text(stat, window.transform.Find("StatsTab"), ""));
             var ability = Obj("AbilityInHand", canvas, typeof(Image));
             Obj("Cooldown", ability.transform, typeof(Image));
             var abilityInHand = ability.AddComponent(Type.GetType("AbilityInHand, JustOneDungeon"));
-            parts.inventory = window.AddComponent<UIPlayerInventory>();
+            var itemInHand = Obj("ItemInHand", canvas, typeof(Image)).AddComponent<ItemInHand>();
+            Set(itemInHand, "WeaponAbilityUI", ability.transform);
             Set(parts.inventory, "Inventory", slots.transform);
             Set(parts.inventory, "Equipment", equipment.transform);
             Set(parts.inventory, "abilityInHand", abilityInHand);
             foreach (var counter in new[] { "Gold", "Exp", "Anima", "Shield", "Health" })
                 Set(parts.inventory, counter, canvas.Find(counter).GetComponent<TextMeshProUGUI>());
-            var statsTab = Obj("StatsTab", window.transform);
             Set(parts.inventory, "LvL", Text("LvL", canvas, ""));
-            foreach (var stat in new[] { "Damage", "Defense", "Crit", "DoubleShot", "AttackSpeed", "AbilityPower", "Fragments", "SkillPoints", "SkillPointsOnUi", "Thornstat", "LifeSteal", "MovementSpeed", "Luck" })
-                Set(parts.inventory, stat, Text(stat, statsTab.transform, ""));
-            Set(parts.inventory, "StatsTab", statsTab);
             return parts;
         }
 

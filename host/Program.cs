@@ -49,7 +49,7 @@ namespace Host
         /// <summary>Carries out one command line; false on quit.</summary>
         public static bool Run(string line)
         {
-            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var words = System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
             if (words.Length == 0 || words[0].StartsWith("#")) return true;
             var rest = words.Skip(1).Concat(new[] { "", "" }).ToArray();
             switch (words[0])
@@ -103,6 +103,7 @@ namespace Host
                     target.GetComponent<IPointerDownHandler>()?.OnPointerDown(pointer);
                     target.GetComponent<IBeginDragHandler>()?.OnBeginDrag(pointer);
                     target.GetComponent<IDragHandler>()?.OnDrag(pointer);
+                    foreach (var mb in target.Components.OfType<MonoBehaviour>()) Engine.Send(mb, "OnMouseDrag");
                     onto?.GetComponent<IDropHandler>()?.OnDrop(pointer);
                     target.GetComponent<IEndDragHandler>()?.OnEndDrag(pointer);
                     break;

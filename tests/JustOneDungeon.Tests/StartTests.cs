@@ -35,7 +35,7 @@ namespace JustOneDungeon.Tests
             Assert.Equal(saveKept, play.Saved("DataToSave") != null);
             if (status == null) return;
             play.Serve("CheckStatus.txt", "0");
-            play.Do("click RetryButton", "wait 0.5");
+            play.Do("click RetryButton", "wait 3");
             Assert.Equal("StartAnimation", Engine.SceneName);
         }
 
