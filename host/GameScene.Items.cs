@@ -61,12 +61,12 @@ namespace Host
         /// <summary>Items on the ground with their labels, the player's pickup collider, the loot chest, the start chest and LostWeaponFix.</summary>
         private static void WorldItems(GameObject player, ItemWorldManager world, Dictionary<Type, Component> scripts)
         {
-            var pickUp = Obj("ItemsPickUp", player.transform, typeof(CircleCollider2D));
+            var pickUp = Obj("ItemsPickUp", player.transform, typeof(BoxCollider2D));
             pickUp.tag = "ItemsPickUp";
             pickUp.transform.localPosition = new Vector3(0, -0.45f);
-            var feet = pickUp.GetComponent<CircleCollider2D>();
+            var feet = pickUp.GetComponent<BoxCollider2D>();
             feet.isTrigger = true;
-            feet.radius = 0.05f;
+            feet.size = new Vector2(0.6f, 0.1f);
             var hand = GameObject.CreatePrefab("PickingUpAnItemHand", typeof(Rigidbody2D), typeof(CircleCollider2D));
             hand.tag = "ItemsPickUp";
             hand.GetComponent<Rigidbody2D>().isKinematic = true;

@@ -119,7 +119,7 @@ namespace Host
         /// <summary>The first-start tutorial: its trigger, the camera's stop, the first NPC and the load-save NPC.</summary>
         private static void Tutorial(TutorialManager tutorial)
         {
-            tutorial.transform.position = new Vector3(2, -4);
+            tutorial.transform.position = new Vector3(6.5f, -5);
             tutorial.gameObject.AddComponent<AudioSource>();
             tutorial.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
             Obj("CameraStop", tutorial.transform);

@@ -28,10 +28,6 @@ namespace Host
                 {
                     Console.WriteLine("? " + e.Message);
                 }
-                catch (Exception e)
-                {
-                    Console.WriteLine("Exception: " + e);
-                }
             }
             return 0;
         }
@@ -81,6 +77,26 @@ namespace Host
             if (target == null)
             {
                 Console.WriteLine("? no object at '" + rest[0] + "' for " + words[0]);
+                return true;
+            }
+            try
+            {
+                return Act(words, target);
+            }
+            catch (Exception e) when (!(e is FormatException))
+            {
+                Console.WriteLine("Exception: " + e);
+                return true;
+            }
+        }
+
+        /// <summary>A command on the object at its path, as the event system would deliver it.</summary>
+        private static bool Act(string[] words, GameObject target)
+        {
+            var rest = words.Skip(1).Concat(new[] { "", "" }).ToArray();
+            if (words[0] != "show" && !target.activeInHierarchy)
+            {
+                Console.WriteLine("? " + rest[0] + " is not on the screen");
                 return true;
             }
             var pointer = new PointerEventData { pointerDrag = target, pointerEnter = target };

@@ -33,6 +33,7 @@ namespace JustOneDungeon.Tests
             Task.Run(Answer);
             MenuScenes.UpdateServer = $"http://127.0.0.1:{port}/";
             Engine.QuitRequested = false;
+            UnityEngine.Random.InitState(7);
         }
 
         public void Serve(string file, string content) => File.WriteAllText(Path.Combine(served, file), content);
