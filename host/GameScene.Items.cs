@@ -35,24 +35,15 @@ namespace Host
             Set(buffs, "buffPf", buff.transform);
             Set(buffs, "BuffUiContainer", Obj("BuffUiContainer", canvas, typeof(RectTransform)).transform);
 
-            var weapons = scripts[typeof(WeaponEquipAssets)];
-            Set(weapons, "SpearWeaponPf", Weapon<Spear>("SpearWeaponPf").transform);
-            var abilities = new[] { typeof(HandAbility), typeof(StaffAbility), typeof(SwordAbility), typeof(BowAbility), typeof(SpearAbility),
-                typeof(NunChuksAbility), typeof(WhipAbility), typeof(DaggerAbility), typeof(ScytheAbility) };
-            Set(scripts[typeof(WeaponsAbilityManager)], "WeaponAbilitiesPf", abilities.Select(t =>
-            {
-                var pf = GameObject.CreatePrefab(t.Name + "Pf");
-                Fill(pf.AddComponent(t));
-                return pf.transform;
-            }).ToList());
+            Set(scripts[typeof(WeaponEquipAssets)], "SpearWeaponPf", Weapon<Spear>("SpearWeaponPf").transform);
         }
 
         /// <summary>A weapon prefab as UIPlayerInventory equips it: WeaponParent on the root, the weapon on child 0, its visual on child 1.</summary>
-        private static GameObject Weapon<T>(string name) where T : Component
+        private static GameObject Weapon<T>(string name, params Type[] onRoot) where T : Component
         {
-            var pf = GameObject.CreatePrefab(name, typeof(AudioSource), typeof(WeaponParent));
+            var pf = GameObject.CreatePrefab(name, new[] { typeof(AudioSource), typeof(WeaponParent) }.Concat(onRoot).ToArray());
             var weapon = Obj("Weapon", pf.transform, typeof(BoxCollider2D), typeof(Animator), typeof(SpriteRenderer));
-            weapon.GetComponent<BoxCollider2D>().isTrigger = true;
+            Melee(weapon);
             Fill(weapon.AddComponent<T>());
             Obj("Visual", pf.transform, typeof(SpriteRenderer));
             return pf;
@@ -63,10 +54,10 @@ namespace Host
         {
             var pickUp = Obj("ItemsPickUp", player.transform, typeof(BoxCollider2D));
             pickUp.tag = "ItemsPickUp";
-            pickUp.transform.localPosition = new Vector3(0, -0.45f);
+            pickUp.transform.localPosition = new Vector3(0, -0.2f);
             var feet = pickUp.GetComponent<BoxCollider2D>();
             feet.isTrigger = true;
-            feet.size = new Vector2(0.6f, 0.1f);
+            feet.size = new Vector2(0.3f, 0.1f);
             var hand = GameObject.CreatePrefab("PickingUpAnItemHand", typeof(Rigidbody2D), typeof(CircleCollider2D));
             hand.tag = "ItemsPickUp";
             hand.GetComponent<Rigidbody2D>().isKinematic = true;
@@ -76,7 +67,7 @@ namespace Host
 
             var item = GameObject.CreatePrefab("ItemWorldPf", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(ItemWorld));
             item.GetComponent<CircleCollider2D>().isTrigger = true;
-            item.GetComponent<CircleCollider2D>().radius = 0.1f;
+            item.GetComponent<CircleCollider2D>().radius = 0.05f;
             Set(scripts[typeof(ItemAssets)], "ItemWorldPf", item.transform);
             var label = GameObject.CreatePrefab("ItemDescPf", typeof(RectTransform));
             var panel = Obj("Panel", label.transform, typeof(Image));

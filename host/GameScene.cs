@@ -73,6 +73,7 @@ namespace Host
 
             var player = Obj("Player", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource));
             player.tag = "Player";
+            player.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
             Obj("PlayerSprite", player.transform, typeof(SpriteRenderer));
             var light = Obj("PlayerLight", player.transform).AddComponent<Light2D>();
             var stats = player.AddComponent<PlayerStats>();
@@ -110,6 +111,7 @@ namespace Host
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
+            Weapons(player, canvas.transform, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))

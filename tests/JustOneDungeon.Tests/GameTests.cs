@@ -35,13 +35,13 @@ namespace JustOneDungeon.Tests
             using var play = new Play();
             play.Game("wait 1", "hold D", "wait 1", "release D");
             Assert.Equal(0.7f, Player.x, 1);
-            play.Do("hold A", "wait 9.57", "release A", "hold S", "wait 4.35", "release S");
+            play.Do("hold A", "wait 9.57", "release A", "hold S", "wait 4.9", "release S");
             Assert.Equal(-6f, Player.x, 1);
             Assert.InRange(Player.y, -1.6f, -1.5f);
-            play.Do("hold W", "wait 7.9", "release W", "hold D", "wait 15.8", "release D");
+            play.Do("hold W", "wait 7.9", "release W", "hold D", "wait 16.35", "release D");
             Assert.InRange(Player.x, 30f, 30.2f);
             Assert.Equal(1.5f, Player.y, 2);
-            play.Do("hold S", "wait 0.8", "release S");
+            play.Do("hold S", "wait 1.35", "release S");
             Assert.Equal(5f, Player.x, 2);
             Assert.InRange(Player.y, 3.8f, 4f);
         }
@@ -52,8 +52,8 @@ namespace JustOneDungeon.Tests
         public void J4_WallStopsMovement()
         {
             using var play = new Play();
-            Assert.Contains("Player: active at (-7, 0)", play.Game("wait 1", "hold A", "wait 12", "release A", "show Player"));
-            Assert.Contains("Player: active at (-7, 5)", play.Do("hold W", "wait 8", "release W", "show Player"));
+            Assert.Contains("Player: active at (-7.4, 0)", play.Game("wait 1", "hold A", "wait 12", "release A", "show Player"));
+            Assert.Contains("Player: active at (-7.4, 5.4)", play.Do("hold W", "wait 9", "release W", "show Player"));
         }
 
         [Fact]

@@ -24,7 +24,7 @@ namespace JustOneDungeon.Tests
             Assert.Null(Bag.ListOfItems[4]);
             play.Do("hover " + Icon("Equipment/Weapon"), "hold LeftShift", "press Mouse0", "release LeftShift");
             Assert.Equal(Item.Itemtype.Weapon, Bag.ListOfItems[0].itemType);
-            play.Do("drag " + Icon("Slots/Slot1") + " DropSpace", "wait 0.1");
+            play.Do("press Tab", "hold W", "wait 0.2", "release W", "press Tab", "wait 0.1", "drag " + Icon("Slots/Slot1") + " DropSpace", "wait 0.1");
             Assert.NotNull(SceneKit.Find("ItemContainer/Skull Key"));
             Assert.Null(Bag.ListOfItems[1]);
             Bag.AddItem(new Item { itemType = Item.Itemtype.Healthpot });
