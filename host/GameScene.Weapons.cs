@@ -45,6 +45,7 @@ namespace Host
             Set(manager, "WeaponAbilitiesPf", pf);
             var comet = Area("Comet", 0.3f);
             comet.GetComponent<CircleCollider2D>().enabled = false;
+            comet.AddComponent<Rigidbody2D>().isKinematic = true;
             Set(pf[1].GetComponent<StaffAbility>(), "Comet", comet.transform);
             Set(pf[1].GetComponent<StaffAbility>(), "HitBoxCirle", GameObject.CreatePrefab("HitBoxCirle", typeof(SpriteRenderer)).transform);
             Set(pf[2].GetComponent<SwordAbility>(), "whirlPf", Area("whirlPf", 0.8f).transform);
@@ -54,7 +55,9 @@ namespace Host
             catcher.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.34f);
             Set(pf[4].GetComponent<SpearAbility>(), "SpearCatcher", catcher.transform);
             Set(pf[4].GetComponent<SpearAbility>(), "SpearAllAround", Area("SpearAllAround", 0.35f).transform);
-            Set(pf[5].GetComponent<NunChuksAbility>(), "NunChucksThrowerPf", Area("NunChucksThrowerPf", 0.2f).transform);
+            var thrower = Area("NunChucksThrowerPf", 0.2f);
+            thrower.AddComponent<Rigidbody2D>().isKinematic = true;
+            Set(pf[5].GetComponent<NunChuksAbility>(), "NunChucksThrowerPf", thrower.transform);
             var trail = Area("FireTrailPf", 0.1f);
             trail.AddComponent<Rigidbody2D>().isKinematic = true;
             Set(pf[6].GetComponent<WhipAbility>(), "FireTrailPf", trail.transform);
@@ -74,9 +77,19 @@ namespace Host
                 int which = i;
                 Button("AddWeapon" + i, panel.transform, "Weapon " + i, () => debug.AddWeapon(which));
             }
+            var enemyField = Obj("EnemyInput", panel.transform, typeof(Image)).AddComponent<TMPro.TMP_InputField>();
+            enemyField.onEndEdit.AddListener(_ => debug.WhichEnemy());
+            Set(debug, "textEnemy", enemyField);
+            Set(debug, "whichEnemyText", Text("WhichEnemyText", panel.transform, ""));
+            Button("SpawnEnemy", panel.transform, "Spawn enemy", debug.SpawnEnemy);
             panel.SetActive(false);
             Set(debug, "DebugUI", panel.transform);
-            Obj("Dummy", null, typeof(SpriteRenderer), typeof(AudioSource), typeof(BoxCollider2D), typeof(Dummy)).transform.position = new Vector3(2, 0);
+            debug.transform.position = new Vector3(-30, 0);
+            Set(debug, "debugPos", new Vector2(-30, -1));
+            Wall("DebugRoomFloor", -30, -3, 6, 1);
+            var training = Obj("TrainingGround");
+            training.transform.position = new Vector3(2, 0);
+            Obj("Dummy", training.transform, typeof(SpriteRenderer), typeof(AudioSource), typeof(BoxCollider2D), typeof(Dummy));
         }
 
         /// <summary>A projectile or punch prefab: sprite and trigger circle, with its script where the weapon does not add it.</summary>
