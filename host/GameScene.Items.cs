@@ -49,7 +49,7 @@ namespace Host
             return pf;
         }
 
-        /// <summary>Items on the ground with their labels, the player's pickup collider, the loot chest, the start chest and LostWeaponFix.</summary>
+        /// <summary>Item icons, items on the ground with their labels, the player's pickup collider, the loot chest, the start chest and LostWeaponFix.</summary>
         private static void WorldItems(GameObject player, ItemWorldManager world, Dictionary<Type, Component> scripts)
         {
             var pickUp = Obj("ItemsPickUp", player.transform, typeof(BoxCollider2D));
@@ -65,6 +65,9 @@ namespace Host
             hand.GetComponent<CircleCollider2D>().radius = 0.2f;
             Set(player.GetComponent<PlayerInventory>(), "PickingUpAnItemHand", hand.transform);
 
+            var icon = GameObject.CreatePrefab("ItemUiPf", typeof(RectTransform), typeof(Image), typeof(CanvasGroup), typeof(BoxCollider2D));
+            icon.AddComponent<DragDrop>();
+            Set(scripts[typeof(ItemAssets)], "ItemUiPf", icon.transform);
             var item = GameObject.CreatePrefab("ItemWorldPf", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(ItemWorld));
             item.GetComponent<CircleCollider2D>().isTrigger = true;
             item.GetComponent<CircleCollider2D>().radius = 0.05f;

@@ -47,21 +47,7 @@ namespace Host
                 Set(audio, source, Obj(source, audio.transform, typeof(AudioSource)).GetComponent<AudioSource>());
             var scripts = Managers.ToDictionary(t => t, t => Obj(t.Name, null, t).Components.Last());
             WorldDungeons((WorldDungeonManager)scripts[typeof(WorldDungeonManager)]);
-            Items((ItemAssets)scripts[typeof(ItemAssets)]);
-            var tooltip = GameObject.CreatePrefab("ToolTipPf", typeof(Image));
-            var content = Obj("Content", Obj("Frame", tooltip.transform).transform);
-            foreach (var part in new[] { "Header", "Line", "Stats0", "Stats", "Line2", "Body", "Rarity" })
-                if (part.StartsWith("Line")) Obj(part, content.transform, typeof(Image));
-                else Text(part, content.transform, "");
-            Set(scripts[typeof(ToolTipManager)], "ToolTipPf", tooltip.transform);
-            var tooltips = Obj("ToolTipContainer", null, typeof(Canvas));
-            tooltips.transform.position = ScreenSpace;
-            Set(scripts[typeof(ToolTipManager)], "ToolTipContainer", tooltips.transform);
-            var feedback = scripts[typeof(TextFeedback)];
-            Obj("WorldCanvas", feedback.transform, typeof(Canvas));
-            var feedbackPf = GameObject.CreatePrefab("TextFeedbackPf");
-            Text("Text", feedbackPf.transform, "");
-            Set(feedback, "TextFeedbackPf", feedbackPf.transform);
+            Feedback(scripts[typeof(ToolTipManager)], scripts[typeof(TextFeedback)]);
 
             var game = Obj("GameManager", null, typeof(ItemWorldManager));
             var gameManager = game.AddComponent<GameManager>();
@@ -79,8 +65,8 @@ namespace Host
             var stats = player.AddComponent<PlayerStats>();
             player.AddComponent<PlayerMovement>();
             var inventory = player.AddComponent<PlayerInventory>();
-            var pets = Enumerable.Range(0, 6).Select(i => Obj("PetPosition" + i, player.transform)).ToList();
-            pets.ForEach(p => p.transform.position = new Vector3(-0.6f + 0.25f * pets.IndexOf(p), -0.5f));
+            var pets = Enumerable.Range(0, 6).Select(i => Obj("PetPosition" + i, player.transform).transform).ToList();
+            for (int i = 0; i < pets.Count; i++) pets[i].localPosition = new Vector3(-0.6f + 0.25f * i, -0.5f);
 
             Set(cameraRunner, "PlayerLight", light);
             Set(stats, "UIInventory", hud.inventory);
@@ -95,10 +81,11 @@ namespace Host
             Set(gameManager, "mainCanvas", canvas.GetComponent<Canvas>());
             Set(gameManager, "UiInventory", hud.inventory);
             Set(gameManager, "InteractableUi", hud.interact);
-            Set(gameManager, "petsPositions", pets.Select(p => p.transform).ToList());
+            Set(gameManager, "petsPositions", pets);
             Set(gameManager, "itemWorldManager", game.GetComponent<ItemWorldManager>());
             Set(gameManager, "buffManager", scripts[typeof(BuffsManager)]);
 
+            // Objects wake in the order they are made: EnemyManager spawns its first enemies in Awake, which read GameManager's player.
             foreach (var t in LateManagers) scripts[t] = Obj(t.Name, null, t).Components.Last();
             var resources = Obj("ResourceManager");
             foreach (var (spawn, x) in new[] { ("StoneSpawn", -6f), ("TreeSpawn", -4f), ("HerbSpawn", 4f), ("CowSpawn", 6f) })
@@ -132,12 +119,22 @@ namespace Host
             Set(tutorial, "LoadSaveNpc", loadSave.transform);
         }
 
-        /// <summary>The item prefabs: the icon the inventory and chests show, the item lying in the world.</summary>
-        private static void Items(ItemAssets assets)
+        /// <summary>The tooltip prefab and its screen-space container, and the floating texts' world canvas and prefab.</summary>
+        private static void Feedback(Component tooltips, Component feedback)
         {
-            var icon = GameObject.CreatePrefab("ItemUiPf", typeof(RectTransform), typeof(Image), typeof(CanvasGroup), typeof(BoxCollider2D));
-            icon.AddComponent<DragDrop>();
-            Set(assets, "ItemUiPf", icon.transform);
+            var tooltip = GameObject.CreatePrefab("ToolTipPf", typeof(Image));
+            var content = Obj("Content", Obj("Frame", tooltip.transform).transform);
+            foreach (var part in new[] { "Header", "Line", "Stats0", "Stats", "Line2", "Body", "Rarity" })
+                if (part.StartsWith("Line")) Obj(part, content.transform, typeof(Image));
+                else Text(part, content.transform, "");
+            Set(tooltips, "ToolTipPf", tooltip.transform);
+            var container = Obj("ToolTipContainer", null, typeof(Canvas));
+            container.transform.position = ScreenSpace;
+            Set(tooltips, "ToolTipContainer", container.transform);
+            Obj("WorldCanvas", feedback.transform, typeof(Canvas));
+            var text = GameObject.CreatePrefab("TextFeedbackPf");
+            Text("Text", text.transform, "");
+            Set(feedback, "TextFeedbackPf", text.transform);
         }
 
         /// <summary>The world dungeons that WorldDungeonManager holds as its first three children.</summary>

@@ -185,8 +185,6 @@ namespace UnityEngine
             if (b.isActiveAndEnabled) b.Enable();
         }
 
-        internal static bool Has(Component target, string message) => Find(target.GetType(), message) != null;
-
         /// <summary>Sends a message by name, as Unity does; the host sends the mouse ones.</summary>
         public static void Send(Component target, string message, object arg = null)
         {
