@@ -41,8 +41,12 @@ namespace UnityEngine
             var map = new Dictionary<object, object>();
             var clone = Cloner.CloneTree(source, map);
             clone.name = source.name + "(Clone)";
-            clone.isPrefab = false;
-            if (parent is null) Engine.roots.Add(clone);
+            if (parent is null)
+            {
+                Engine.roots.Add(clone);
+                clone.transform.position = source.transform.position;
+                clone.transform.rotation = source.transform.rotation;
+            }
             else clone.transform.SetParentKeepLocal(parent);
             Cloner.CopyFields(map);
             if (clone.activeInHierarchy) clone.Activate();
