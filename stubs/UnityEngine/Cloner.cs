@@ -15,14 +15,9 @@ namespace UnityEngine
 
         internal static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
         {
-            var clone = new GameObject(source.name) { active = source.active, layer = source.layer, tag = source.tag };
-            Engine.roots.Remove(clone);
             var from = source.transform;
-            if (from is RectTransform)
-            {
-                clone.components.Clear();
-                clone.Attach(new RectTransform());
-            }
+            var clone = new GameObject(source.name, from is RectTransform, false) { active = source.active, layer = source.layer, tag = source.tag };
+            Engine.roots.Remove(clone);
             var to = clone.transform;
             to.localPosition = from.localPosition;
             to.localRotation = from.localRotation;
@@ -71,6 +66,10 @@ namespace UnityEngine
             return !t.IsInterface && !typeof(Delegate).IsAssignableFrom(t) && t.IsSerializable;
         }
 
+        /// <summary>A listener bound to an object of the cloned hierarchy, bound to its clone instead.</summary>
+        internal static Delegate RemapDelegate(Delegate d, Dictionary<object, object> map) =>
+            d.Target is Object target && map.TryGetValue(target, out var to) ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : d;
+
         private static object Remap(object value, Dictionary<object, object> map, int depth)
         {
             switch (value)
@@ -84,7 +83,7 @@ namespace UnityEngine
                 case UnityEventBase e:
                     return e.CloneFor(map);
                 case Delegate d:
-                    return d.Target is Object target && map.TryGetValue(target, out var to) ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : d;
+                    return RemapDelegate(d, map);
                 case Array a:
                     var array = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) array.SetValue(Remap(a.GetValue(i), map, depth + 1), i);

@@ -72,24 +72,24 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name, params Type[] componentTypes)
+        public GameObject(string name, params Type[] componentTypes) : this(name, componentTypes.Contains(typeof(RectTransform)), false)
+        {
+            foreach (var t in componentTypes.Where(t => t != typeof(RectTransform))) AddComponent(t);
+        }
+
+        /// <summary>An object at the scene root with a plain or a UI transform, not yet woken.</summary>
+        internal GameObject(string name, bool rect, bool prefab)
         {
             this.name = name;
-            bool rect = componentTypes.Contains(typeof(RectTransform));
+            isPrefab = prefab;
             Attach(rect ? new RectTransform() : new Transform());
             Engine.roots.Add(this);
-            foreach (var t in componentTypes.Where(t => t != typeof(RectTransform))) AddComponent(t);
         }
 
         /// <summary>Host: a prefab, kept out of the scene's life until Instantiate clones it.</summary>
         public static GameObject CreatePrefab(string name, params Type[] componentTypes)
         {
-            var go = new GameObject(name) { isPrefab = true };
-            if (componentTypes.Contains(typeof(RectTransform)))
-            {
-                go.components.Clear();
-                go.Attach(new RectTransform());
-            }
+            var go = new GameObject(name, componentTypes.Contains(typeof(RectTransform)), true);
             foreach (var t in componentTypes.Where(t => t != typeof(RectTransform))) go.AddComponent(t);
             return go;
         }

@@ -17,7 +17,7 @@ namespace UnityEngine.Events
         internal abstract UnityEventBase CloneFor(Dictionary<object, object> map);
 
         protected static List<TDelegate> Remap<TDelegate>(List<TDelegate> listeners, Dictionary<object, object> map) where TDelegate : Delegate =>
-            listeners.Select(d => d.Target is Object target && map.TryGetValue(target, out var to) ? (TDelegate)Delegate.CreateDelegate(typeof(TDelegate), to, d.Method) : d).ToList();
+            listeners.Select(d => (TDelegate)Cloner.RemapDelegate(d, map)).ToList();
     }
 
     public class UnityEvent : UnityEventBase
