@@ -120,7 +120,8 @@ namespace Host
                     target.GetComponent<IBeginDragHandler>()?.OnBeginDrag(pointer);
                     target.GetComponent<IDragHandler>()?.OnDrag(pointer);
                     foreach (var mb in target.Components.OfType<MonoBehaviour>()) Engine.Send(mb, "OnMouseDrag");
-                    onto?.GetComponent<IDropHandler>()?.OnDrop(pointer);
+                    if (onto != null && onto.activeInHierarchy) onto.GetComponent<IDropHandler>()?.OnDrop(pointer);
+                    else Console.WriteLine("? " + rest[1] + " is not on the screen");
                     target.GetComponent<IEndDragHandler>()?.OnEndDrag(pointer);
                     break;
                 case "hover":

@@ -72,7 +72,10 @@ namespace JustOneDungeon.Tests
         public void J9_PersonalChestTakesItemsUnlocksTabsAndKeepsThem()
         {
             using var play = new Play();
-            play.Game("wait 1", "press Keypad0", "hold W", "wait 5.7", "release W", "hold A", "wait 8.4", "release A", "press Tab", "wait 0.1",
+            play.Game("wait 1", "press Keypad0", "press Tab", "wait 0.1");
+            Assert.Contains("? Tab0/ChestSlot3 is not on the screen", play.Do("drag " + Icon("Slots/Slot4") + " Tab0/ChestSlot3", "wait 0.1"));
+            Assert.Equal(Item.Itemtype.Healthpot, Bag.ListOfItems[4].itemType);
+            play.Do("press Tab", "hold W", "wait 5.7", "release W", "hold A", "wait 8.4", "release A", "press Tab", "wait 0.1",
                 "drag " + Icon("Slots/Slot4") + " Tab0/ChestSlot3", "wait 0.1");
             var chest = GameManager.instance.personalPlayerChest;
             Assert.Equal(Item.Itemtype.Healthpot, chest.ItemsInChest[3].itemType);
