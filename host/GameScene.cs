@@ -94,6 +94,7 @@ namespace Host
             Town();
             var options = OptionsRoom(canvas.transform);
             var shops = Shops(canvas.transform, gameManager, chest);
+            Skills(canvas.transform, shops.OfType<SkillsManager>().First(), scripts);
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
@@ -305,6 +306,7 @@ namespace Host
         {
             var ui = Obj("AnimationUi", canvas);
             var card = Obj("UnlockCard", ui.transform, typeof(Image));
+            Obj("Frame", card.transform, typeof(Image));
             Text("Body", card.transform, "");
             Obj("Icon", card.transform, typeof(Image));
             Text("Title", card.transform, "");
