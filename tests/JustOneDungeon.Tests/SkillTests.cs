@@ -1,0 +1,82 @@
+// J24 (the skill tree and the active skills) and the tree's rules.
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace JustOneDungeon.Tests
+{
+    public class SkillTests
+    {
+        /// <summary>Walks from the start past the level-up NPC to the skill station.</summary>
+        private static readonly string[] ToStation = { "hold W D", "wait 7.8", "release W D" };
+
+        /// <summary>Keypad exp, levels bought at once at the level-up NPC (each may give a skill point), then on to the skill station.</summary>
+        private static readonly string[] WithPoints = { "press KeypadMultiply", "press KeypadMultiply", "hold W D", "wait 3.6", "release W D",
+            "hold E LeftControl", "wait 1.5", "release E LeftControl", "hold W D", "wait 4.2", "release W D" };
+
+        private static string Points(Play play) => play.Do("screen").Split("SkillTreeUi/Points: text \"")[1].Split('"')[0];
+
+        [Fact]
+        public void J24_PointBuysTheDashWhichFiresOnSpace()
+        {
+            using var play = new Play();
+            play.Game(WithPoints);
+            play.Do("press E", "wait 3", "press Return");
+            var before = Points(play);
+            var bought = play.Do("click Skill0", "screen");
+            Assert.Contains("Skill0/Text: text \"1/4\"", bought);
+            Assert.Contains("SpaceAbility/Icon: image abilitiesIconsSprite1", bought);
+            Assert.Equal(int.Parse(before.Split("\\n")[1]) - 1, int.Parse(Points(play).Split("\\n")[1]));
+            play.Do("press Escape", "wait 5.1");
+            var from = SceneKit.Find("Player").transform.position;
+            var dashed = play.Do("press Space", "wait 0.3", "screen");
+            Assert.True(SceneKit.Find("Player").transform.position.x - from.x > 0.2f);
+            Assert.Contains("SpaceAbility/Cooldown: text \"5\"", dashed);
+            Assert.Contains("SpaceAbility: image - fill 0.0", dashed);
+        }
+        [Fact]
+        public void TankTreeRefusesWithoutPointParentOrRoomLeft()
+        {
+            using var play = new Play();
+            play.Save("ClassData", "Zoomer23");
+            play.Game(ToStation);
+            var tree = play.Do("press E", "wait 3", "press Return", "screen");
+            Assert.Contains("Skill0/Text: text \"0/5\"", tree);
+            Assert.Contains("Skill11/Text: text \"0/3\"", tree);
+            var refused = play.Do("click Skill0", "screen");
+            Assert.Contains("Skill0/Text: text \"0/5\"", refused);
+            Assert.Contains("NotEnoughSkillPointsText: text", refused);
+            Assert.Contains("cantBeUpgradedText: text", play.Do("click Skill1", "screen"));
+
+            play.Do("press Escape", "hold S A", "wait 4.2", "release S A", "press KeypadMultiply", "press KeypadMultiply", "press KeypadMultiply",
+                "hold E LeftControl", "wait 1.5", "release E LeftControl", "hold W D", "wait 4.2", "release W D", "press E");
+            var stats = SceneKit.Find("Player").GetComponent<PlayerStats>();
+            for (int i = 0; i < 5; i++) play.Do("click Skill0");
+            Assert.Contains("MaxUpgradedText: text", play.Do("click Skill0", "screen"));
+            int damage = stats.getDmg();
+            var second = play.Do("click Skill1", "click Skill4", "screen");
+            Assert.Contains("Skill1/Text: text \"1/6\"", second);
+            Assert.Equal(damage + 10, stats.getDmg());
+            Assert.Contains("Skill4/Text: text \"0/50\"", second);
+            Assert.Contains("cantBeUpgradedText: text", second);
+        }
+
+        [Fact]
+        public void PaladinShieldStoneLandsAtTheMouse()
+        {
+            using var play = new Play();
+            play.Save("ClassData", "BabyBoomer45");
+            play.Game(WithPoints);
+            var tree = play.Do("press E", "wait 3", "press Return", "screen");
+            Assert.Contains("Skill0/Text: text \"0/4\"", tree);
+            Assert.Contains("Skill1/Text: text \"\"", tree);
+            play.Do("click Skill0", "press Escape", "wait 5.1", "mouse 4 2.5", "press Space", "wait 0.2");
+            var stone = play.Do("show SkillsProjectiles/*HolyStone");
+            Assert.Contains("active at (4, 2.5)", stone);
+            Assert.Contains("_thisType=Shield", stone);
+            Assert.NotNull(SceneKit.Find("SkillsProjectiles/*HolyStone/HolyStoneShieldPf(Clone)"));
+            play.Do("wait 10");
+            Assert.Null(SceneKit.Find("SkillsProjectiles/*HolyStone"));
+        }
+    }
+}
