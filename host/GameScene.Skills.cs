@@ -3,7 +3,6 @@
 // levels may give a skill point (job J24).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,9 +12,17 @@ namespace Host
 {
     public static partial class GameScene
     {
-        private static void Skills(Transform canvas, SkillsManager skills, Dictionary<Type, Component> scripts)
+        /// <summary>Made after SaveLoadManager, so that the save is loaded before SkillsManager's Start sets up the tree from it.</summary>
+        private static void Skills(Transform canvas, Dictionary<Type, Component> scripts)
         {
-            var tree = canvas.Find("SkillTreeUi");
+            var skills = Trigger("SkillStation", null, 4, 4).AddComponent<SkillsManager>();
+            scripts[typeof(SkillsManager)] = skills;
+            var tree = Obj("SkillTreeUi", canvas).transform;
+            Text("Title", tree, "Skills");
+            Text("Points", tree, "");
+            for (int i = 0; i < 12; i++) Button("Skill" + i, tree, "", null);
+            Set(skills, "UI", tree);
+            tree.gameObject.SetActive(false);
             Set(canvas.Find("Inventory").GetComponent<UIPlayerInventory>(), "SkillPointsOnUi", tree.Find("Points").GetComponent<TextMeshProUGUI>());
             var press = Obj("PressEToOpen", skills.transform, typeof(Canvas));
             Text("Text", press.transform, "Press E to open the skill tree");

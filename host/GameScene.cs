@@ -94,7 +94,6 @@ namespace Host
             Town();
             var options = OptionsRoom(canvas.transform);
             var shops = Shops(canvas.transform, gameManager, chest);
-            Skills(canvas.transform, shops.OfType<SkillsManager>().First(), scripts);
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
@@ -102,6 +101,7 @@ namespace Host
             Weapons(player, canvas.transform, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
+            Skills(canvas.transform, scripts);
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);
         }
@@ -226,13 +226,6 @@ namespace Host
                 hidden.SetActive(false);
             var main = Add<MainShop>(Trigger("MainShop", null, 0, 4));
             Set(main, "AllTabs", Enumerable.Range(0, 3).Select(i => Obj("Tab" + i, main.transform).transform).ToList());
-            var skills = Add<SkillsManager>(Trigger("SkillStation", null, 4, 4));
-            var tree = Obj("SkillTreeUi", canvas);
-            Text("Title", tree.transform, "Skills");
-            Text("Points", tree.transform, "");
-            for (int i = 0; i < 12; i++) Button("Skill" + i, tree.transform, "", null);
-            Set(skills, "UI", tree.transform);
-            tree.SetActive(false);
             var chest = PersonalChest(chestGo, canvas).GetComponent<PersonalPlayerChest>();
             made.Add(chest);
             Set(gameManager, "personalPlayerChest", chest);

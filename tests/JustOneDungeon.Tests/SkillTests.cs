@@ -62,7 +62,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void PaladinShieldStoneLandsAtTheMouse()
+        public void PaladinShieldStoneLandsAtTheMouseAndTheSaveKeepsIt()
         {
             using var play = new Play();
             play.Save("ClassData", "BabyBoomer45");
@@ -77,6 +77,11 @@ namespace JustOneDungeon.Tests
             Assert.NotNull(SceneKit.Find("SkillsProjectiles/*HolyStone/HolyStoneShieldPf(Clone)"));
             play.Do("wait 10");
             Assert.Null(SceneKit.Find("SkillsProjectiles/*HolyStone"));
+
+            play.Do("press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
+            var loaded = play.Game("wait 0.5", "show SkillStation", "screen");
+            Assert.Contains("whichUpgrade=1 isActive=True", loaded);
+            Assert.Contains("SpaceAbility/Cooldown: text \"5\"", loaded);
         }
     }
 }
