@@ -101,6 +101,7 @@ namespace Host
             Weapons(player, canvas.transform, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
+            Skills(canvas.transform, scripts);
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);
         }
@@ -225,13 +226,6 @@ namespace Host
                 hidden.SetActive(false);
             var main = Add<MainShop>(Trigger("MainShop", null, 0, 4));
             Set(main, "AllTabs", Enumerable.Range(0, 3).Select(i => Obj("Tab" + i, main.transform).transform).ToList());
-            var skills = Add<SkillsManager>(Trigger("SkillStation", null, 4, 4));
-            var tree = Obj("SkillTreeUi", canvas);
-            Text("Title", tree.transform, "Skills");
-            Text("Points", tree.transform, "");
-            for (int i = 0; i < 12; i++) Button("Skill" + i, tree.transform, "", null);
-            Set(skills, "UI", tree.transform);
-            tree.SetActive(false);
             var chest = PersonalChest(chestGo, canvas).GetComponent<PersonalPlayerChest>();
             made.Add(chest);
             Set(gameManager, "personalPlayerChest", chest);
@@ -305,6 +299,7 @@ namespace Host
         {
             var ui = Obj("AnimationUi", canvas);
             var card = Obj("UnlockCard", ui.transform, typeof(Image));
+            Obj("Frame", card.transform, typeof(Image));
             Text("Body", card.transform, "");
             Obj("Icon", card.transform, typeof(Image));
             Text("Title", card.transform, "");
