@@ -94,6 +94,7 @@ namespace Host
             Town();
             var options = OptionsRoom(canvas.transform);
             var shops = Shops(canvas.transform, gameManager, chest);
+            UpgradeShops(shops.OfType<ResetNpc>().First());
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
@@ -257,14 +258,15 @@ namespace Host
 
             var prompt = Obj("InteractPrompt", canvas);
             var holdKey = Obj("HoldKeyUI", prompt.transform);
+            var interactText = Text("InteractableText", holdKey.transform, ""); // child 0: alone shown for a refusal (" You need...")
+            Obj("KeyE", holdKey.transform, typeof(Image));
+            var shift = Obj("ShiftPanel", holdKey.transform); // child 2: InteractableUi leaves it to the shift text
+            parts.red = Obj("RedBackGround", holdKey.transform).AddComponent<Image>();
             var slider = Obj("InteractESlider", holdKey.transform).AddComponent<Image>();
             slider.fillAmount = 0;
-            Obj("KeyE", holdKey.transform, typeof(Image));
-            var shift = Obj("ShiftPanel", holdKey.transform);
-            parts.red = Obj("RedBackGround", holdKey.transform).AddComponent<Image>();
             parts.interact = prompt.AddComponent<InteractableUi>();
             Set(parts.interact, "HoldKeyUI", holdKey.transform);
-            Set(parts.interact, "InteractableText", Text("InteractableText", holdKey.transform, ""));
+            Set(parts.interact, "InteractableText", interactText);
             Set(gameManager, "InteractESlider", slider);
             Set(gameManager, "shiftModifiableText", Text("ShiftText", shift.transform, ""));
             Set(gameManager, "DragDropContainer", Obj("DragDropContainer", canvas).transform);

@@ -1,0 +1,30 @@
+// The Game scene's gold and anima shops: the upgrade shop and its slots, the defense slot, the level-up NPC, the heal
+// NPC, the anima shop, the reset NPC's place and the high-score NPC (jobs J14 and J15).
+using System.Linq;
+using UnityEngine;
+using static Host.SceneKit;
+
+namespace Host
+{
+    public static partial class GameScene
+    {
+        /// <summary>The upgrade and anima shops fill their children with the slot scripts in Awake/Start, so the children come first.</summary>
+        private static void UpgradeShops(ResetNpc reset)
+        {
+            var upgrades = Obj("UpgradeShop");
+            foreach (var (slot, i) in new[] { "GoldIncome", "ExpIncome", "CritPercent", "AttackSpeed", "DoubleShotPercent", "Damage", "Health" }.Select((s, i) => (s, i)))
+                Trigger("Upgrade" + slot, upgrades.transform, -3.75f + 1.5f * i, 1);
+            upgrades.AddComponent<UpgradeShop>();
+            Trigger("UpgradeDefense", null, 6.75f, 1, typeof(UpgradeDefense));
+            Trigger("LvLUpNpc", null, -1.5f, -0.9f, typeof(AudioSource), typeof(LvLUpNpc));
+            Trigger("HealShopNpc", null, 1.5f, -0.9f, typeof(HealShopNpc));
+
+            var anima = Obj("AnimaShop");
+            foreach (var (slot, i) in new[] { "AnimaDmg", "AnimaHealth", "AnimaAbilityPower", "AnimaStartChest", "HealNpc", "PermanentPetDmg" }.Select((s, i) => (s, i)))
+                Obj("Icon", Trigger("Upgrade" + slot, anima.transform, -3.75f + 1.5f * i, 2.5f).transform, typeof(SpriteRenderer));
+            anima.AddComponent<AnimaShop>();
+
+            Set(Trigger("HighScoreNpc", null, 5.5f, -4, typeof(HighScoreScript)).GetComponent<HighScoreScript>(), "npc", reset);
+        }
+    }
+}
