@@ -1,5 +1,5 @@
-// The Game scene's gold and anima shops: the upgrade shop and its slots, the defense slot, the level-up NPC, the heal
-// NPC, the anima shop, the reset NPC's place and the high-score NPC (jobs J14 and J15).
+// The Game scene's gold and anima shops (jobs J14 and J15): the upgrade shop and its slots, the defense slot beside them,
+// the level-up and heal NPCs, the anima shop, and the reset NPC moved beside the high-score NPC.
 using System.Linq;
 using UnityEngine;
 using static Host.SceneKit;
@@ -15,6 +15,7 @@ namespace Host
             foreach (var (slot, i) in new[] { "GoldIncome", "ExpIncome", "CritPercent", "AttackSpeed", "DoubleShotPercent", "Damage", "Health" }.Select((s, i) => (s, i)))
                 Trigger("Upgrade" + slot, upgrades.transform, -3.75f + 1.5f * i, 1);
             upgrades.AddComponent<UpgradeShop>();
+            // UpgradeShop takes seven children; the defense slot, which nothing adds, stands on its own.
             Trigger("UpgradeDefense", null, 6.75f, 1, typeof(UpgradeDefense));
             Trigger("LvLUpNpc", null, -1.5f, -0.9f, typeof(AudioSource), typeof(LvLUpNpc));
             Trigger("HealShopNpc", null, 1.5f, -0.9f, typeof(HealShopNpc));
@@ -24,7 +25,8 @@ namespace Host
                 Obj("Icon", Trigger("Upgrade" + slot, anima.transform, -3.75f + 1.5f * i, 2.5f).transform, typeof(SpriteRenderer));
             anima.AddComponent<AnimaShop>();
 
-            Set(Trigger("HighScoreNpc", null, 5.5f, -4, typeof(HighScoreScript)).GetComponent<HighScoreScript>(), "npc", reset);
+            reset.transform.position = new Vector3(1.5f, -2.4f);
+            Set(Trigger("HighScoreNpc", null, -1.5f, -2.4f, typeof(HighScoreScript)).GetComponent<HighScoreScript>(), "npc", reset);
         }
     }
 }

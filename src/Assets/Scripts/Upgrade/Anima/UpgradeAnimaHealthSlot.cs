@@ -30,7 +30,7 @@ public class UpgradeAnimaHealthSlot : UpgradeSlotAnima, IResetable
         yield return 0;
         if (upgradeCount != 0)
         {
-            PlayerStats.IncreaseMaxHealth(upgradeCount);
+            PlayerStats.IncreaseMaxHealth(extraStat);
         }
         PlayerStats.HealFullLife();
     }
