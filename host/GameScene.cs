@@ -307,6 +307,7 @@ namespace Host
         {
             var ui = Obj("AnimationUi", canvas);
             var card = Obj("UnlockCard", ui.transform, typeof(Image));
+            Obj("Frame", card.transform, typeof(Image)); // AnimationUi fills children 1 to 4: body, icon, title, press-any-key
             Text("Body", card.transform, "");
             Obj("Icon", card.transform, typeof(Image));
             Text("Title", card.transform, "");
