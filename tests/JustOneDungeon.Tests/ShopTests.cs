@@ -2,7 +2,6 @@
 using System;
 using System.Linq;
 using Host;
-using UnityEngine;
 using Xunit;
 
 namespace JustOneDungeon.Tests
