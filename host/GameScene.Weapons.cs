@@ -82,6 +82,7 @@ namespace Host
             Set(debug, "textEnemy", enemyField);
             Set(debug, "whichEnemyText", Text("WhichEnemyText", panel.transform, ""));
             Button("SpawnEnemy", panel.transform, "Spawn enemy", debug.SpawnEnemy);
+            DebugPanel(debug, panel.transform);
             panel.SetActive(false);
             Set(debug, "DebugUI", panel.transform);
             debug.transform.position = new Vector3(-30, 0);

@@ -57,6 +57,8 @@ namespace Host
             var hud = Hud(canvas.transform, gameManager);
             scripts[typeof(AnimationUi)] = Popups(canvas.transform, hud.health);
 
+            // The save loads before the player's Start closes the inventory, so that the collections in its tabs are found.
+            scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             var player = Obj("Player", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource));
             player.tag = "Player";
             player.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
@@ -100,7 +102,7 @@ namespace Host
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
-            scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
+            Talk(player, canvas.transform, scripts);
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);
         }
@@ -305,6 +307,7 @@ namespace Host
         {
             var ui = Obj("AnimationUi", canvas);
             var card = Obj("UnlockCard", ui.transform, typeof(Image));
+            Obj("Frame", card.transform, typeof(Image));
             Text("Body", card.transform, "");
             Obj("Icon", card.transform, typeof(Image));
             Text("Title", card.transform, "");
@@ -372,8 +375,8 @@ namespace Host
             var manager = room.AddComponent<InOptionsModeManager>();
             Set(manager, "textCont", canvas);
             Set(manager, "BlockingOb", Obj("BlockingOb", room.transform));
-            var bounce = GameObject.CreatePrefab("bouncingTextPf");
-            Text("Text", bounce.transform, "OPTIONS");
+            var bounce = GameObject.CreatePrefab("bouncingTextPf", typeof(OptionsTextAnimation));
+            foreach (var letter in "OPTIONS") Text(letter.ToString(), bounce.transform, letter.ToString()).gameObject.AddComponent<Animator>();
             Set(manager, "bouncingTextPf", bounce.transform);
             var red = Obj("RedBackGround", canvas).AddComponent<Image>();
             red.enabled = false;

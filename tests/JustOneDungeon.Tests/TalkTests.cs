@@ -1,0 +1,62 @@
+// J27 (tutorial and talk), J30 (collections) and J32 (debug keys), played in the Game scene.
+using System.Linq;
+using Host;
+using Xunit;
+
+namespace JustOneDungeon.Tests
+{
+    public class TalkTests
+    {
+        private const string IntoTheHouse = "hold W|wait 5.7|release W|hold D|wait 8.6|release D";
+
+        [Fact]
+        public void J27_SignBubblePopupAndTutorialStep()
+        {
+            using var play = new Play();
+            play.Game(("wait 1|" + IntoTheHouse).Split('|'));
+            var shown = play.Do("hold D", "wait 1.5", "release D", "screen");
+            Assert.Contains("PopUpUiPf(Clone)/Body: text \"Esc takes you to the options room.\"", shown);
+            shown = play.Do("hold A", "wait 4.5", "release A", "screen", "hold D", "wait 3", "release D", "hold W", "wait 1.5", "release W", "screen");
+            Assert.Contains("Canvas/SignUi/Header: text \"Town\"", shown);
+            Assert.Contains("Bubble/Text: text \"Hello Hero! The quest table", shown);
+            Assert.Contains("Names/Name: text \"Iwan\"", shown);
+            Assert.DoesNotContain("SignUi", play.Do("screen"));
+            Assert.Contains("Bubble/Text: text \"This is your experience, Hero.\"", play.Do("hold W", "wait 3", "release W", "wait 3.5", "screen"));
+            Assert.Contains("UnlockCard/Title: text \"Experience\"", play.Do("wait 2.5", "screen"));
+        }
+
+        [Fact]
+        public void J30_ItemCollectionUnlocksAndIsKept()
+        {
+            using var play = new Play();
+            var shown = play.Game("wait 1", "press Tab", "click ItemsTabFront", "wait 0.1", "screen");
+            Assert.DoesNotContain("image RedPotion", shown);
+            shown = play.Do("press Tab", "press Keypad0", "press Tab", "click ItemsTabFront", "wait 0.1", "screen");
+            Assert.Contains("ItemsTab/ItemCollections/ItemHolderPf(Clone): image RedPotion", shown);
+            Assert.Contains("ItemsTab/ItemCollections/ItemHolderPf(Clone): image SkullKey", shown);
+            Assert.Equal(31, shown.Split('\n').Count(l => l.Contains("ItemHolderPf(Clone): image QuestionMark")));
+            play.Do("press Tab", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
+            shown = play.Game("wait 1", "press Tab", "click ItemsTabFront", "wait 0.1", "screen");
+            Assert.Contains("ItemHolderPf(Clone): image RedPotion", shown);
+        }
+
+        [Fact]
+        public void J32_DebugPanelAndKeys()
+        {
+            using var play = new Play();
+            var shown = play.Game("wait 1", "press F2", "type textLvL abc", "type textEnchant 15", "type EnemyInput 14", "screen");
+            Assert.Contains("whichLvLText: text \"Current LvL: not viable! (positive Number)\"", shown);
+            Assert.Contains("whichEnchantText: text \"Current Enchant: not viable!\"", shown);
+            Assert.Contains("WhichEnemyText: text \"Current Enemy: not viable! (between 0, 14)\"", shown);
+            shown = play.Do("type textLvL 5", "screen", "click CloseDebug", "press F1", "show Player");
+            Assert.Contains("whichLvLText: text \"Current LvL: 5\"", shown);
+            Assert.Contains("Player: active at (-30, -1)", shown);
+            shown = play.Do("press F2", "click ExitDebugMode", "press F2", "press KeypadMultiply", "press KeypadDivide", "press N", "show Player", "screen");
+            Assert.Contains("Player: active at (0.17, -2.97)", shown);
+            Assert.Contains("Canvas/Gold: text \"4000\"", shown);
+            Assert.Contains("Canvas/Exp: text \"5000\"", shown);
+            Assert.Contains("Canvas/Health: text \"11/12\"", shown);
+            Assert.Contains("isTrigger=True", play.Do("press I", "show Player"));
+        }
+    }
+}
