@@ -1,6 +1,5 @@
 // The Game scene's skill tree: the skill station's window with its points, refusals and tooltip, the HUD's three
-// ability slots (Space, Q, R), what the active skills spawn, the paladin's holy stones, and the level-up NPC whose
-// levels may give a skill point (job J24).
+// ability slots (Space, Q, R), what the active skills spawn and the paladin's holy stones (job J24).
 using System;
 using System.Collections.Generic;
 using TMPro;
@@ -69,8 +68,6 @@ namespace Host
             Set(assets, "HolyStonePf", Body(stone));
             Set(assets, "HolyStoneShieldPf", Body(Area("HolyStoneShieldPf", 0.6f), "CollisionPet"));
             Set(assets, "HolyStoneProjectilePF", Body(Area("HolyStoneProjectilePF", 0.05f)));
-
-            Trigger("LvLUpNpc", null, 2, 2, typeof(AudioSource), typeof(LvLUpNpc));
         }
 
         /// <summary>A skill prefab as its own kinematic body, so that it meets what it overlaps wherever it is parented.</summary>

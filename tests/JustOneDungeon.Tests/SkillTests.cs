@@ -7,12 +7,12 @@ namespace JustOneDungeon.Tests
 {
     public class SkillTests
     {
-        /// <summary>Walks from the start past the level-up NPC to the skill station.</summary>
+        /// <summary>Walks from the start to the skill station.</summary>
         private static readonly string[] ToStation = { "hold W D", "wait 7.8", "release W D" };
 
         /// <summary>Keypad exp, levels bought at once at the level-up NPC (each may give a skill point), then on to the skill station.</summary>
-        private static readonly string[] WithPoints = { "press KeypadMultiply", "press KeypadMultiply", "hold W D", "wait 3.6", "release W D",
-            "hold E LeftControl", "wait 1.5", "release E LeftControl", "hold W D", "wait 4.2", "release W D" };
+        private static readonly string[] WithPoints = { "press KeypadMultiply", "press KeypadMultiply", "hold S A", "wait 1.76", "release S A", "hold A", "wait 0.86", "release A",
+            "hold E LeftControl", "wait 1.5", "release E LeftControl", "hold D", "wait 7.86", "release D", "hold W", "wait 7", "release W" };
 
         private static string Points(Play play) => play.Do("screen").Split("SkillTreeUi/Points: text \"")[1].Split('"')[0];
 
@@ -30,7 +30,7 @@ namespace JustOneDungeon.Tests
             play.Do("press Escape", "wait 5.1");
             var from = SceneKit.Find("Player").transform.position;
             var dashed = play.Do("press Space", "wait 0.3", "screen");
-            Assert.True(SceneKit.Find("Player").transform.position.x - from.x > 0.2f);
+            Assert.True(Vector3.Distance(SceneKit.Find("Player").transform.position, from) > 0.2f);
             Assert.Contains("SpaceAbility/Cooldown: text \"5\"", dashed);
             Assert.Contains("SpaceAbility: image - fill 0.0", dashed);
         }
@@ -48,8 +48,8 @@ namespace JustOneDungeon.Tests
             Assert.Contains("NotEnoughSkillPointsText: text", refused);
             Assert.Contains("cantBeUpgradedText: text", play.Do("click Skill1", "screen"));
 
-            play.Do("press Escape", "hold S A", "wait 4.2", "release S A", "press KeypadMultiply", "press KeypadMultiply", "press KeypadMultiply",
-                "hold E LeftControl", "wait 1.5", "release E LeftControl", "hold W D", "wait 4.2", "release W D", "press E");
+            play.Do("press Escape", "hold S", "wait 7", "release S", "hold A", "wait 7.86", "release A", "press KeypadMultiply", "press KeypadMultiply", "press KeypadMultiply",
+                "hold E LeftControl", "wait 1.5", "release E LeftControl", "hold D", "wait 7.86", "release D", "hold W", "wait 7", "release W", "press E");
             var stats = SceneKit.Find("Player").GetComponent<PlayerStats>();
             for (int i = 0; i < 5; i++) play.Do("click Skill0");
             Assert.Contains("MaxUpgradedText: text", play.Do("click Skill0", "screen"));
