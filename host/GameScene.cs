@@ -99,6 +99,7 @@ namespace Host
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
+            Enemies(player, canvas.transform, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
@@ -173,25 +174,12 @@ namespace Host
             Set(manager, "namesList", new List<string> { "Gorbak" });
             Set(manager, "titlesList", new List<string> { "the Unbroken" });
             Set(manager, "EnemyAlive", new List<Transform>());
-            Set(manager, "EnemyPfList", new List<Transform> { Enemy<SkeletonEnemy>("SkeletonEnemyPf").transform });
+            Set(manager, "EnemyPfList", EnemyPrefabs());
             Set(manager, "BeforePortalSpawnPoint", Obj("BeforePortalSpawnPoint", null).transform);
             var change = Obj("ChangeDungeonLvlManager", manager.transform, typeof(BoxCollider2D)).AddComponent<ChangeDungeonLvlManager>();
             Set(change, "DungeonPortals", Enumerable.Range(0, 3).Select(i => { var p = GameObject.CreatePrefab("DungeonPortalPf" + i); Obj("Sprite", p.transform); return p.transform; }).ToArray());
             Set(manager, "changeDungeonLvlManager", change);
             Fill(change);
-        }
-
-        /// <summary>An enemy prefab: agent, body, the health bar as child 0 and the "Sprite" child.</summary>
-        private static GameObject Enemy<T>(string name) where T : Enemy
-        {
-            var pf = GameObject.CreatePrefab(name, typeof(UnityEngine.AI.NavMeshAgent), typeof(Rigidbody2D), typeof(AudioSource), typeof(Animator));
-            var bar = Obj("HealthBar", pf.transform, typeof(BoxCollider2D), typeof(Slider));
-            bar.AddComponent<EnemyHealthBar>();
-            Obj("Sprite", pf.transform, typeof(SpriteRenderer));
-            var enemy = pf.AddComponent<T>();
-            Fill(enemy);
-            Fill(bar.GetComponent<EnemyHealthBar>());
-            return pf;
         }
 
         /// <summary>The tables and shops other managers point at; their own jobs complete them.</summary>

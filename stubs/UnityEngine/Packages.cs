@@ -14,7 +14,9 @@ namespace UnityEngine.AI
 
         public bool isOnNavMesh => isActiveAndEnabled;
         public Vector3 destination { get => goal ?? transform.position; set => goal = value; }
-        public Vector3 velocity { get; set; }
+        private Vector3 moved, pushed;
+        /// <summary>Set from outside (a dash, a knockback), it moves the agent by that velocity in the next frame, as Unity does.</summary>
+        public Vector3 velocity { get => moved; set => moved = pushed = value; }
         public bool SetDestination(Vector3 target)
         {
             goal = target;
@@ -32,13 +34,15 @@ namespace UnityEngine.AI
 
         internal override void Tick()
         {
-            velocity = Vector3.zero;
+            moved = Vector3.zero;
+            if (pushed != Vector3.zero && !isStopped) transform.position += pushed * Time.deltaTime;
+            pushed = Vector3.zero;
             if (goal is null || isStopped) return;
             var here = transform.position;
             var target = new Vector3(goal.Value.x, goal.Value.y, here.z);
             if (Vector3.Distance(here, target) <= stoppingDistance) return;
             var next = Vector3.MoveTowards(here, target, speed * Time.deltaTime);
-            velocity = (next - here) / Time.deltaTime;
+            moved = (next - here) / Time.deltaTime;
             transform.position = next;
         }
     }
