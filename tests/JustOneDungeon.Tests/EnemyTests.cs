@@ -1,0 +1,110 @@
+// J11 (enemy kinds from the debug panel and EnemyManager) and the enemy debuffs of J31, and the rules they rest on.
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace JustOneDungeon.Tests
+{
+    public class EnemyTests
+    {
+        /// <summary>
+        /// A class-1 player (damage 2, 10 health) with weapon k equipped in the debug room, facing enemy e of dungeon
+        /// level lvl spawned from the F2 panel (paused with the panel's button if asked), one step toward it.
+        /// </summary>
+        private static Play Facing(int weapon, int enemy, int lvl, bool paused = false)
+        {
+            var play = new Play();
+            play.Save("ClassData", "Zoomer23");
+            play.Game("press F2", "click AddWeapon" + weapon, "press F2", "press Tab", "wait 0.1",
+                "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab", "press F1", "wait 0.2",
+                "press F2", "type LvLInput " + lvl, "type EnemyInput " + enemy, "click SpawnEnemy");
+            if (paused) play.Do("click PauseEnemies");
+            play.Do("press F2", "hold W", "wait 0.5", "release W", "mouse -30 0");
+            return play;
+        }
+
+        private static T Get<T>(string path) where T : Component => SceneKit.Find(path).GetComponent<T>();
+
+        /// <summary>The enemy's health as its health bar holds it.</summary>
+        private static float Health(string enemy) => (float)typeof(EnemyHealthBar)
+            .GetField("currentHealth", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .GetValue(Get<EnemyHealthBar>(enemy + "/HealthBar"));
+
+        [Fact]
+        public void J11_SkeletonHitsThePlayerAndDiesWithItsDrops()
+        {
+            using var play = Facing(3, 0, 2);
+            Assert.Contains("Canvas/Health: text \"7/10\"", play.Do("wait 1", "screen"));
+            Assert.Equal(3f, Health("DebugClass/SkeletonEnemyPf(Clone)"));
+            var shown = play.Do("hold LeftControl", "wait 3", "release LeftControl", "screen");
+            Assert.True(Get<Enemy>("DebugClass/SkeletonEnemyPf(Clone)").isDead());
+            Assert.Contains("Canvas/Gold: text \"1\"", shown);
+            Assert.Contains("Canvas/Exp: text \"1\"", shown);
+            play.Do("wait 2.5");
+            Assert.Null(SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)"));
+        }
+
+        [Fact]
+        public void J31_WhipFlameOnAnEnemyShowsItsIconTicksAndEnds()
+        {
+            using var play = Facing(6, 0, 20, paused: true);
+            const string skeleton = "DebugClass/SkeletonEnemyPf(Clone)";
+            var shown = play.Do("wait 5", "press Mouse1", "wait 2.5", "screen");
+            Assert.Contains("DebuffContainer/DebuffShowerPf(Clone)/SingleDebuffShowPf(Clone): image", shown);
+            Assert.True(Get<EnemyHealthBar>(skeleton + "/HealthBar").HasFlameDebuff());
+            float burning = Health(skeleton);
+            Assert.True(burning < 71, "the flame ticks");
+            Assert.DoesNotContain("SingleDebuffShowPf", play.Do("wait 10", "screen"));
+            float burnt = Health(skeleton);
+            Assert.True(burnt < burning);
+            play.Do("wait 2");
+            Assert.Equal(burnt, Health(skeleton));
+            Assert.Contains("Canvas/Health: text \"10/10\"", play.Do("screen"));
+        }
+
+        [Fact]
+        public void J11_ProjectilesStunAndSummonsHit()
+        {
+            using var necromancer = Facing(3, 9, 0);
+            necromancer.Do("wait 1");
+            var raised = SceneKit.Find("EnemyManager/EnemyProjectilesContainer/NecroSkeletonPf(Clone)");
+            Assert.Contains(raised.Components, c => c.GetType().Name == "SkeletonClass");
+            Assert.DoesNotContain("Canvas/Health: text \"10/10\"", necromancer.Do("wait 2", "screen"));
+
+            using var mage = Facing(3, 13, 0);
+            var shown = mage.Do("wait 3", "screen");
+            Assert.Contains("Stunned for 3 Seconds", shown);
+            Assert.DoesNotContain("Canvas/Health: text \"10/10\"", shown);
+        }
+
+        [Fact]
+        public void J11_BossLevelScalesTheBossAndTheDebugBossFightsWithItsBar()
+        {
+            using var play = new Play();
+            play.Game("press L", "press L", "press L", "press L", "press L", "press L", "press L", "press L", "press L", "press L", "wait 3");
+            var boss = Get<SkeletonEnemy>("EnemyManager/SpawnPos/SkeletonEnemyPf(Clone)");
+            Assert.True(EnemyManager.Instance.isBoss);
+            Assert.Equal(26, boss.getDmg());
+            Assert.Equal(110, boss.getStartingHealth());
+
+            using var debug = new Play();
+            debug.Save("ClassData", "Zoomer23");
+            debug.Game("press F2", "click AddWeapon3", "click BossToggle", "type EnemyInput 0", "click SpawnEnemy", "press F2",
+                "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab", "press F1", "wait 0.2",
+                "hold W", "wait 0.5", "release W", "mouse -30 0", "wait 1");
+            Assert.True(SceneKit.Find("BossSlider").activeSelf);
+            Assert.Contains("Immortal", debug.Do("hold LeftControl", "wait 1", "screen"));
+            Assert.Contains("Canvas/Gold: text \"3\"", debug.Do("wait 5", "release LeftControl", "screen"));
+            Assert.False(SceneKit.Find("BossSlider").activeSelf);
+        }
+
+        [Fact]
+        public void J11_AnEnemyIdThePanelDoesNotKnowIsRefused()
+        {
+            using var play = new Play();
+            var shown = play.Game("press F2", "type EnemyInput 14", "screen");
+            Assert.Contains("Current Enemy: not viable! (between 0, 14)", shown);
+            Assert.Contains("Current Enemy: not viable! (between 0, 14)", play.Do("type EnemyInput x", "screen"));
+        }
+    }
+}
