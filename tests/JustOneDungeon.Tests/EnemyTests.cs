@@ -63,6 +63,24 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J31_FourthFistHitStunsTheEnemyForItsTime()
+        {
+            using var play = Facing(0, 0, 20, paused: true);
+            play.Do("wait 1", "hold W", "wait 0.4", "release W", "wait 1");
+            var punches = "";
+            for (int i = 0; i < 7 && !punches.Contains("Stunned"); i++)
+                punches += play.Do("mouse -30 0", "hold LeftControl", "wait 0.05", "release LeftControl", "wait 1.5", "hold W", "wait 0.2", "release W", "screen");
+            Assert.Contains("Stacks: text \"3\"", punches);
+            Assert.Contains("text \"Stunned\"", punches);
+            var skeleton = SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)").transform;
+            var held = skeleton.position;
+            play.Do("press F2", "click ContinueEnemies", "press F2", "wait 0.5");
+            Assert.Equal(held, skeleton.position);
+            play.Do("wait 3");
+            Assert.NotEqual(held, skeleton.position);
+        }
+
+        [Fact]
         public void J11_ProjectilesStunAndSummonsHit()
         {
             using var necromancer = Facing(3, 9, 0);
