@@ -100,6 +100,7 @@ namespace Host
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
             Enemies(player, canvas.transform, scripts);
+            Enchants(scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
