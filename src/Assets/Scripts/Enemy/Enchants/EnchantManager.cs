@@ -9,6 +9,10 @@ public class EnchantManager : MonoBehaviour
     {
         Enemy.enchanted += InitEnchant;
     }
+    private void OnDestroy()
+    {
+        Enemy.enchanted -= InitEnchant;
+    }
 
     private void InitEnchant(Transform enemy, string whichEnchant, Color enchantColor)
     {

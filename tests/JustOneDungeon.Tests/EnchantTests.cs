@@ -1,0 +1,72 @@
+// J12 (enemy enchants from the debug panel's enchant input), and the enchant rules they rest on.
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace JustOneDungeon.Tests
+{
+    public class EnchantTests
+    {
+        /// <summary>
+        /// A class-1 player (damage 2, 10 health) with the bow equipped in the debug room, one step toward the enemies
+        /// spawned from the F2 panel at debug level lvl: each (enchant, enemy) pair in turn, -1 for no enchant; the
+        /// dungeon raised by L first as often as asked.
+        /// </summary>
+        private static Play Enchanted(int lvl, bool paused, int dungeon, params (int enchant, int enemy)[] spawns)
+        {
+            var play = new Play();
+            play.Save("ClassData", "Zoomer23");
+            play.Game();
+            for (int i = 0; i < dungeon; i++) play.Do("press L", "wait 0.2");
+            play.Do("press F2", "click AddWeapon3", "press F2", "press Tab", "wait 0.1",
+                "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab", "press F1", "wait 0.2", "press F2", "type LvLInput " + lvl);
+            foreach (var (enchant, enemy) in spawns)
+                play.Do("type EnchantInput " + enchant, "type EnemyInput " + enemy, "click SpawnEnemy");
+            if (paused) play.Do("click PauseEnemies");
+            play.Do("press F2", "hold W", "wait 0.5", "release W", "mouse -30 0");
+            return play;
+        }
+
+        /// <summary>The player's health on the HUD.</summary>
+        private static int Hud(string screen) => int.Parse(System.Text.RegularExpressions.Regex.Match(screen, "Canvas/Health: text \"(\\d+)/").Groups[1].Value);
+
+        [Fact]
+        public void J12_TheButcherShowsItsLabelAndHooksThePlayer()
+        {
+            using var play = Enchanted(0, false, 0, (8, 0));
+            var shown = play.Do("wait 4", "screen");
+            Assert.Contains("EnchantManager/EnchantUiPf(Clone)/Panel/Text: text \"The Butcher\"", shown);
+            Assert.Contains("Stunned for", shown);
+            Assert.Equal(SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)").transform.position.y, SceneKit.Find("Player").transform.position.y, 1);
+        }
+
+        [Fact]
+        public void J12_AuraBuffsNeighboursAndScalingGrows()
+        {
+            using var aura = Enchanted(11, true, 0, (0, 9), (-1, 0));
+            aura.Do("wait 1");
+            Assert.True(SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)").GetComponent<Enemy>().getDmg() > 16);
+            Assert.Equal(16, SceneKit.Find("DebugClass/NecromancerEnemyPf(Clone)").GetComponent<Enemy>().getDmg());
+
+            using var scaling = Enchanted(0, false, 3, (14, 0));
+            Assert.Contains("Scale Enchanted", scaling.Do("wait 1", "screen"));
+            var skeleton = SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)").GetComponent<Enemy>();
+            Assert.Contains("Scaling Dmg", scaling.Do("wait 6", "screen"));
+            Assert.True(skeleton.getDmg() > 1);
+        }
+
+        [Fact]
+        public void J12_ExplosiveBlowsUpOnDeathAndGreedTakesGold()
+        {
+            using var explosive = Enchanted(0, false, 0, (6, 0));
+            explosive.Do("wait 1", "hold LeftControl", "wait 1", "release LeftControl");
+            Assert.NotNull(SceneKit.Find("DebugClass/ExplosiveArea(Clone)"));
+            int before = Hud(explosive.Do("screen"));
+            Assert.Equal(before - 1, Hud(explosive.Do("wait 1.5", "screen")));
+            Assert.Null(SceneKit.Find("DebugClass/ExplosiveArea(Clone)"));
+
+            using var greed = Enchanted(0, true, 0, (13, 0));
+            Assert.Contains("From you!", greed.Do("wait 8", "screen"));
+        }
+    }
+}
