@@ -20,41 +20,41 @@ namespace Host
         /// </summary>
         private static List<Transform> EnemyPrefabs()
         {
-            var skeleton = Enemy<SkeletonEnemy>("SkeletonEnemyPf");
+            var skeleton = EnemyPf<SkeletonEnemy>("SkeletonEnemyPf");
             Set(skeleton.GetComponent<SkeletonEnemy>(), "skeletonCopyPf", Minion("SkeletonCopyPf", typeof(AudioSource)));
 
-            var fire = Enemy<SpinningFireEnemy>("SpinningFireEnemyPf");
+            var fire = EnemyPf<SpinningFireEnemy>("SpinningFireEnemyPf");
             Set(fire.GetComponent<SpinningFireEnemy>(), "BurningAreaPf", Area("BurningAreaPf", 0.08f).transform);
 
-            var laser = Enemy<LaserEnemy>("LaserEnemyPf", typeof(LineRenderer));
+            var laser = EnemyPf<LaserEnemy>("LaserEnemyPf", typeof(LineRenderer));
 
-            var jumper = Enemy<JumpingEnemy>("JumpingEnemyPf");
+            var jumper = EnemyPf<JumpingEnemy>("JumpingEnemyPf");
             Set(jumper.GetComponent<JumpingEnemy>(), "JumpCirclePf", Area("JumpCirclePf", 0.3f).transform);
             Set(jumper.GetComponent<JumpingEnemy>(), "animTime", 1);
 
-            var eye = Enemy<WallEnemy>("WallEnemyPf", typeof(BoxCollider2D));
+            var eye = EnemyPf<WallEnemy>("WallEnemyPf", typeof(BoxCollider2D));
             Touch(eye, 0.3f);
 
-            var rain = Enemy<VolcanicRainEnemy>("VolcanicRainEnemyPf");
+            var rain = EnemyPf<VolcanicRainEnemy>("VolcanicRainEnemyPf");
             var drop = GameObject.CreatePrefab("SingleRainPf", typeof(SpriteRenderer), typeof(BoxCollider2D));
             drop.GetComponent<BoxCollider2D>().size = new Vector2(0.06f, 0.06f);
             Set(rain.GetComponent<VolcanicRainEnemy>(), "RainPf", drop.transform);
 
-            var spider = Enemy<SpiderEnemy>("SpiderEnemyPf");
+            var spider = EnemyPf<SpiderEnemy>("SpiderEnemyPf");
             var web = GameObject.CreatePrefab("WebPf", typeof(SpriteRenderer), typeof(CircleCollider2D));
             web.GetComponent<CircleCollider2D>().radius = 0.05f;
             Set(spider.GetComponent<SpiderEnemy>(), "webPf", web.transform);
 
-            var doll = Enemy<NoInputEnemy>("NoInputEnemyPf");
+            var doll = EnemyPf<NoInputEnemy>("NoInputEnemyPf");
 
-            var circleMage = Enemy<CircleMageEnemy>("CircleMageEnemyPf");
+            var circleMage = EnemyPf<CircleMageEnemy>("CircleMageEnemyPf");
             Set(circleMage.GetComponent<CircleMageEnemy>(), "FireBallPf", Area("FireBallPf", 0.05f).transform);
             Set(circleMage.GetComponent<CircleMageEnemy>(), "CircleWithoutHole", Area("CircleWithoutHole", 1.2f).transform);
 
-            var necromancer = Enemy<NecromancerEnemy>("NecromancerEnemyPf");
+            var necromancer = EnemyPf<NecromancerEnemy>("NecromancerEnemyPf");
             Set(necromancer.GetComponent<NecromancerEnemy>(), "Skeleton", Minion("NecroSkeletonPf"));
 
-            var druide = Enemy<DruideEnemy>("DruideEnemyPf");
+            var druide = EnemyPf<DruideEnemy>("DruideEnemyPf");
             var blast = GameObject.CreatePrefab("NatureBlastPf", typeof(SpriteRenderer), typeof(CircleCollider2D));
             blast.GetComponent<CircleCollider2D>().radius = 0.05f;
             Set(druide.GetComponent<DruideEnemy>(), "SpawnWolf", Minion("WolfPf"));
@@ -62,19 +62,19 @@ namespace Host
             Set(druide.GetComponent<DruideEnemy>(), "BearSmashPf", Area("BearSmashPf", 0.3f).transform);
             Set(druide.GetComponent<DruideEnemy>(), "NatureBlast", blast.transform);
 
-            var shadow = Enemy<ShadowEnemy>("ShadowEnemyPf", typeof(BoxCollider2D));
+            var shadow = EnemyPf<ShadowEnemy>("ShadowEnemyPf", typeof(BoxCollider2D));
             Touch(shadow, 0.1f).enabled = false;
             var copy = GameObject.CreatePrefab("ShadowCopyPf", typeof(SpriteRenderer), typeof(BoxCollider2D));
             copy.GetComponent<BoxCollider2D>().isTrigger = true;
             copy.GetComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
             Set(shadow.GetComponent<ShadowEnemy>(), "shadowPf", copy.transform);
 
-            var golem = Enemy<LightningGolemEnemy>("LightningGolemEnemyPf");
+            var golem = EnemyPf<LightningGolemEnemy>("LightningGolemEnemyPf");
             Set(golem.GetComponent<LightningGolemEnemy>(), "LightningStonePf", Area("LightningStonePf", 0.08f).transform);
             Set(golem.GetComponent<LightningGolemEnemy>(), "wallOfPf", GameObject.CreatePrefab("WallOfPf", typeof(SpriteRenderer)).transform);
             Set(golem.GetComponent<LightningGolemEnemy>(), "LightningPf", Area("LightningPf", 0.04f).transform);
 
-            var ccMage = Enemy<CCMage>("CCMagePf");
+            var ccMage = EnemyPf<CCMage>("CCMagePf");
             Set(ccMage.GetComponent<CCMage>(), "CCPf", Area("CCPf", 0.05f).transform);
             Set(ccMage.GetComponent<CCMage>(), "DmgPf", Area("CCDmgPf", 0.05f).transform);
 
@@ -119,7 +119,7 @@ namespace Host
         }
 
         /// <summary>An enemy prefab: agent, body, the health bar as child 0 (its hitbox) and the "Sprite" child 1.</summary>
-        private static GameObject Enemy<T>(string name, params Type[] extra) where T : Enemy
+        private static GameObject EnemyPf<T>(string name, params Type[] extra) where T : Enemy
         {
             var pf = GameObject.CreatePrefab(name, new[] { typeof(NavMeshAgent), typeof(Rigidbody2D), typeof(AudioSource), typeof(Animator) }.Concat(extra).ToArray());
             pf.GetComponent<Rigidbody2D>().isKinematic = true;

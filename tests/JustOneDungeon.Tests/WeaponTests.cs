@@ -71,7 +71,7 @@ namespace JustOneDungeon.Tests
         [Fact]
         public void J6_ScytheMarkedKillRaisesACompanionSkeleton()
         {
-            using var play = Armed(8, "press F2", "type EnemyInput 0", "click SpawnEnemy", "press F2", "press F1", "wait 5", "mouse -30 0");
+            using var play = Armed(8, "press F2", "type EnemyInput 0", "click SpawnEnemy", "press F2", "press F1", "wait 5", "hold W", "wait 0.5", "release W", "mouse -30 0");
             play.Do("press Mouse1", "hold LeftControl", "wait 1", "release LeftControl", "wait 0.5");
             Assert.True(SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)").GetComponent<Enemy>().isDead());
             Assert.NotNull(SceneKit.Find("SkeletonSpawner/CompanionSkeleton(Clone)"));
