@@ -96,26 +96,24 @@ namespace Host
             // LaserEnemy's ray looks for the player on layer 7.
             player.layer = 7;
 
-            var debug = (DebugClass)scripts[typeof(DebugClass)];
-            var panel = canvas.Find("DebugUI");
-            var level = Obj("LvLInput", panel, typeof(Image)).AddComponent<TMPro.TMP_InputField>();
-            level.onEndEdit.AddListener(_ => debug.WhichLvL());
-            Set(debug, "textLvL", level);
-            Set(debug, "whichLvLText", Text("WhichLvLText", panel, ""));
-            var enchant = Obj("EnchantInput", panel, typeof(Image)).AddComponent<TMPro.TMP_InputField>();
-            enchant.onEndEdit.AddListener(_ => debug.ChangeEnchant());
-            Set(debug, "textEnchant", enchant);
-            Set(debug, "whichEnchantText", Text("WhichEnchantText", panel, ""));
-            bool boss = false;
-            var toggle = Button("BossToggle", panel, "Boss: off", null);
-            toggle.onClick.AddListener(() =>
+            EnemyPanel((DebugClass)scripts[typeof(DebugClass)], canvas.Find("DebugUI"));
+        }
+
+        /// <summary>The debug panel's enchant and level inputs, boss switch and enemy pause, which its enemy spawn reads.</summary>
+        private static void EnemyPanel(DebugClass debug, Transform panel)
+        {
+            foreach (var (input, text, changed) in new (string, string, Action)[] { ("textEnchant", "whichEnchantText", debug.ChangeEnchant), ("textLvL", "whichLvLText", debug.WhichLvL) })
             {
-                debug.ChangeBoss(boss = !boss);
-                toggle.transform.Find("Text").GetComponent<TMPro.TextMeshProUGUI>().text = boss ? "Boss: on" : "Boss: off";
-            });
+                var field = Obj(input, panel, typeof(Image)).AddComponent<TMPro.TMP_InputField>();
+                field.onEndEdit.AddListener(_ => changed());
+                Set(debug, input, field);
+                Set(debug, text, Text(text, panel, ""));
+            }
+            Button("BossOn", panel, "Boss on", () => debug.ChangeBoss(true));
+            Button("BossOff", panel, "Boss off", () => debug.ChangeBoss(false));
             Button("PauseEnemies", panel, "Pause enemies", debug.PauseEnemies);
             Button("ContinueEnemies", panel, "Continue enemies", debug.ContinueEnemies);
-            Button("ExitDebugMode", panel, "Exit debug room", debug.ExitDebugMode);
+            Button("ExitDebugMode", panel, "Exit debug mode", debug.ExitDebugMode);
         }
 
         /// <summary>An enemy prefab: agent, body, the health bar as child 0 (its hitbox) and the "Sprite" child 1.</summary>

@@ -19,9 +19,9 @@ namespace JustOneDungeon.Tests
             play.Game();
             for (int i = 0; i < dungeon; i++) play.Do("press L", "wait 0.2");
             play.Do("press F2", "click AddWeapon3", "press F2", "press Tab", "wait 0.1",
-                "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab", "press F1", "wait 0.2", "press F2", "type LvLInput " + lvl);
+                "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab", "press F1", "wait 0.2", "press F2", "type textLvL " + lvl);
             foreach (var (enchant, enemy) in spawns)
-                play.Do("type EnchantInput " + enchant, "type EnemyInput " + enemy, "click SpawnEnemy");
+                play.Do("type textEnchant " + enchant, "type EnemyInput " + enemy, "click SpawnEnemy");
             if (paused) play.Do("click PauseEnemies");
             play.Do("press F2", "hold W", "wait 0.5", "release W", "mouse -30 0");
             return play;

@@ -17,7 +17,7 @@ namespace JustOneDungeon.Tests
             play.Save("ClassData", "Zoomer23");
             play.Game("press F2", "click AddWeapon" + weapon, "press F2", "press Tab", "wait 0.1",
                 "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab", "press F1", "wait 0.2",
-                "press F2", "type LvLInput " + lvl, "type EnemyInput " + enemy, "click SpawnEnemy");
+                "press F2", "type textLvL " + lvl, "type EnemyInput " + enemy, "click SpawnEnemy");
             if (paused) play.Do("click PauseEnemies");
             play.Do("press F2", "hold W", "wait 0.5", "release W", "mouse -30 0");
             return play;
@@ -107,7 +107,7 @@ namespace JustOneDungeon.Tests
 
             using var debug = new Play();
             debug.Save("ClassData", "Zoomer23");
-            debug.Game("press F2", "click AddWeapon3", "click BossToggle", "type EnemyInput 0", "click SpawnEnemy", "press F2",
+            debug.Game("press F2", "click AddWeapon3", "click BossOn", "type EnemyInput 0", "click SpawnEnemy", "press F2",
                 "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab", "press F1", "wait 0.2",
                 "hold W", "wait 0.5", "release W", "mouse -30 0", "wait 1");
             Assert.True(SceneKit.Find("BossSlider").activeSelf);
