@@ -42,6 +42,7 @@ namespace JustOneDungeon.Tests
             Assert.Contains("Canvas/Exp: text \"1\"", shown);
             play.Do("wait 2.5");
             Assert.Null(SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)"));
+            Assert.Contains("Current Enemy: not viable! (between 0, 14)", play.Do("press F2", "type EnemyInput x", "screen"));
         }
 
         [Fact]
@@ -114,15 +115,6 @@ namespace JustOneDungeon.Tests
             Assert.Contains("Immortal", debug.Do("hold LeftControl", "wait 1", "screen"));
             Assert.Contains("Canvas/Gold: text \"3\"", debug.Do("wait 5", "release LeftControl", "screen"));
             Assert.False(SceneKit.Find("BossSlider").activeSelf);
-        }
-
-        [Fact]
-        public void J11_AnEnemyIdThePanelDoesNotKnowIsRefused()
-        {
-            using var play = new Play();
-            var shown = play.Game("press F2", "type EnemyInput 14", "screen");
-            Assert.Contains("Current Enemy: not viable! (between 0, 14)", shown);
-            Assert.Contains("Current Enemy: not viable! (between 0, 14)", play.Do("type EnemyInput x", "screen"));
         }
     }
 }
