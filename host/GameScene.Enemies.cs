@@ -83,8 +83,8 @@ namespace Host
             return all.Select(pf => pf.transform).ToList();
         }
 
-        /// <summary>What the enemies share outside their prefabs: dead sprites, the stomp and wall projectile, the player's ray layer and the debug panel's enemy inputs.</summary>
-        private static void Enemies(GameObject player, Transform canvas, Dictionary<Type, Component> scripts)
+        /// <summary>What the enemies share outside their prefabs: dead sprites, the stomp and wall projectile and the player's ray layer.</summary>
+        private static void Enemies(GameObject player, Dictionary<Type, Component> scripts)
         {
             var entities = (EntitiesAssets)scripts[typeof(EntitiesAssets)];
             entities.deadEnemies = Enumerable.Range(0, 14).Select(i => Blank<Sprite>("deadEnemies" + i)).ToList();
@@ -95,25 +95,6 @@ namespace Host
             Set(scripts[typeof(EnemyManager)], "BossProjectilePf", wallShot.transform);
             // LaserEnemy's ray looks for the player on layer 7.
             player.layer = 7;
-
-            EnemyPanel((DebugClass)scripts[typeof(DebugClass)], canvas.Find("DebugUI"));
-        }
-
-        /// <summary>The debug panel's enchant and level inputs, boss switch and enemy pause, which its enemy spawn reads.</summary>
-        private static void EnemyPanel(DebugClass debug, Transform panel)
-        {
-            foreach (var (input, text, changed) in new (string, string, Action)[] { ("textEnchant", "whichEnchantText", debug.ChangeEnchant), ("textLvL", "whichLvLText", debug.WhichLvL) })
-            {
-                var field = Obj(input, panel, typeof(Image)).AddComponent<TMPro.TMP_InputField>();
-                field.onEndEdit.AddListener(_ => changed());
-                Set(debug, input, field);
-                Set(debug, text, Text(text, panel, ""));
-            }
-            Button("BossOn", panel, "Boss on", () => debug.ChangeBoss(true));
-            Button("BossOff", panel, "Boss off", () => debug.ChangeBoss(false));
-            Button("PauseEnemies", panel, "Pause enemies", debug.PauseEnemies);
-            Button("ContinueEnemies", panel, "Continue enemies", debug.ContinueEnemies);
-            Button("ExitDebugMode", panel, "Exit debug mode", debug.ExitDebugMode);
         }
 
         /// <summary>An enemy prefab: agent, body, the health bar as child 0 (its hitbox) and the "Sprite" child 1.</summary>

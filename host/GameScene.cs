@@ -102,7 +102,7 @@ namespace Host
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
-            Enemies(player, canvas.transform, scripts);
+            Enemies(player, scripts);
             Enchants(scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             Talk(player, canvas.transform, scripts);
