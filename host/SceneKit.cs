@@ -106,9 +106,12 @@ namespace Host
             return Engine.Roots.SelectMany(r => r.transform.GetComponentsInChildren<Component>()).FirstOrDefault(type.IsInstanceOfType);
         }
 
-        /// <summary>The object at PATH: names joined by '/', the first found anywhere in the scene.</summary>
+        /// <summary>The object at PATH: names joined by '/', the first found anywhere in the scene; a last name NAME#N picks the Nth child of that name.</summary>
         public static GameObject Find(string path)
         {
+            int hash = path.LastIndexOf('#'), cut = path.LastIndexOf('/');
+            if (hash > cut && int.TryParse(path.Substring(hash + 1), out var nth) && cut > 0)
+                return Find(path.Substring(0, cut))?.transform.Cast<Transform>().Where(t => t.name == path.Substring(cut + 1, hash - cut - 1)).ElementAtOrDefault(nth - 1)?.gameObject;
             var parts = path.Split('/', 2);
             foreach (var root in Engine.Roots)
             {
