@@ -80,7 +80,7 @@ namespace Host
         {
             var statues = new[] { typeof(EnemiesKilledAchievement), typeof(DungeonLvLAchievement), typeof(AnimaReachedAchievement),
                 typeof(QuestsCompletedAchievement), typeof(TalkToEveryNpcAchievement) };
-            var soll = new[] { 3, 3, 100, 1, 2 };
+            var soll = new[] { 10, 10, 100, 1, 2 };
             for (int i = 0; i < statues.Length; i++)
             {
                 var statue = Trigger(statues[i].Name, manager, -5 + i, -5.1f);

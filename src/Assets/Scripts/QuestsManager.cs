@@ -206,6 +206,11 @@ public class QuestsManager : MonoBehaviour, ILoadSave
         _inventory = GameManager.instance.Player.GetComponent<PlayerInventory>();
     }
 
+    private void OnDestroy()
+    {
+        UiTableQuest.OnQuestClicked -= addQuestToPlayer;
+    }
+
     public void addQuest(Quest quest)
     {
         questTable.AddQuestToTable(quest);

@@ -17,12 +17,11 @@ public class QuestsTable : MonoBehaviour
    
     public void AddQuestToTable(Quest quest)
     {
-        UiTableQuest tableQuest = Instantiate(QuestTableUiPf, QuestContainer).GetComponent<UiTableQuest>();
-        
         for (int i = 0; i < 4; i++)
         {
             if (Quest[i] == null)
             {
+                UiTableQuest tableQuest = Instantiate(QuestTableUiPf, QuestContainer).GetComponent<UiTableQuest>();
                 Quest[i] = tableQuest;
                 quest.Id = i;
                 tableQuest.SetQuest(quest);
