@@ -1,6 +1,6 @@
 // The Game scene's quests, achievements and gates: the quest table's window and its quest prefab, the player's quest
 // on the HUD, Iwan and Gorgon whom quests send the player to, the achievement statues under AchievementManager with
-// their gate, and the gates that keys and the hammer open under BlockingObjectManager (jobs J25 and J26).
+// their gate, and the gates that keys, the hammer and the start chest open under BlockingObjectManager (jobs J25 and J26).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -94,7 +94,7 @@ namespace Host
         {
             var manager = Obj("BlockingObjectManager");
             var gates = new[] { ("BlueGate", 1, 1, "Needs a blue key"), ("GreenGate", 2, 2, "Needs a green key"), ("RedGate", 3, 3, "Needs a red key"),
-                ("HammerGate", 4, 4, "Needs a hammer"), ("AchievementGate", -3, 4, "Unlock every achievement") };
+                ("HammerGate", 4, 4, "Needs a hammer"), ("AchievementGate", -3, 4, "Unlock every achievement"), ("StartChestGate", -2, 4, "Open the start chest first") };
             for (int i = 0; i < gates.Length; i++)
             {
                 var (name, action, color, text) = gates[i];

@@ -60,23 +60,23 @@ namespace JustOneDungeon.Tests
         public void J28_OptionsRoomVolumeAndScreenMode()
         {
             using var play = new Play();
-            Assert.Contains("Player: active at (0, 50)", play.Game("wait 1", "press Escape", "show Player"));
+            Assert.Contains("Player: active at (0, 50)", play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "press Escape", "show Player"));
             var shown = play.Do("hold A", "wait 4.3", "release A", "hold W", "wait 1.5", "release W", "hold E", "wait 1.2", "release E", "show AudioManager", "screen");
             Assert.Contains("MasterVolume: -40", shown);
             Assert.Contains("MasterVolumeUi/Slot5/Filled", shown);
             Assert.True(Screen.fullScreen);
             play.Do("hold D", "wait 6.5", "release D", "hold E", "wait 1.2", "release E");
             Assert.False(Screen.fullScreen);
-            Assert.Contains("Player: active at (0, 0)", play.Do("press Escape", "show Player"));
+            Assert.Contains("Player: active at (-2.4, -1.54)", play.Do("press Escape", "show Player"));
         }
 
         [Fact]
         public void J29_SaveNpcKeepsGoldAndDeleteNpcRemovesSave()
         {
             using var play = new Play();
-            play.Game("wait 1", "press KeypadMultiply", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
+            play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "press KeypadMultiply", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
             Assert.NotNull(play.Saved("DataToSave"));
-            Assert.Contains("Canvas/Gold: text \"5000\"", play.Game("wait 1", "screen"));
+            Assert.Contains("Canvas/Gold: text \"5001\"", play.Game("wait 1", "screen"));
             play.Do("press Escape", "hold D", "wait 4.3", "release D", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
             Assert.Null(play.Saved("DataToSave"));
             Assert.Null(play.Saved("NameData"));

@@ -84,7 +84,7 @@ namespace JustOneDungeon.Tests
             play.Do("press Tab", "press Tab", "wait 0.1", "drag " + Icon("Slots/Slot4") + " ChestModSlot1", "wait 0.1", "click TabFront1", "wait 0.1",
                 "drag " + Icon("Slots/Slot7") + " Tab1/ChestSlot0", "wait 0.1");
             Assert.Equal(Item.Itemtype.Healthpot, chest.ItemsInChest[16].itemType);
-            play.Do("press Escape", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
+            play.Do("press Escape", "hold S", "wait 7.9", "release S", "hold D", "wait 3.5", "release D", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
             Assert.NotNull(play.Saved("DataToSave"));
             play.Game("wait 1");
             Assert.Equal(Item.Itemtype.Healthpot, GameManager.instance.personalPlayerChest.ItemsInChest[16].itemType);

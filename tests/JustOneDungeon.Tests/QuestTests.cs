@@ -112,19 +112,23 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J26_GateStaysShutWithoutItsKey_OpensWithIt_StaysOpenAfterSaveAndLoad()
+        public void J26_GatesStayShutWithoutTheirKeyOrChest_OpenWithIt_StayOpenAfterSaveAndLoad()
         {
             using var play = new Play();
-            var shown = play.Game("wait 1", "hold D", "wait 1.43", "release D", "hold S", "wait 7", "release S", "screen");
+            Assert.Contains("Player: active at (0, 0)", play.Game("wait 1", "press Escape", "wait 0.1", "show Player"));
+            play.Do("hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "wait 0.1");
+            Assert.Null(SceneKit.Find("StartChestGate"));
+            var shown = play.Do("hold D", "wait 4.86", "release D", "hold S", "wait 5", "release S", "screen");
             Assert.Contains("text \"Needs a blue key\"", shown);
             Assert.NotNull(SceneKit.Find("BlueGate"));
             Bag.AddItem(new Item { itemType = Item.Itemtype.BlueKey });
             play.Do("hold W", "wait 0.3", "release W", "hold S", "wait 0.5", "release S", "wait 0.1");
             Assert.Null(SceneKit.Find("BlueGate"));
-            Assert.DoesNotContain(Bag.ListOfItems, i => i != null && i.itemType == Item.Itemtype.BlueKey);
+            Assert.DoesNotContain(Bag.ListOfItems, i => i?.itemType == Item.Itemtype.BlueKey);
             play.Do("press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
             play.Game("wait 1");
             Assert.Null(SceneKit.Find("BlueGate"));
+            Assert.Null(SceneKit.Find("StartChestGate"));
             Assert.NotNull(SceneKit.Find("GreenGate"));
         }
     }
