@@ -258,14 +258,15 @@ namespace Host
 
             var prompt = Obj("InteractPrompt", canvas);
             var holdKey = Obj("HoldKeyUI", prompt.transform);
+            var interactableText = Text("InteractableText", holdKey.transform, "");
             var slider = Obj("InteractESlider", holdKey.transform).AddComponent<Image>();
             slider.fillAmount = 0;
-            Obj("KeyE", holdKey.transform, typeof(Image));
             var shift = Obj("ShiftPanel", holdKey.transform);
+            Obj("KeyE", holdKey.transform, typeof(Image));
             parts.red = Obj("RedBackGround", holdKey.transform).AddComponent<Image>();
             parts.interact = prompt.AddComponent<InteractableUi>();
             Set(parts.interact, "HoldKeyUI", holdKey.transform);
-            Set(parts.interact, "InteractableText", Text("InteractableText", holdKey.transform, ""));
+            Set(parts.interact, "InteractableText", interactableText);
             Set(gameManager, "InteractESlider", slider);
             Set(gameManager, "shiftModifiableText", Text("ShiftText", shift.transform, ""));
             Set(gameManager, "DragDropContainer", Obj("DragDropContainer", canvas).transform);

@@ -23,7 +23,7 @@ namespace JustOneDungeon.Tests
         public void J25_TutorialQuestsAtTheTable_TalkCountsAndPaysTheBounty()
         {
             using var play = new Play();
-            play.Game("wait 1", "hold S", "wait 1", "release S", "hold D", "wait 9.3", "release D", "hold S", "wait 5.6", "release S", "wait 20");
+            play.Game("wait 1", "hold S", "wait 1", "release S", "hold D", "wait 9.3", "release D", "hold S", "wait 5.6", "release S", "wait 17");
             Assert.Contains("QuestsHolder/PlayerUiQuestPf(Clone)/Panel/QuestName: text \"Talk to Iwan\"", play.Do("screen"));
             Dismiss(play);
             var shown = play.Do("hold W", "wait 9.9", "release W", "hold A", "wait 13.6", "release A", "hold W", "wait 3", "release W",
