@@ -1,4 +1,4 @@
-// The Game scene's talk and hints: the tutorial's steps and their NPCs, speech bubbles and villagers, the sign, the
+// The Game scene's talk and hints: the tutorial's steps and their NPCs, speech bubbles, the sign, the
 // popup and hint triggers and the water in the house (J27); the item collection and the enemy codex in the inventory
 // (J30); the debug panel's other inputs and buttons and the tile click log (J32).
 using System;
@@ -24,8 +24,6 @@ namespace Host
             var speech = scripts[typeof(SpeechBubbleManager)];
             Set(speech, "speechBubblePf", bubble.transform);
             Set(speech, "speechBubbleContainer", Obj("SpeechBubbleContainer", null, typeof(Canvas)).transform);
-            Villager(Obj("Iwan"), 33, "Iwan", "the quest giver", "Hello *name*! The quest table shows you quests, pick one and its bounty is yours once it is done.").transform.position = new Vector3(30.5f, 3);
-            Villager(Obj("Gorgon"), 35, "Gorgon", "the miner", "*name*, you found me! Take a pickaxe to the rocks and bring me stone.").transform.position = new Vector3(32.5f, 3);
 
             var tutorial = scripts[typeof(TutorialManager)];
             Set(tutorial, "tutorialNpcsPf", Enumerable.Range(0, 4).Select(i => Villager(GameObject.CreatePrefab("TutorialNpcPf" + i), -1, "Noah", "the guide", "").transform).ToList());

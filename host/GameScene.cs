@@ -57,7 +57,9 @@ namespace Host
             var hud = Hud(canvas.transform, gameManager);
             scripts[typeof(AnimationUi)] = Popups(canvas.transform, hud.health);
 
-            // The save loads before the player's Start closes the inventory, so that the collections in its tabs are found.
+            // Start order: the gates lock the options room, then the save loads (and may open them), before the player's
+            // Start closes the inventory, so that the collections in its tabs are found.
+            Gates();
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             var player = Obj("Player", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource));
             player.tag = "Player";
@@ -106,6 +108,7 @@ namespace Host
             Enchants(scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             Talk(player, canvas.transform, scripts);
+            Quests(canvas.transform, shops.OfType<QuestsTable>().First(), scripts);
             Skills(canvas.transform, scripts);
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);

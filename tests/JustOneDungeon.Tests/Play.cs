@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading.Tasks;
 using Host;
 using UnityEngine;
@@ -33,6 +34,10 @@ namespace JustOneDungeon.Tests
             Task.Run(Answer);
             MenuScenes.UpdateServer = $"http://127.0.0.1:{port}/";
             Engine.QuitRequested = false;
+            // Each test is a play session of its own, as a new start of the Unity player: the scripts' static events start empty.
+            foreach (var type in typeof(GameManager).Assembly.GetTypes())
+                foreach (var e in type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    type.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             UnityEngine.Random.InitState(7);
         }
 

@@ -101,6 +101,7 @@ namespace JustOneDungeon.Tests
             SceneKit.Find("Player").GetComponent<PlayerInventory>().AddItem(new Item { itemType = Item.Itemtype.AnimaPile });
             play.Do("press Tab", "wait 0.1", "hover Slots/Slot0/ItemUiPf(Clone)", "press Mouse1", "wait 0.1", "press Tab");
             Assert.Equal(100, Stats.getAnima());
+            play.Do("wait 2.6", "press Space"); // the anima statue's card
             Walk(play, -2.25f, 2.2f);
             play.Do(Interact());
             Walk(play, -0.75f, 2.2f);

@@ -1,4 +1,5 @@
 // J24 (the skill tree and the active skills) and the tree's rules.
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -66,7 +67,8 @@ namespace JustOneDungeon.Tests
         {
             using var play = new Play();
             play.Save("ClassData", "BabyBoomer45");
-            play.Game(WithPoints);
+            // The start chest first, which unlocks the options room where the save NPC stands.
+            play.Game(new[] { "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "hold D", "wait 3.43", "release D", "hold W", "wait 2.2", "release W" }.Concat(WithPoints).ToArray());
             var tree = play.Do("press E", "wait 3", "press Return", "screen");
             Assert.Contains("Skill0/Text: text \"0/4\"", tree);
             Assert.Contains("Skill1/Text: text \"\"", tree);

@@ -18,10 +18,10 @@ namespace JustOneDungeon.Tests
             Assert.Contains("PopUpUiPf(Clone)/Body: text \"Esc takes you to the options room.\"", shown);
             shown = play.Do("hold A", "wait 4.5", "release A", "screen", "hold D", "wait 3", "release D", "hold W", "wait 1.5", "release W", "screen");
             Assert.Contains("Canvas/SignUi/Header: text \"Town\"", shown);
-            Assert.Contains("Bubble/Text: text \"Hello Hero! The quest table", shown);
-            Assert.Contains("Names/Name: text \"Iwan\"", shown);
             Assert.DoesNotContain("SignUi", play.Do("screen"));
-            Assert.Contains("Bubble/Text: text \"This is your experience, Hero.\"", play.Do("hold W", "wait 3", "release W", "wait 3.5", "screen"));
+            shown = play.Do("hold W", "wait 3", "release W", "wait 3.5", "screen");
+            Assert.Contains("Bubble/Text: text \"This is your experience, Hero.\"", shown);
+            Assert.Contains("Names/Name: text \"Noah\"", shown);
             Assert.Contains("UnlockCard/Title: text \"Experience\"", play.Do("wait 2.5", "screen"));
         }
 
@@ -35,7 +35,7 @@ namespace JustOneDungeon.Tests
             Assert.Contains("ItemsTab/ItemCollections/ItemHolderPf(Clone): image RedPotion", shown);
             Assert.Contains("ItemsTab/ItemCollections/ItemHolderPf(Clone): image SkullKey", shown);
             Assert.Equal(31, shown.Split('\n').Count(l => l.Contains("ItemHolderPf(Clone): image QuestionMark")));
-            play.Do("press Tab", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
+            play.Do("press Tab", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
             shown = play.Game("wait 1", "press Tab", "click ItemsTabFront", "wait 0.1", "screen");
             Assert.Contains("ItemHolderPf(Clone): image RedPotion", shown);
         }
