@@ -100,6 +100,7 @@ namespace Host
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
+            Market(canvas.transform, inventory, shops, scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);
@@ -223,8 +224,6 @@ namespace Host
             Set(exchange, "NoWeaponInInventoryText", noWeapon);
             foreach (var hidden in new[] { window, noWeapon.gameObject, window.transform.Find("ChangedWeaponText").gameObject, window.transform.Find("NotEnoughFragmentsText").gameObject, window.transform.Find("WeaponNotUnlockedText").gameObject })
                 hidden.SetActive(false);
-            var main = Add<MainShop>(Trigger("MainShop", null, 0, 4));
-            Set(main, "AllTabs", Enumerable.Range(0, 3).Select(i => Obj("Tab" + i, main.transform).transform).ToList());
             var skills = Add<SkillsManager>(Trigger("SkillStation", null, 4, 4));
             var tree = Obj("SkillTreeUi", canvas);
             Text("Title", tree.transform, "Skills");
@@ -305,6 +304,7 @@ namespace Host
         {
             var ui = Obj("AnimationUi", canvas);
             var card = Obj("UnlockCard", ui.transform, typeof(Image));
+            Obj("Frame", card.transform, typeof(Image));
             Text("Body", card.transform, "");
             Obj("Icon", card.transform, typeof(Image));
             Text("Title", card.transform, "");

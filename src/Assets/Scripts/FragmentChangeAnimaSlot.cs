@@ -12,7 +12,6 @@ public class FragmentChangeAnimaSlot : Interactable
     {
         if (PlayerStats.TryBuyFragments(100))
         {
-            PlayerStats.ChangeFragments(-100);
             PlayerStats.ChangeAnima(howMuch, true);
             TextFeedback.Instance.InitFeedback(howMuch," Anima",PlayerStats.gameObject, true, false, ColorAssets.Instance.GetGoldColor);
         }

@@ -12,7 +12,6 @@ public class FragmentChangeExpSlot : Interactable
     {
         if (PlayerStats.TryBuyFragments(100))
         {
-            PlayerStats.ChangeFragments(-100);
             PlayerStats.ChangeExp(howMuch);
             TextFeedback.Instance.InitFeedback(howMuch," Exp",PlayerStats.gameObject, true, false, ColorAssets.Instance.GetGoldColor);
         }

@@ -12,7 +12,6 @@ public class FragmentChangeGoldSlot : Interactable
     {
         if (PlayerStats.TryBuyFragments(100))
         {
-            PlayerStats.ChangeFragments(-100);
             PlayerStats.ChangeGold(howMuch);
             TextFeedback.Instance.InitFeedback(howMuch," Gold",PlayerStats.gameObject, true, false, ColorAssets.Instance.GetGoldColor);
         }

@@ -172,7 +172,7 @@ public class MainShopSlot : MonoBehaviour
             return;
         }
 
-        _playerStats.TryBuy(price);
+        if (!_playerStats.TryBuy(price)) return;
         GameManager.instance.Player.GetComponent<PlayerInventory>().AddItem(itemInThisSlot);
         RemoveItem();
     }
