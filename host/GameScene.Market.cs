@@ -70,7 +70,7 @@ namespace Host
             window.Find("chooseAWeaponText").gameObject.SetActive(false);
             exchange.transform.Find("NoWeaponInInventoryText").GetComponent<TextMeshProUGUI>().text = "Equip a weapon first!";
             Set(exchange, "unlockShop", shops.OfType<Shop>().First());
-            shops.Add(Stand("ClearInventoryNpc", null, -3, 1.5f, typeof(AudioSource)).AddComponent<ClearInventoryNpc>());
+            shops.Add(Stand("ClearInventoryNpc", null, 2.25f, -1, typeof(AudioSource)).AddComponent<ClearInventoryNpc>());
 
             MainShop(canvas, shops);
         }

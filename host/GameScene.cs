@@ -100,8 +100,8 @@ namespace Host
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
-            Market(canvas.transform, inventory, shops, scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
+            Market(canvas.transform, inventory, shops, scripts); // after SaveLoadManager: the market's Start reads what it loads
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);
         }

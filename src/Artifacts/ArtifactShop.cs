@@ -28,6 +28,11 @@ public class ArtifactShop : MonoBehaviour, IResetable, ILoadSave
         RefreshArtifacts();
     }
 
+    private void OnDestroy()
+    {
+        ArtifactSlot.activate -= activateArtifact;
+    }
+
     public void RefreshUiText()
     {
         for(int i = 0; i < 3; i++)

@@ -1,0 +1,110 @@
+// J18 (weapon unlocks and artifacts), J19 (fragments, exchange window, clear-inventory NPC) and J20 (main shop).
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace JustOneDungeon.Tests
+{
+    public class MarketTests
+    {
+        private static PlayerInventory Bag => SceneKit.Find("Player").GetComponent<PlayerInventory>();
+        private static PlayerStats Stats => SceneKit.Find("Player").GetComponent<PlayerStats>();
+        private static Shop Shop => Object.FindObjectsOfType<Shop>().Single();
+        private static List<int> Owned => Bag.artifactsInventory.Select(a => a.whichArtifact).ToList();
+        private static string Icon(string slot) => slot + "/ItemUiPf(Clone)";
+        private static readonly string[] HoldE = { "hold E", "wait 1.2", "release E", "wait 0.1" };
+
+        /// <summary>Walks across, then up or down, to (x, y) at the player's speed of 0.7 a second.</summary>
+        private static string[] Walk(float x, float y)
+        {
+            var at = SceneKit.Find("Player").transform.position;
+            var steps = new List<string>();
+            void Go(float by, string plus, string minus)
+            {
+                if (Mathf.Abs(by) < 0.01f) return;
+                var key = by > 0 ? plus : minus;
+                steps.AddRange(new[] { "hold " + key, "wait " + (Mathf.Abs(by) / 0.7f).ToString("0.###", CultureInfo.InvariantCulture), "release " + key });
+            }
+            Go(x - at.x, "D", "A");
+            Go(y - at.y, "W", "S");
+            return steps.ToArray();
+        }
+
+        private static string[] AtArtifact(int which) => Walk(-2.25f + 0.5f * which, 1.5f).Concat(HoldE).ToArray();
+
+        /// <summary>Presses the debug key C until the bag holds the wanted artifacts, closing each unlock card.</summary>
+        private static void CollectArtifacts(Play play, System.Func<List<int>, bool> enough)
+        {
+            while (!enough(Owned)) play.Do("press C", "wait 2.6", "press Space", "wait 0.1");
+        }
+
+        [Fact]
+        public void J18_WeaponUnlockAndThreeArtifactsOnTheHud()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press KeypadMultiply");
+            Stats.LvLUp();
+            Stats.LvLUp(); // the level-up NPC's work (J14): the Fists need LvL 2
+            var shown = play.Do(Walk(-1.75f, -1).Concat(HoldE).Append("screen").ToArray());
+            Assert.Contains("UnlockCard/Title: text \"Fists can be dropped now!\"", shown);
+            Assert.Contains("Canvas/Gold: text \"4950\"", shown);
+            Assert.Equal(new[] { 1, 0 }, Shop.weaponUnlocked);
+            play.Do("wait 2.6", "press Space");
+
+            CollectArtifacts(play, owned => owned.Contains(0) && owned.Count >= 3);
+            int damage = Stats.getDmg();
+            var chosen = new[] { 0 }.Concat(Owned.Where(a => a != 0).Take(2)).ToList();
+            foreach (var which in chosen) play.Do(AtArtifact(which));
+            shown = play.Do("press Tab", "click StatsTabFront", "hover ArtifactUiSlot0", "screen");
+            for (int i = 0; i < 3; i++) Assert.Contains($"UiArtifacts/ArtifactUiSlot{i}/Icon: image ArtifactSprites{chosen[i]}", shown);
+            Assert.Contains("Content/Body: text \"Effect: + 1000 Damage\"", shown);
+            Assert.Contains($"StatsTab/Damage: text \"Damage:\\n{damage + 1000}\"", shown);
+        }
+
+        [Fact]
+        public void J18_UnlockNeedsLevelAndGold_KeptInSave()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            var shown = play.Do(Walk(-1.75f, -1).Concat(HoldE).Append("show InteractableText").ToArray());
+            Assert.Contains("text= You need to reach LvL 2", shown);
+            Stats.LvLUp();
+            Stats.LvLUp();
+            play.Do("hold D", "wait 0.5", "release D");
+            play.Do(Walk(-1.75f, -1).Concat(HoldE).ToArray());
+            Assert.Equal(new[] { 1 }, Shop.weaponUnlocked);
+            play.Do(new[] { "press KeypadMultiply" }.Concat(HoldE).Concat(new[] { "wait 2.6", "press Space", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S" }).Concat(HoldE).ToArray());
+            Assert.NotNull(play.Saved("DataToSave"));
+            play.Game("wait 1");
+            Assert.Equal(new[] { 1, 0 }, Shop.weaponUnlocked);
+            Assert.Contains("text= Already Unlocked!", play.Do(Walk(-1.75f, -1).Append("show InteractableText").ToArray()));
+        }
+
+        [Fact]
+        public void J18_FourthArtifactRefused_UpgradeTakesThreeArtifacts()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            CollectArtifacts(play, owned => owned.Count >= 4);
+            var active = Owned.Take(3).ToList();
+            foreach (var which in active) play.Do(AtArtifact(which));
+            var shown = play.Do(AtArtifact(Owned[3]).Append("show InteractableText").ToArray());
+            Assert.Contains("text= The Power of change fates, what to do...", shown);
+            Assert.Contains($"UiArtifacts/ArtifactUiSlot0/Icon: image ArtifactSprites{active[0]}", play.Do("screen"));
+
+            Artifact Kept(int which) => Bag.artifactsInventory.Single(a => a.whichArtifact == which);
+            Artifact InShop(int which) => SceneKit.Find($"ArtifactSlot{which}/ArtifactPf(Clone)").GetComponent<Artifact>();
+            Assert.Contains("Not Enough Artifacts", play.Do(AtArtifact(active[0])));
+            Assert.Equal(1, InShop(active[0]).LvL);
+            CollectArtifacts(play, _ => active.Any(a => Kept(a).count >= 3));
+            var upgraded = active.First(a => Kept(a).count >= 3);
+            int count = Kept(upgraded).count;
+            play.Do(AtArtifact(upgraded));
+            Assert.Equal(2, InShop(upgraded).LvL);
+            Assert.Equal(count - 3, Kept(upgraded).count);
+        }
+    }
+}
