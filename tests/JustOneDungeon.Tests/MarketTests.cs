@@ -17,7 +17,7 @@ namespace JustOneDungeon.Tests
         private static string Icon(string slot) => slot + "/ItemUiPf(Clone)";
         private static readonly string[] HoldE = { "hold E", "wait 1.2", "release E", "wait 0.1" };
 
-        /// <summary>Walks across, then up or down, to (x, y) at the player's speed of 0.7 a second.</summary>
+        /// <summary>Walks up or down, then across, to (x, y) at the player's speed of 0.7 a second.</summary>
         private static string[] Walk(float x, float y)
         {
             var at = SceneKit.Find("Player").transform.position;
@@ -28,8 +28,8 @@ namespace JustOneDungeon.Tests
                 var key = by > 0 ? plus : minus;
                 steps.AddRange(new[] { "hold " + key, "wait " + (Mathf.Abs(by) / 0.7f).ToString("0.###", CultureInfo.InvariantCulture), "release " + key });
             }
-            Go(x - at.x, "D", "A");
             Go(y - at.y, "W", "S");
+            Go(x - at.x, "D", "A");
             return steps.ToArray();
         }
 
@@ -105,6 +105,58 @@ namespace JustOneDungeon.Tests
             play.Do(AtArtifact(upgraded));
             Assert.Equal(2, InShop(upgraded).LvL);
             Assert.Equal(count - 3, Kept(upgraded).count);
+        }
+
+        /// <summary>Fills the bag with level-5 helmets, as the dungeon drops them, and hands them to the clear-inventory NPC, times over.</summary>
+        private static void ClearForFragments(Play play, int times)
+        {
+            play.Do(Walk(2.25f, -1));
+            for (int i = 0; i < times; i++)
+            {
+                while (!Bag.isFull()) Bag.AddItem(new Head(5, 0, 0));
+                play.Do(HoldE);
+            }
+        }
+
+        [Fact]
+        public void J19_ClearedBagGivesFragmentsForAnimaAndWeaponExchange()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press Keypad0", "press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " Equipment/Weapon", "press Tab");
+            ClearForFragments(play, 13);
+            Assert.Equal(156, Stats.getFragments());
+            Assert.Equal(new[] { Item.Itemtype.SkullKey, Item.Itemtype.SkullKey, Item.Itemtype.SkullKey, Item.Itemtype.Healthpot },
+                Bag.ListOfItems.Where(i => i != null).Select(i => i.itemType));
+            var shown = play.Do(Walk(2.75f, -1).Concat(HoldE).Append("screen").ToArray());
+            Assert.Contains("Canvas/Anima: text \"10\"", shown);
+            Assert.Equal(56, Stats.getFragments());
+
+            shown = play.Do(Walk(4.25f, -1).Concat(HoldE).Concat(new[] { "click ExchangeWeaponShop/Shop/Bow", "screen" }).ToArray());
+            Assert.Contains("ExchangeWeaponShop/Shop/CurrentWeapon: image SpearWeaponSprite", shown);
+            Assert.Contains("WeaponNotUnlockedText: text \"This weapon is not unlocked yet!\"", shown);
+            shown = play.Do("click ExchangeWeaponShop/Shop/Staff", "click ExchangeButton", "screen", "click CloseButton");
+            Assert.Contains("ChangedWeaponText: text \"Weapon Changed!      (-50 Fragments)\"", shown);
+            Assert.Equal("StaffWeaponSprite", Bag.ListOfEquipment[2].GetSprite().name);
+            Assert.Equal(6, Stats.getFragments());
+        }
+
+        [Fact]
+        public void J19_FragmentSlotsTakeOnlyWhatIsThere_ExchangeNeedsWeaponAndFragments()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            Assert.Contains("Not Enough Fragments", play.Do(Walk(3.25f, -1).Concat(HoldE).ToArray()));
+            Assert.Equal(0, Stats.getFragments());
+            string[] Exchange() => Walk(4.25f, -1).Concat(HoldE).Concat(new[] { "click ExchangeWeaponShop/Shop/Staff", "click ExchangeButton", "screen", "click CloseButton" }).ToArray();
+            Assert.Contains("NoWeaponInInventoryText: text \"Equip a weapon first!\"", play.Do(Exchange()));
+            play.Do("press Keypad0", "press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " Equipment/Weapon", "press Tab");
+            ClearForFragments(play, 9);
+            Assert.Equal(108, Stats.getFragments());
+            var shown = play.Do(Walk(3.25f, -1).Concat(HoldE).ToArray()) + play.Do(Walk(3.75f, -1).Concat(HoldE).Append("screen").ToArray());
+            Assert.Contains("Canvas/Exp: text \"500\"", shown);
+            Assert.Contains("Canvas/Gold: text \"0\"", shown);
+            Assert.Equal(8, Stats.getFragments());
+            Assert.Contains("NotEnoughFragmentsText: text \"Not enough Fragments!\"", play.Do(Exchange()));
         }
     }
 }
