@@ -158,5 +158,76 @@ namespace JustOneDungeon.Tests
             Assert.Equal(8, Stats.getFragments());
             Assert.Contains("NotEnoughFragmentsText: text \"Not enough Fragments!\"", play.Do(Exchange()));
         }
+
+        private static List<Item> Stock => SceneKit.Find("ItemSlots").transform.GetComponentsInChildren<MainShopSlot>().Select(s => s.getItem()).ToList();
+
+        [Fact]
+        public void J20_MainShopBuyAndSell()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            var shown = play.Do(Walk(0, 3.5f).Concat(new[] { "press E", "click ItemSlots/ShopSlot0", "click BuyButton", "screen" }).ToArray());
+            Assert.Contains("MainShopWindow/SharedTab/timer: text \"Shop refresh\\nin: 15:5", shown);
+            Assert.All(Bag.ListOfItems, Assert.Null);
+            var bought = Stock[0];
+            Assert.NotNull(bought);
+            int price = SceneKit.Find("ShopSlot0").GetComponent<MainShopSlot>().price;
+            play.Do("press KeypadMultiply", "click BuyButton", "press Tab", "wait 0.1");
+            Assert.Same(bought, Bag.ListOfItems[0]);
+            Assert.Null(Stock[0]);
+            Assert.Equal(5000 - price, Stats.GetGold());
+            shown = play.Do("drag " + Icon("Slots/Slot0") + " SellSlot", "screen", "click SellButton");
+            Assert.Contains($"SharedTab/sellPriceText: text \"{bought.GetPrice()} Weds\"", shown);
+            Assert.Null(Bag.ListOfItems[0]);
+            Assert.Equal(5000 - price + bought.GetPrice(), Stats.GetGold());
+        }
+
+        [Fact]
+        public void J20_StockKeptInSaveAndRefreshedWhenItsTimeIsUp()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
+            var saved = Stock.Select(i => i.GetSprite().name).ToList();
+            var save = play.Saved("DataToSave");
+            int timer = int.Parse(System.Text.RegularExpressions.Regex.Match(save, "\"timerForShop\":(\\d+)").Groups[1].Value);
+            Assert.InRange(timer, 950, 960);
+            play.Save("DataToSave", save.Replace($"\"timerForShop\":{timer}", "\"timerForShop\":3")); // the rest of the 16 minutes gone by
+            play.Game("wait 0.5");
+            var loaded = Stock;
+            Assert.Equal(saved, loaded.Select(i => i.GetSprite().name));
+            play.Do("wait 4");
+            var shown = play.Do(Walk(0, 3.5f).Concat(new[] { "press E", "screen" }).ToArray());
+            Assert.All(Stock, item => Assert.DoesNotContain(item, loaded));
+            Assert.All(Stock, item => Assert.True(item.getLvL() > 0));
+            Assert.Contains("timer: text \"Shop refresh\\nin: 15:5", shown);
+        }
+
+        [Fact]
+        public void J20_StatExtractedFromOneItemAndInsertedIntoAnother()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            Weapon withStat;
+            do withStat = new Weapon(10, 0, 2, 4); while (withStat.extraStat.getStatsString() == ""); // as the dungeon drops them
+            Head plain;
+            do plain = new Head(10, 0, 0); while (plain.extraStat.getStatsString() != "");
+            Bag.AddItem(withStat);
+            Bag.AddItem(plain);
+            var shown = play.Do(Walk(0, 3.5f).Concat(new[] { "press E", "click Tab2Front", "click ExtractButton", "press Tab", "wait 0.1",
+                "drag " + Icon("Slots/Slot1") + " slotToPutInExtract", "click ExtractButton", "screen" }).ToArray());
+            Assert.Contains("ExtractError0: text \"This item has no extra stat!\"", shown);
+            Assert.Null(Bag.ListOfItems[1]);
+            shown = play.Do("drag " + Icon("slotToPutInExtract") + " slotToPutInEquipment", "drag " + Icon("Slots/Slot0") + " slotToPutInExtract",
+                "click ExtractButton", "click InsertButton", "screen");
+            Assert.Contains("InsertError0: text \"Put an extra stat in the slot!\"", shown);
+            Assert.Contains("Finished0: text \"Stat extracted!\"", shown);
+            Assert.Equal(Item.Itemtype.ExtraStatsHolder, SceneKit.Find("slotToTakeOutExtract").GetComponent<GeneralItemSlot>().getThisItem().itemType);
+            shown = play.Do("drag " + Icon("slotToTakeOutExtract") + " slotToPutInExtraStat", "click InsertButton", "screen",
+                "drag " + Icon("slotToTakeOutInsert") + " Slots/Slot5", "wait 0.1");
+            Assert.Contains("Finished1: text \"Stat inserted!\"", shown);
+            Assert.Same(plain, Bag.ListOfItems[5]);
+            Assert.Equal(withStat.extraStat.getStatsString(), plain.extraStat.getStatsString());
+            Assert.DoesNotContain(withStat, Bag.ListOfItems);
+        }
     }
 }
