@@ -1,6 +1,6 @@
-// The Game scene's market (jobs J18, J19, J20): the weapon unlock shop, the artifact shop with its HUD slots and the
-// artifact prefab, the fragment slots with the weapon exchange window, the clear-inventory NPC, and the main shop with
-// its tabs, stock, sell slot and stat extract/insert.
+// The Game scene's market (jobs J18, J19, J20): the market hall with the weapon unlock shop, the artifact shop (its HUD
+// slots and the artifact prefab), the fragment slots with the weapon exchange window and the clear-inventory NPC; and in
+// the town the main shop with its tabs, stock, sell slot and stat extract/insert.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,18 +24,31 @@ namespace Host
             return go;
         }
 
+        /// <summary>The market hall, away from the town: its door stands beside the portal, the player comes in at (0, -30).</summary>
+        private static void MarketHall()
+        {
+            var hall = Obj("Market", null, typeof(AudioSource));
+            var door = Stand("MarketDoor", hall.transform, -0.75f, -5).AddComponent<DoorPortPoint>();
+            var inside = Stand("MarketDoorInside", hall.transform, 0, -34).AddComponent<DoorPortPoint>();
+            Obj("Point", door.transform).transform.position = new Vector3(-0.75f, -4.3f);
+            Obj("Point", inside.transform).transform.position = new Vector3(0, -30);
+            Set(door, "pointToPort", inside);
+            Set(inside, "pointToPort", door);
+        }
+
         private static void Market(Transform canvas, PlayerInventory inventory, List<Component> shops, Dictionary<Type, Component> scripts)
         {
+            MarketHall();
             var assets = scripts[typeof(WeaponEquipAssets)];
             Set(assets, "ArtifactSprites", Enumerable.Range(0, 10).Select(i => Blank<Sprite>("ArtifactSprites" + i)).ToArray());
             Set(assets, "ArtifactPf", GameObject.CreatePrefab("ArtifactPf", typeof(SpriteRenderer), typeof(Artifact)).transform);
 
             // J18: one stand per weapon to unlock, one per artifact, the HUD's three artifact slots.
             var weapons = Obj("BuyWeaponsShop");
-            for (int i = 0; i < 8; i++) Stand("BuyWeaponSlot" + i, weapons.transform, -1.75f + 0.5f * i, -1);
+            for (int i = 0; i < 8; i++) Stand("BuyWeaponSlot" + i, weapons.transform, -1.75f + 0.5f * i, -31);
             shops.Add(weapons.AddComponent<BuyWeaponsShop>());
             var artifacts = Obj("ArtifactShop");
-            for (int i = 0; i < 10; i++) Stand("ArtifactSlot" + i, artifacts.transform, -2.25f + 0.5f * i, 1.5f);
+            for (int i = 0; i < 10; i++) Stand("ArtifactSlot" + i, artifacts.transform, -2.25f + 0.5f * i, -28.5f);
             var artifactShop = artifacts.AddComponent<ArtifactShop>();
             var hudArtifacts = Obj("UiArtifacts", canvas);
             hudArtifacts.SetActive(false);
@@ -53,7 +66,7 @@ namespace Host
             // J19: the fragment stands (anima, exp, gold, the exchange window), the exchange window's buttons, the clear-inventory NPC.
             var fragments = Obj("FragmentsShop");
             var stands = new[] { "FragmentChangeAnimaSlot", "FragmentChangeExpSlot", "FragmentChangeGoldSlot", "FragmentUpgradeHoldingWeaponSlot" };
-            for (int i = 0; i < stands.Length; i++) Stand(stands[i], fragments.transform, 2.75f + 0.5f * i, -1);
+            for (int i = 0; i < stands.Length; i++) Stand(stands[i], fragments.transform, 2.75f + 0.5f * i, -31);
             fragments.AddComponent<FragmentsShop>();
             var exchange = shops.OfType<ExchangeWeaponShopManager>().First();
             var window = exchange.transform.GetChild(0);
@@ -70,7 +83,7 @@ namespace Host
             window.Find("chooseAWeaponText").gameObject.SetActive(false);
             exchange.transform.Find("NoWeaponInInventoryText").GetComponent<TextMeshProUGUI>().text = "Equip a weapon first!";
             Set(exchange, "unlockShop", shops.OfType<Shop>().First());
-            shops.Add(Stand("ClearInventoryNpc", null, 2.25f, -1, typeof(AudioSource)).AddComponent<ClearInventoryNpc>());
+            shops.Add(Stand("ClearInventoryNpc", null, 2.25f, -31, typeof(AudioSource)).AddComponent<ClearInventoryNpc>());
 
             MainShop(canvas, shops);
         }

@@ -33,7 +33,15 @@ namespace JustOneDungeon.Tests
             return steps.ToArray();
         }
 
-        private static string[] AtArtifact(int which) => Walk(-2.25f + 0.5f * which, 1.5f).Concat(HoldE).ToArray();
+        /// <summary>Walks across to the market door beside the portal and down through it: the player comes in at (0, -30).</summary>
+        private static string[] ToMarket()
+        {
+            var at = SceneKit.Find("Player").transform.position;
+            var across = Walk(-0.75f, at.y);
+            return across.Concat(new[] { "hold S", "wait " + ((at.y + 4.95f) / 0.7f).ToString("0.###", CultureInfo.InvariantCulture), "release S" }).ToArray();
+        }
+
+        private static string[] AtArtifact(int which) => Walk(-2.25f + 0.5f * which, -28.5f).Concat(HoldE).ToArray();
 
         /// <summary>Presses the debug key C until the bag holds the wanted artifacts, closing each unlock card.</summary>
         private static void CollectArtifacts(Play play, System.Func<List<int>, bool> enough)
@@ -48,7 +56,8 @@ namespace JustOneDungeon.Tests
             play.Game("wait 1", "press KeypadMultiply");
             Stats.LvLUp();
             Stats.LvLUp(); // the level-up NPC's work (J14): the Fists need LvL 2
-            var shown = play.Do(Walk(-1.75f, -1).Concat(HoldE).Append("screen").ToArray());
+            play.Do(ToMarket());
+            var shown = play.Do(Walk(-1.75f, -31).Concat(HoldE).Append("screen").ToArray());
             Assert.Contains("UnlockCard/Title: text \"Fists can be dropped now!\"", shown);
             Assert.Contains("Canvas/Gold: text \"4950\"", shown);
             Assert.Equal(new[] { 1, 0 }, Shop.weaponUnlocked);
@@ -69,18 +78,20 @@ namespace JustOneDungeon.Tests
         {
             using var play = new Play();
             play.Game("wait 1");
-            var shown = play.Do(Walk(-1.75f, -1).Concat(HoldE).Append("show InteractableText").ToArray());
+            play.Do(ToMarket());
+            var shown = play.Do(Walk(-1.75f, -31).Concat(HoldE).Append("show InteractableText").ToArray());
             Assert.Contains("text= You need to reach LvL 2", shown);
             Stats.LvLUp();
             Stats.LvLUp();
             play.Do("hold D", "wait 0.5", "release D");
-            play.Do(Walk(-1.75f, -1).Concat(HoldE).ToArray());
+            play.Do(Walk(-1.75f, -31).Concat(HoldE).ToArray());
             Assert.Equal(new[] { 1 }, Shop.weaponUnlocked);
             play.Do(new[] { "press KeypadMultiply" }.Concat(HoldE).Concat(new[] { "wait 2.6", "press Space", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S" }).Concat(HoldE).ToArray());
             Assert.NotNull(play.Saved("DataToSave"));
             play.Game("wait 1");
             Assert.Equal(new[] { 1, 0 }, Shop.weaponUnlocked);
-            Assert.Contains("text= Already Unlocked!", play.Do(Walk(-1.75f, -1).Append("show InteractableText").ToArray()));
+            play.Do(ToMarket());
+            Assert.Contains("text= Already Unlocked!", play.Do(Walk(-1.75f, -31).Append("show InteractableText").ToArray()));
         }
 
         [Fact]
@@ -88,6 +99,7 @@ namespace JustOneDungeon.Tests
         {
             using var play = new Play();
             play.Game("wait 1");
+            play.Do(ToMarket());
             CollectArtifacts(play, owned => owned.Count >= 4);
             var active = Owned.Take(3).ToList();
             foreach (var which in active) play.Do(AtArtifact(which));
@@ -110,7 +122,7 @@ namespace JustOneDungeon.Tests
         /// <summary>Fills the bag with level-5 helmets, as the dungeon drops them, and hands them to the clear-inventory NPC, times over.</summary>
         private static void ClearForFragments(Play play, int times)
         {
-            play.Do(Walk(2.25f, -1));
+            play.Do(Walk(2.25f, -31));
             for (int i = 0; i < times; i++)
             {
                 while (!Bag.isFull()) Bag.AddItem(new Head(5, 0, 0));
@@ -123,15 +135,16 @@ namespace JustOneDungeon.Tests
         {
             using var play = new Play();
             play.Game("wait 1", "press Keypad0", "press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " Equipment/Weapon", "press Tab");
+            play.Do(ToMarket());
             ClearForFragments(play, 13);
             Assert.Equal(156, Stats.getFragments());
             Assert.Equal(new[] { Item.Itemtype.SkullKey, Item.Itemtype.SkullKey, Item.Itemtype.SkullKey, Item.Itemtype.Healthpot },
                 Bag.ListOfItems.Where(i => i != null).Select(i => i.itemType));
-            var shown = play.Do(Walk(2.75f, -1).Concat(HoldE).Append("screen").ToArray());
+            var shown = play.Do(Walk(2.75f, -31).Concat(HoldE).Append("screen").ToArray());
             Assert.Contains("Canvas/Anima: text \"10\"", shown);
             Assert.Equal(56, Stats.getFragments());
 
-            shown = play.Do(Walk(4.25f, -1).Concat(HoldE).Concat(new[] { "click ExchangeWeaponShop/Shop/Bow", "screen" }).ToArray());
+            shown = play.Do(Walk(4.25f, -31).Concat(HoldE).Concat(new[] { "click ExchangeWeaponShop/Shop/Bow", "screen" }).ToArray());
             Assert.Contains("ExchangeWeaponShop/Shop/CurrentWeapon: image SpearWeaponSprite", shown);
             Assert.Contains("WeaponNotUnlockedText: text \"This weapon is not unlocked yet!\"", shown);
             shown = play.Do("click ExchangeWeaponShop/Shop/Staff", "click ExchangeButton", "screen", "click CloseButton");
@@ -145,14 +158,15 @@ namespace JustOneDungeon.Tests
         {
             using var play = new Play();
             play.Game("wait 1");
-            Assert.Contains("Not Enough Fragments", play.Do(Walk(3.25f, -1).Concat(HoldE).ToArray()));
+            play.Do(ToMarket());
+            Assert.Contains("Not Enough Fragments", play.Do(Walk(3.25f, -31).Concat(HoldE).ToArray()));
             Assert.Equal(0, Stats.getFragments());
-            string[] Exchange() => Walk(4.25f, -1).Concat(HoldE).Concat(new[] { "click ExchangeWeaponShop/Shop/Staff", "click ExchangeButton", "screen", "click CloseButton" }).ToArray();
+            string[] Exchange() => Walk(4.25f, -31).Concat(HoldE).Concat(new[] { "click ExchangeWeaponShop/Shop/Staff", "click ExchangeButton", "screen", "click CloseButton" }).ToArray();
             Assert.Contains("NoWeaponInInventoryText: text \"Equip a weapon first!\"", play.Do(Exchange()));
             play.Do("press Keypad0", "press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " Equipment/Weapon", "press Tab");
             ClearForFragments(play, 9);
             Assert.Equal(108, Stats.getFragments());
-            var shown = play.Do(Walk(3.25f, -1).Concat(HoldE).ToArray()) + play.Do(Walk(3.75f, -1).Concat(HoldE).Append("screen").ToArray());
+            var shown = play.Do(Walk(3.25f, -31).Concat(HoldE).ToArray()) + play.Do(Walk(3.75f, -31).Concat(HoldE).Append("screen").ToArray());
             Assert.Contains("Canvas/Exp: text \"500\"", shown);
             Assert.Contains("Canvas/Gold: text \"0\"", shown);
             Assert.Equal(8, Stats.getFragments());
