@@ -42,6 +42,11 @@ public class MainShopShop : MonoBehaviour, ILoadSave,IResetable
         StartCoroutine(RefreshTimer(TimeInMinutes * 60));
     }
 
+    private void OnDestroy()
+    {
+        MainShopSlot.choseThisSlot -= setSlot;
+    }
+
     private void setSlot(MainShopSlot currentShop)
     {
         slotSelected = currentShop;

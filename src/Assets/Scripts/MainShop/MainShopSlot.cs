@@ -191,6 +191,13 @@ public class MainShopSlot : MonoBehaviour
         _playerStats = GameManager.instance.playerStats;
     }
 
+    private void OnDestroy()
+    {
+        MainShopShop.clickedBuyButton -= BuyThisItem;
+        MainShopShop.refreshing -= SetItem;
+        chosen -= onClickedOne;
+    }
+
     private void onClickedOne(MainShopSlot thisSlot)
     {
         highlighter.gameObject.SetActive(this == thisSlot);
