@@ -110,6 +110,7 @@ namespace Host
             Talk(player, canvas.transform, scripts);
             Quests(canvas.transform, shops.OfType<QuestsTable>().First(), scripts);
             Skills(canvas.transform, scripts);
+            Market(canvas.transform, inventory, shops, scripts);
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);
         }
@@ -219,8 +220,6 @@ namespace Host
             Set(exchange, "NoWeaponInInventoryText", noWeapon);
             foreach (var hidden in new[] { window, noWeapon.gameObject, window.transform.Find("ChangedWeaponText").gameObject, window.transform.Find("NotEnoughFragmentsText").gameObject, window.transform.Find("WeaponNotUnlockedText").gameObject })
                 hidden.SetActive(false);
-            var main = Add<MainShop>(Trigger("MainShop", null, 0, 4));
-            Set(main, "AllTabs", Enumerable.Range(0, 3).Select(i => Obj("Tab" + i, main.transform).transform).ToList());
             var chest = PersonalChest(chestGo, canvas).GetComponent<PersonalPlayerChest>();
             made.Add(chest);
             Set(gameManager, "personalPlayerChest", chest);

@@ -18,6 +18,7 @@ namespace JustOneDungeon.Tests
             play.Save("ClassData", "Zoomer23");
             play.Game();
             for (int i = 0; i < dungeon; i++) play.Do("press L", "wait 0.2");
+            if (dungeon > 0) play.Do("wait 2.6", "press Space"); // the kill statue's card
             play.Do("press F2", "click AddWeapon3", "press F2", "press Tab", "wait 0.1",
                 "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab", "press F1", "wait 0.2", "press F2", "type textLvL " + lvl);
             foreach (var (enchant, enemy) in spawns)

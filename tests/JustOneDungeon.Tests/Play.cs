@@ -41,6 +41,9 @@ namespace JustOneDungeon.Tests
             UnityEngine.Random.InitState(7);
         }
 
+        /// <summary>Walks from the start into the start chest, whose opening unlocks the options room (its gate, UnlockShop -2).</summary>
+        public static readonly string[] StartChest = { "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A" };
+
         public void Serve(string file, string content) => File.WriteAllText(Path.Combine(served, file), content);
         public void StopServer() => server.Stop();
         public string Saved(string file) => File.Exists(Path.Combine(Data, file)) ? File.ReadAllText(Path.Combine(Data, file)) : null;

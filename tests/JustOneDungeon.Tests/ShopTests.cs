@@ -128,7 +128,7 @@ namespace JustOneDungeon.Tests
         public void J15_HighScoreKeptAcrossResetAndNewStart_ResetNeedsLevel101()
         {
             using var play = new Play();
-            play.Game("wait 1", "press L", "press L", "press L", "wait 0.5", "press KeypadMultiply");
+            play.Game("wait 1", "press L", "press L", "press L", "wait 0.5", "press KeypadMultiply", "wait 2.6", "press Space"); // the kill statue's card
             Walk(play, -0.98f, -2.1f);
             Assert.Contains("3 was the Highest you have reached!", play.Do(Interact().Append("screen").ToArray()));
             Walk(play, 0.98f, -2.1f);

@@ -172,7 +172,7 @@ public class MainShopSlot : MonoBehaviour
             return;
         }
 
-        _playerStats.TryBuy(price);
+        if (!_playerStats.TryBuy(price)) return;
         GameManager.instance.Player.GetComponent<PlayerInventory>().AddItem(itemInThisSlot);
         RemoveItem();
     }
@@ -189,6 +189,13 @@ public class MainShopSlot : MonoBehaviour
     private void Start()
     {
         _playerStats = GameManager.instance.playerStats;
+    }
+
+    private void OnDestroy()
+    {
+        MainShopShop.clickedBuyButton -= BuyThisItem;
+        MainShopShop.refreshing -= SetItem;
+        chosen -= onClickedOne;
     }
 
     private void onClickedOne(MainShopSlot thisSlot)
