@@ -24,6 +24,10 @@ public class BankShop : MonoBehaviour, ILoadSave, IResetable
         BankSlot.unlocked+=Unlock;
         thisCol.enabled = false;
     }
+    private void OnDestroy() {
+        Enemy.bossDied-=PayOut;
+        BankSlot.unlocked-=Unlock;
+    }
     public bool hasLoan() => loan;
     
     private void PayOut(bool isWorldDungeon){

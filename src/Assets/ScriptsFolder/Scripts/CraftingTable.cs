@@ -202,6 +202,10 @@ public class CraftingTable : MonoBehaviour, ILoadSave
         ItemsScript.recipedAdd += AddRecipe;
         ItemsScript.repairCraftingTable += RepairTable;
     }
+    private void OnDestroy() {
+        ItemsScript.recipedAdd -= AddRecipe;
+        ItemsScript.repairCraftingTable -= RepairTable;
+    }
     private void RepairTable()
     {
         isRepaired = true;

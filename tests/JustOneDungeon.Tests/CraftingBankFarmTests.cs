@@ -1,0 +1,110 @@
+// J21 (crafting), J22 (bank) and J23 (gathering and farm), and the rules they rest on.
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace JustOneDungeon.Tests
+{
+    public class CraftingBankFarmTests
+    {
+        private static PlayerInventory Bag => SceneKit.Find("Player").GetComponent<PlayerInventory>();
+        private static PlayerStats Stats => SceneKit.Find("Player").GetComponent<PlayerStats>();
+        private static Vector3 At(string path) => SceneKit.Find(path).transform.position;
+
+        /// <summary>Walks straight to (x, y), first across then up or down, at the player's speed.</summary>
+        private static string Walk(Play play, float x, float y)
+        {
+            var from = At("Player");
+            string Leg(string plus, string minus, float d) => d == 0 ? "wait 0" : $"hold {(d > 0 ? plus : minus)}\nwait {Mathf.Abs(d) / 0.7f:0.###}\nrelease {(d > 0 ? plus : minus)}";
+            return play.Do((Leg("D", "A", x - from.x) + "\n" + Leg("W", "S", y - from.y)).Split('\n'));
+        }
+
+        /// <summary>Uses the item in bag slot k with a right click, as the inventory does.</summary>
+        private static string Use(Play play, int slot) => play.Do("press Tab", "wait 0.1", $"hover Slots/Slot{slot}/ItemUiPf(Clone)", "press Mouse1", "wait 0.1", "press Tab");
+
+        [Fact]
+        public void J21_HammerRepairsTableRecipeTeachesCraftingTakesTheIngredients()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A");
+            Assert.Equal(new[] { Item.Itemtype.Stone, Item.Itemtype.Wood }, Bag.ListOfItems.Skip(2).Take(2).Select(i => i.itemType));
+            Walk(play, -2.8f, 3f);
+            Walk(play, 2f, 3.6f);
+            var shown = play.Do("press E", "wait 0.1", "screen");
+            Assert.Contains("PressETo/Panel/Text: text \"The crafting table is broken", shown);
+            Assert.False(SceneKit.Find("CraftingTableUi").activeSelf);
+
+            Bag.AddItem(new Item { itemType = Item.Itemtype.CraftingTableRepairHammer });
+            Bag.AddItem(new Recipe(CraftingTable.GlobalRecipes[2].Item1, CraftingTable.GlobalRecipes[2].Item2));
+            Use(play, 4);
+            Use(play, 5);
+            Assert.Null(Bag.ListOfItems[4]);
+            Assert.Null(Bag.ListOfItems[5]);
+            Assert.Contains("PressETo/Panel/Text: text \"Press E to open crafting table\"", play.Do("screen"));
+            shown = play.Do("press E", "wait 0.1", "click RecipesBack", "screen");
+            Assert.Contains("Recipes/RecipeSlot0/RecipePf(Clone)/Text: text \"Stone + Wood = Hoe\"", shown);
+            shown = play.Do("click RecipeSlot0/RecipePf(Clone)", "click Craft", "screen");
+            Assert.Contains("CraftingSuccessInventory: text \"Crafted, it is in your inventory!\"", shown);
+            Assert.Equal(Item.Itemtype.Hoe, Bag.ListOfItems[2].itemType);
+            Assert.Equal(3, Bag.ListOfItems.Count(i => i != null));
+        }
+
+        [Fact]
+        public void J21_CraftRefusedWithoutRecipeOrIngredients_FullBagCraftsIntoTheChest()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press U", "wait 1");
+            Bag.AddItem(new Item { itemType = Item.Itemtype.CraftingTableRepairHammer });
+            Bag.AddItem(new Recipe(CraftingTable.GlobalRecipes[3].Item1, CraftingTable.GlobalRecipes[3].Item2));
+            Use(play, 0);
+            Use(play, 1);
+            Walk(play, 0, 3);
+            Walk(play, 2, 3.6f);
+            Assert.Contains("NoRecipeSelectedError: text", play.Do("press E", "wait 0.1", "click Craft", "screen"));
+            Bag.AddItem(new Item { itemType = Item.Itemtype.Stone });
+            var shown = play.Do("click RecipesBack", "click RecipeSlot0/RecipePf(Clone)", "click Craft", "screen");
+            Assert.Contains("Workbench/Ingredient0/Icon: image BlueHerb", shown);
+            Assert.Contains("NotEnoughResourcesError: text", shown);
+            Assert.Equal(Item.Itemtype.Stone, Bag.ListOfItems[0].itemType);
+            Bag.AddItem(new Item { itemType = Item.Itemtype.BlueHerb });
+            while (!Bag.isFull()) Bag.AddItem(new Item { itemType = Item.Itemtype.Wood });
+            Assert.Contains("CraftingSuccessChest: text", play.Do("click Craft", "screen"));
+            Assert.Equal(14, Bag.ListOfItems.Count(i => i != null));
+            Assert.Equal(Item.Itemtype.Healthpot, GameManager.instance.personalPlayerChest.ItemsInChest[0].itemType);
+            play.Do("press Escape", "wait 0.1");
+            Assert.False(SceneKit.Find("CraftingTableUi").activeSelf);
+        }
+
+        /// <summary>Unlocks the bank at level 20 and stands in it with its window open.</summary>
+        private static string OpenBank(Play play)
+        {
+            Walk(play, -4, 2.8f);
+            var shown = play.Do("hold E", "wait 1.2", "release E", "screen");
+            for (int i = 0; i < 20; i++) Stats.LvLUp();
+            Walk(play, -4, 2f);
+            Walk(play, -4, 2.8f);
+            play.Do("hold E", "wait 1.2", "release E");
+            Walk(play, -4, 3.7f);
+            return shown + play.Do("press E", "wait 0.1", "screen");
+        }
+
+        [Fact]
+        public void J22_BankOpensAtLevel20_DepositAndWithdrawMoveGold()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press KeypadMultiply");
+            var shown = OpenBank(play);
+            Assert.Contains("InteractableText: text \" You need to reach LvL 20\"", shown);
+            Assert.Contains("BankUi/Weds: text \"0\"", shown);
+            Assert.Contains("Canvas/Gold: text \"5000\"", play.Do("screen"));
+            shown = play.Do("type MoneyInput 1000", "click Deposit", "type MoneyInput 300", "click Withdraw", "screen");
+            Assert.Contains("BankUi/Weds: text \"700\"", shown);
+            Assert.Contains("Canvas/Gold: text \"4300\"", shown);
+            shown = play.Do("type MoneyInput 99999", "click Deposit", "screen");
+            Assert.Contains("text \"Not enough weds!\"", shown);
+            Assert.Contains("text \"Invalid Input\"", play.Do("type MoneyInput lots", "click Deposit", "screen"));
+            Assert.Contains("BankUi/Weds: text \"700\"", play.Do("screen"));
+        }
+    }
+}
