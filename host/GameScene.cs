@@ -99,9 +99,9 @@ namespace Host
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
-            WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             CraftingAndBank(canvas.transform, shops, (DebugClass)scripts[typeof(DebugClass)]);
             Farm(canvas.transform, scripts);
+            WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))
                 Fill(c);
@@ -259,15 +259,15 @@ namespace Host
 
             var prompt = Obj("InteractPrompt", canvas);
             var holdKey = Obj("HoldKeyUI", prompt.transform);
-            var panel = Obj("Panel", holdKey.transform); // child 0, the only one shown with a message that E cannot act on
+            var interactText = Text("InteractableText", holdKey.transform, ""); // child 0: alone shown for a refusal (" You need...")
+            Obj("KeyE", holdKey.transform, typeof(Image));
+            var shift = Obj("ShiftPanel", holdKey.transform); // child 2: InteractableUi leaves it to the shift text
+            parts.red = Obj("RedBackGround", holdKey.transform).AddComponent<Image>();
             var slider = Obj("InteractESlider", holdKey.transform).AddComponent<Image>();
             slider.fillAmount = 0;
-            var shift = Obj("ShiftPanel", holdKey.transform); // child 2, which InteractableUi leaves to changeShiftMod
-            Obj("KeyE", holdKey.transform, typeof(Image));
-            parts.red = Obj("RedBackGround", holdKey.transform).AddComponent<Image>();
             parts.interact = prompt.AddComponent<InteractableUi>();
             Set(parts.interact, "HoldKeyUI", holdKey.transform);
-            Set(parts.interact, "InteractableText", Text("InteractableText", panel.transform, ""));
+            Set(parts.interact, "InteractableText", interactText);
             Set(gameManager, "InteractESlider", slider);
             Set(gameManager, "shiftModifiableText", Text("ShiftText", shift.transform, ""));
             Set(gameManager, "DragDropContainer", Obj("DragDropContainer", canvas).transform);
@@ -308,6 +308,7 @@ namespace Host
         {
             var ui = Obj("AnimationUi", canvas);
             var card = Obj("UnlockCard", ui.transform, typeof(Image));
+            Obj("Frame", card.transform, typeof(Image)); // AnimationUi fills children 1 to 4: body, icon, title, press-any-key
             Text("Body", card.transform, "");
             Obj("Icon", card.transform, typeof(Image));
             Text("Title", card.transform, "");

@@ -106,5 +106,45 @@ namespace JustOneDungeon.Tests
             Assert.Contains("text \"Invalid Input\"", play.Do("type MoneyInput lots", "click Deposit", "screen"));
             Assert.Contains("BankUi/Weds: text \"700\"", play.Do("screen"));
         }
+
+        /// <summary>A boss from the debug panel, killed by what the scripts call when its health runs out.</summary>
+        private static string KillBoss(Play play)
+        {
+            play.Do("press F2", "type EnemyInput 0", "click SpawnEnemy", "press F2");
+            SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)").GetComponent<Enemy>().Die(true);
+            var shown = play.Do("wait 2.6", "screen", "press P", "wait 0.1");
+            Assert.False(SceneKit.Find("UnlockCard").activeSelf);
+            return shown;
+        }
+
+        [Fact]
+        public void J22_LoanRepaidAfterABoss_ItemsTakenWhenGoldIsShort_InterestOnSavings()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press KeypadMultiply", "press Keypad0", "wait 10.5", "press F2", "click BossSwitch", "press F2");
+            OpenBank(play);
+            var shown = play.Do("type MoneyInput 2000", "click Withdraw", "type MoneyInput 4000", "click Withdraw", "screen");
+            Assert.Contains("BankUi/Weds: text \"-2000\"", shown);
+            Assert.Contains("BankUi/TakenALoan: text", shown);
+            Assert.Contains("text \"Loan is too big for you!\"", shown);
+            Assert.Contains("Canvas/Gold: text \"7000\"", shown);
+            Assert.Contains("text \"You still have an ongoing loan in the bank!\"", play.Do("press F", "screen"));
+
+            play.Do(Enumerable.Repeat("press KeypadDivide", 6).ToArray());
+            shown = KillBoss(play);
+            Assert.Contains("The banker has taken 1000 weds and ", shown);
+            Assert.True(Bag.ListOfItems.Count(i => i != null) < 5);
+            Assert.Contains("BankUi/Weds: text \"-1000\"", play.Do("screen"));
+            shown = KillBoss(play);
+            Assert.Contains("The banker has taken 1000 weds from you since you did not pay them back!", shown);
+            Assert.True(Stats.GetGold() < 1000);
+            Assert.DoesNotContain("TakenALoan", play.Do("screen"));
+
+            play.Do("press KeypadMultiply", "type MoneyInput 1000", "click Deposit");
+            KillBoss(play);
+            int interest = IndividualPlayerProgress.Instance.currentProgress.Damage;
+            Assert.True(interest >= 40);
+            Assert.Contains($"BankUi/Weds: text \"{1000 + interest}\"", play.Do("screen"));
+        }
     }
 }
