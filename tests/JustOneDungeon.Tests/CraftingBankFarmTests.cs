@@ -146,5 +146,74 @@ namespace JustOneDungeon.Tests
             Assert.True(interest >= 40);
             Assert.Contains($"BankUi/Weds: text \"{1000 + interest}\"", play.Do("screen"));
         }
+
+        private static void Equip(Play play, Item.Itemtype type)
+        {
+            int k = System.Array.FindIndex(Bag.ListOfItems, i => i?.itemType == type);
+            play.Do("press Tab", "wait 0.1", $"drag Slots/Slot{k}/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
+        }
+
+        /// <summary>Stands beside the resource at PATH, on the given side, and swings the tool in hand at it for some seconds.</summary>
+        private static Resource Swing(Play play, string path, float side, float seconds)
+        {
+            var at = At(path);
+            Walk(play, at.x + side, at.y);
+            play.Do($"mouse {at.x} {at.y}", "hold Mouse0", $"wait {seconds}", "release Mouse0");
+            return SceneKit.Find(path).GetComponent<Resource>();
+        }
+
+        private static int Count(Item.Itemtype type) => Bag.ListOfItems.Count(i => i?.itemType == type);
+
+        [Fact]
+        public void J23_PickaxeAxeAndHoeGatherStoneWoodAndHerbs_TheAxeLeavesTheRock()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press F2", "click AddWeapon10", "click AddWeapon9", "click AddWeapon11", "press F2", "wait 150");
+            Equip(play, Item.Itemtype.Axe);
+            var rock = Swing(play, "ResourceManager/StoneResourcePf(Clone)", 0.6f, 5);
+            Assert.Contains("resourceState=6 ", SceneKit.Show(rock.gameObject));
+            Equip(play, Item.Itemtype.Pickaxe);
+            Swing(play, "ResourceManager/StoneResourcePf(Clone)", 0.6f, 12);
+            Assert.Equal(1, Count(Item.Itemtype.Stone));
+            Equip(play, Item.Itemtype.Axe);
+            Swing(play, "ResourceManager/TreeResourcePf(Clone)", -0.6f, 12);
+            Assert.Equal(1, Count(Item.Itemtype.Wood));
+            Walk(play, At("Player").x, 0.8f);
+            Equip(play, Item.Itemtype.Hoe);
+            Swing(play, "ResourceManager/HerbResourcePf(Clone)", 0.7f, 12);
+            Assert.Equal(1, Count(Item.Itemtype.BlueHerb));
+        }
+
+        [Fact]
+        public void J23_CowShotWithTheStaffGivesMeat_GatheredRockComesBackAfterTheSpawnTimer()
+        {
+            using var play = new Play();
+            play.Game();
+            float loaded = Time.time - 1.6f;
+            play.Do("wait 1", "press F2", "click AddWeapon9", "click AddWeapon5", "press F2", "wait 150");
+            Equip(play, Item.Itemtype.Pickaxe);
+            Swing(play, "ResourceManager/StoneResourcePf(Clone)", 0.6f, 12);
+            Assert.Equal(1, Count(Item.Itemtype.Stone));
+            Equip(play, Item.Itemtype.Weapon);
+            Walk(play, At("Player").x, 0.8f);
+            Walk(play, At("ResourceManager/CowResourcePf(Clone)").x, At("ResourceManager/CowResourcePf(Clone)").y + 0.5f);
+            play.Do("hold LeftControl");
+            for (int step = 0; step < 60 && Count(Item.Itemtype.Rawmeat) == 0; step++)
+            {
+                Vector2 cow = At("ResourceManager/CowResourcePf(Clone)"), to = cow - (Vector2)At("Player");
+                var keys = (Mathf.Abs(to.x) > 0.3f ? (to.x > 0 ? "D " : "A ") : "") + (Mathf.Abs(to.y) > 0.3f ? (to.y > 0 ? "W" : "S") : "");
+                play.Do($"mouse {cow.x} {cow.y}", keys == "" ? "wait 0" : "hold " + keys, "wait 0.25", keys == "" ? "wait 0" : "release " + keys);
+            }
+            play.Do("release LeftControl");
+            Assert.Equal(1, Count(Item.Itemtype.Rawmeat));
+            Assert.Contains("isDead=True", SceneKit.Show(SceneKit.Find("ResourceManager/CowResourcePf(Clone)")));
+
+            play.Do("wait 5.1");
+            Assert.Null(SceneKit.Find("ResourceManager/StoneResourcePf(Clone)"));
+            play.Do($"wait {loaded + 299 - Time.time:0.#}");
+            var rocks = SceneKit.Find("ResourceManager").transform.Cast<Transform>().Where(t => t.name == "StoneResourcePf(Clone)").ToList();
+            Assert.Single(rocks);
+            Assert.Contains("resourceState=6 ", SceneKit.Show(rocks[0].gameObject));
+        }
     }
 }
