@@ -36,7 +36,7 @@ namespace Host
             var unlock = Trigger("FarmUnlockNpc", farm.transform, -2, -4.2f);
             var fence = Obj("FarmFence", unlock.transform, typeof(BoxCollider2D));
             fence.transform.position = new Vector3(-2, -5.1f);
-            fence.GetComponent<BoxCollider2D>().size = new Vector2(1.4f, 0.8f);
+            fence.GetComponent<BoxCollider2D>().size = new Vector2(1.4f, 1.2f);
             unlock.AddComponent<FarmUnlockShop>();
             var door = Trigger("FarmDoor", farm.transform, -2, -5.1f).AddComponent<DoorPortPoint>();
             var inside = Trigger("FarmDoorInside", farm.transform, 20, -23).AddComponent<DoorPortPoint>();

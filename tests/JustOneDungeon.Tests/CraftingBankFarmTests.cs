@@ -215,5 +215,37 @@ namespace JustOneDungeon.Tests
             Assert.Single(rocks);
             Assert.Contains("resourceState=6 ", SceneKit.Show(rocks[0].gameObject));
         }
+
+        private static int FarmRocks() => SceneKit.Find("ResourceManager").transform.Cast<Transform>()
+            .Count(t => t.name == "StoneResourcePf(Clone)" && Vector2.Distance(t.position, new Vector2(18, -20)) < 1.5f);
+
+        [Fact]
+        public void J23_FarmUnlocksAtLevel20_GrowsTheStonePutInIt_RefusesAWeapon()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A");
+            Walk(play, -2, -4.2f);
+            var shown = play.Do("hold E", "wait 1.2", "release E", "hold S", "wait 1.5", "release S", "screen");
+            Assert.Contains("InteractableText: text \" You need to reach LvL 20\"", shown);
+            Assert.True(SceneKit.Find("FarmFence").activeSelf);
+            Assert.InRange(At("Player").y, -4.7f, -4f);
+
+            for (int i = 0; i < 20; i++) Stats.LvLUp();
+            Walk(play, -2, -3.2f);
+            Walk(play, -2, -4.2f);
+            play.Do("hold E", "wait 1.2", "release E", "hold S", "wait 1.5", "release S");
+            Assert.False(SceneKit.Find("FarmFence").activeSelf);
+            Assert.InRange(At("Player").y, -23f, -21f);
+            Walk(play, 20, -18.2f);
+            play.Do("press Tab", "press E", "wait 0.1", "drag Slots/Slot1/ItemUiPf(Clone) FarmSlot1", "drag Slots/Slot2/ItemUiPf(Clone) FarmSlot0", "wait 0.1");
+            Assert.Equal(Item.Itemtype.Weapon, Bag.ListOfItems[1].itemType);
+            Assert.Null(Bag.ListOfItems[2]);
+            Assert.Contains("FarmUi/Growing0: image Stone", play.Do("screen"));
+            play.Do("wait 31");
+            Assert.Equal(1, FarmRocks());
+            play.Do("drag FarmSlot0/ItemUiPf(Clone) Slots/Slot2", "wait 31");
+            Assert.Equal(Item.Itemtype.Stone, Bag.ListOfItems[2].itemType);
+            Assert.Equal(1, FarmRocks());
+        }
     }
 }
