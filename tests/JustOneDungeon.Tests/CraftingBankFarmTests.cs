@@ -165,10 +165,12 @@ namespace JustOneDungeon.Tests
         private static int Count(Item.Itemtype type) => Bag.ListOfItems.Count(i => i?.itemType == type);
 
         [Fact]
-        public void J23_PickaxeAxeAndHoeGatherStoneWoodAndHerbs_TheAxeLeavesTheRock()
+        public void J23_PickaxeAxeAndHoeGatherStoneWoodAndHerbs_TheAxeLeavesTheRock_TheRockComesBack()
         {
             using var play = new Play();
-            play.Game("wait 1", "press F2", "click AddWeapon10", "click AddWeapon9", "click AddWeapon11", "press F2", "wait 150");
+            play.Game();
+            float loaded = Time.time - 1.6f;
+            play.Do("wait 1", "press F2", "click AddWeapon10", "click AddWeapon9", "click AddWeapon11", "press F2", "wait 150");
             Equip(play, Item.Itemtype.Axe);
             var rock = Swing(play, "ResourceManager/StoneResourcePf(Clone)", 0.6f, 5);
             Assert.Contains("resourceState=6 ", SceneKit.Show(rock.gameObject));
@@ -178,22 +180,23 @@ namespace JustOneDungeon.Tests
             Equip(play, Item.Itemtype.Axe);
             Swing(play, "ResourceManager/TreeResourcePf(Clone)", -0.6f, 12);
             Assert.Equal(1, Count(Item.Itemtype.Wood));
+            Assert.Null(SceneKit.Find("ResourceManager/StoneResourcePf(Clone)"));
             Walk(play, At("Player").x, 0.8f);
             Equip(play, Item.Itemtype.Hoe);
             Swing(play, "ResourceManager/HerbResourcePf(Clone)", 0.7f, 12);
             Assert.Equal(1, Count(Item.Itemtype.BlueHerb));
+
+            play.Do($"wait {loaded + 299 - Time.time:0.#}");
+            var rocks = SceneKit.Find("ResourceManager").transform.Cast<Transform>().Where(t => t.name == "StoneResourcePf(Clone)").ToList();
+            Assert.Single(rocks);
+            Assert.Contains("resourceState=6 ", SceneKit.Show(rocks[0].gameObject));
         }
 
         [Fact]
-        public void J23_CowShotWithTheStaffGivesMeat_GatheredRockComesBackAfterTheSpawnTimer()
+        public void J23_NunchucksGetMeatFromAFleeingCow()
         {
             using var play = new Play();
-            play.Game();
-            float loaded = Time.time - 1.6f;
-            play.Do("wait 1", "press F2", "click AddWeapon9", "click AddWeapon5", "press F2", "wait 150");
-            Equip(play, Item.Itemtype.Pickaxe);
-            Swing(play, "ResourceManager/StoneResourcePf(Clone)", 0.6f, 12);
-            Assert.Equal(1, Count(Item.Itemtype.Stone));
+            play.Game("wait 1", "press F2", "click AddWeapon5", "press F2", "wait 150");
             Equip(play, Item.Itemtype.Weapon);
             Walk(play, At("Player").x, 0.8f);
             Walk(play, At("ResourceManager/CowResourcePf(Clone)").x, At("ResourceManager/CowResourcePf(Clone)").y + 0.5f);
@@ -207,13 +210,6 @@ namespace JustOneDungeon.Tests
             play.Do("release LeftControl");
             Assert.Equal(1, Count(Item.Itemtype.Rawmeat));
             Assert.Contains("isDead=True", SceneKit.Show(SceneKit.Find("ResourceManager/CowResourcePf(Clone)")));
-
-            play.Do("wait 5.1");
-            Assert.Null(SceneKit.Find("ResourceManager/StoneResourcePf(Clone)"));
-            play.Do($"wait {loaded + 299 - Time.time:0.#}");
-            var rocks = SceneKit.Find("ResourceManager").transform.Cast<Transform>().Where(t => t.name == "StoneResourcePf(Clone)").ToList();
-            Assert.Single(rocks);
-            Assert.Contains("resourceState=6 ", SceneKit.Show(rocks[0].gameObject));
         }
 
         private static int FarmRocks() => SceneKit.Find("ResourceManager").transform.Cast<Transform>()
