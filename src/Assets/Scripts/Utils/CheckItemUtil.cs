@@ -17,7 +17,7 @@ public class CheckItemUtil
     {
         get
         {
-            if (instance == null)
+            if (instance == null || instance._inventory == null)
             {
                 instance = new CheckItemUtil();
             }
