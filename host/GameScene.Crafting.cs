@@ -1,6 +1,5 @@
 // The Game scene's crafting table and bank: the broken table's prompt, its workbench and recipe tabs, the recipe
-// prefab and messages; the bank's unlock slot, its window with the amount field, and the debug panel's boss switch
-// that the bank's payout after a boss needs (jobs J21 and J22).
+// prefab and messages; the bank's unlock slot and its window with the amount field (jobs J21 and J22).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +12,7 @@ namespace Host
 {
     public static partial class GameScene
     {
-        private static void CraftingAndBank(Transform canvas, List<Component> shops, DebugClass debug)
+        private static void CraftingAndBank(Transform canvas, List<Component> shops)
         {
             var table = shops.OfType<CraftingTable>().First();
             table.transform.Find("PressETo/Panel/Text").GetComponent<TextMeshProUGUI>().text = "The crafting table is broken, a hammer could repair it";
@@ -60,9 +59,6 @@ namespace Host
             window.transform.Find("TakenALoan").gameObject.SetActive(false);
             window.SetActive(false);
             Trigger("BankSlot", null, -4, 2.8f, typeof(BankSlot));
-
-            bool boss = false;
-            Button("BossSwitch", canvas.Find("DebugUI"), "Boss", () => debug.ChangeBoss(boss = !boss));
         }
     }
 }

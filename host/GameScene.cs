@@ -97,10 +97,10 @@ namespace Host
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
+            CraftingAndBank(canvas.transform, shops);
+            Farm(canvas.transform, scripts);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
-            CraftingAndBank(canvas.transform, shops, (DebugClass)scripts[typeof(DebugClass)]);
-            Farm(canvas.transform, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             foreach (var c in scripts.Values.Concat(new Component[] { audio, gameManager, game.GetComponent<ItemWorldManager>(), stats, inventory, hud.inventory }).Concat(shops).Append(options))

@@ -107,9 +107,10 @@ namespace JustOneDungeon.Tests
             Assert.Contains("BankUi/Weds: text \"700\"", play.Do("screen"));
         }
 
-        /// <summary>A boss from the debug panel, killed by what the scripts call when its health runs out.</summary>
+        /// <summary>A boss from the debug panel (main's J32 panel switches bosses on with BossOn), killed by what the scripts call when its health runs out.</summary>
         private static string KillBoss(Play play)
         {
+            SceneKit.Find("DebugClass").GetComponent<DebugClass>().ChangeBoss(true);
             play.Do("press F2", "type EnemyInput 0", "click SpawnEnemy", "press F2");
             SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)").GetComponent<Enemy>().Die(true);
             var shown = play.Do("wait 2.6", "screen", "press P", "wait 0.1");
@@ -121,7 +122,7 @@ namespace JustOneDungeon.Tests
         public void J22_LoanRepaidAfterABoss_ItemsTakenWhenGoldIsShort_InterestOnSavings()
         {
             using var play = new Play();
-            play.Game("wait 1", "press KeypadMultiply", "press Keypad0", "wait 10.5", "press F2", "click BossSwitch", "press F2");
+            play.Game("wait 1", "press KeypadMultiply", "press Keypad0", "wait 10.5");
             OpenBank(play);
             var shown = play.Do("type MoneyInput 2000", "click Withdraw", "type MoneyInput 4000", "click Withdraw", "screen");
             Assert.Contains("BankUi/Weds: text \"-2000\"", shown);
