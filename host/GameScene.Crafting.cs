@@ -58,7 +58,7 @@ namespace Host
             Set(bank, "takenALoanText", Text("TakenALoan", window.transform, "You have taken a loan: the banker comes after the next boss!"));
             window.transform.Find("TakenALoan").gameObject.SetActive(false);
             window.SetActive(false);
-            Trigger("BankSlot", null, -4, 2.8f, typeof(BankSlot));
+            Trigger("BankSlot", null, -5.2f, 2.8f, typeof(BankSlot));
         }
     }
 }

@@ -79,12 +79,13 @@ namespace JustOneDungeon.Tests
         /// <summary>Unlocks the bank at level 20 and stands in it with its window open.</summary>
         private static string OpenBank(Play play)
         {
-            Walk(play, -4, 2.8f);
+            Walk(play, -5.2f, 2.8f);
             var shown = play.Do("hold E", "wait 1.2", "release E", "screen");
             for (int i = 0; i < 20; i++) Stats.LvLUp();
-            Walk(play, -4, 2f);
-            Walk(play, -4, 2.8f);
+            Walk(play, -5.2f, 2f);
+            Walk(play, -5.2f, 2.8f);
             play.Do("hold E", "wait 1.2", "release E");
+            Walk(play, -5.2f, 3.7f);
             Walk(play, -4, 3.7f);
             return shown + play.Do("press E", "wait 0.1", "screen");
         }
