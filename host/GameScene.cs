@@ -102,6 +102,8 @@ namespace Host
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
+            CraftingAndBank(canvas.transform, shops);
+            Farm(canvas.transform, scripts);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
             Weapons(player, canvas.transform, scripts);
             Enemies(player, scripts);
