@@ -97,6 +97,9 @@ namespace JustOneDungeon.Tests
 
         public void Dispose()
         {
+            // The session ends as the Unity player quits: OnApplicationQuit ends what the scripts left running (the tutorial's wait).
+            Application.Quit();
+            Engine.Frame();
             if (server.IsListening) server.Stop();
             Directory.Delete(served, true);
             Directory.Delete(Data, true);
