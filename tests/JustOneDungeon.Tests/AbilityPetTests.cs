@@ -1,0 +1,84 @@
+// J16 (the ability shop and its six passive abilities), J17 (the pet shop and its six pets) and the support pet's
+// buff of J31, and the rules they rest on.
+using System.Collections.Generic;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace JustOneDungeon.Tests
+{
+    public class AbilityPetTests
+    {
+        private static PlayerStats Stats => SceneKit.Find("Player").GetComponent<PlayerStats>();
+        private static Ability Active(string name) => SceneKit.Find("Player/TargetManager/" + name + "Pf(Clone)").GetComponent<Ability>();
+
+        /// <summary>The keys that walk the player dx, dy at the player's speed of 0.7 a second.</summary>
+        private static string[] Walk(float dx, float dy)
+        {
+            var keys = new List<string>();
+            if (dx != 0) keys.AddRange(new[] { "hold " + (dx > 0 ? "D" : "A"), "wait " + System.Math.Abs(dx) / 0.7f, "release " + (dx > 0 ? "D" : "A") });
+            if (dy != 0) keys.AddRange(new[] { "hold " + (dy > 0 ? "W" : "S"), "wait " + System.Math.Abs(dy) / 0.7f, "release " + (dy > 0 ? "W" : "S") });
+            return keys.ToArray();
+        }
+
+        private static readonly string[] HoldE = { "hold E", "wait 1.2", "release E", "wait 0.2" };
+
+        /// <summary>From the start to the level-up NPC, a level bought with all the exp, then down to the pet shop's first slot.</summary>
+        private static string[] Levelled() => new[] { "wait 1" }.Concat(Walk(-2, 1.5f)).Concat(new[] { "hold LeftControl" }).Concat(HoldE)
+            .Concat(new[] { "release LeftControl" }).Concat(Walk(2.5f, -2.7f)).ToArray();
+
+        [Fact]
+        public void J16_AbilityBoughtAndUpgradedWithAnimaStrikesTheDummy()
+        {
+            using var play = new Play();
+            play.Game(Walk(-3, -1.2f));
+            var shown = play.Do(HoldE.Append("screen").ToArray());
+            Assert.Contains("InteractableText: text \"To Unlock Lightning Ability for 100 Anima\"", shown);
+            Assert.DoesNotContain("PassiveAbilityUI", shown);
+            Stats.ChangeAnima(250, false);
+            shown = play.Do(HoldE.Concat(new[] { "wait 2.5", "press Space" }).Concat(HoldE).Append("screen").ToArray());
+            Assert.Contains("Canvas/PassiveAbilityUI/AbilityImage: image AbilitySprite0", shown);
+            Assert.Contains("Canvas/Anima: text \"50\"", shown);
+            Assert.Contains("InteractableText: text \"To Upgrade Lightning Ability for 105 Anima\"", shown);
+            shown = play.Do(Walk(4.4f, 1.2f).Concat(new[] { "wait 0.5", "screen" }).ToArray());
+            Assert.Contains("text \"- 100 Damage\"", shown);
+        }
+
+        [Fact]
+        public void J16_OneAbilityActive_SwitchingBackIsFree()
+        {
+            using var play = new Play();
+            play.Game(Walk(-3, -1.2f));
+            Stats.ChangeAnima(300, false);
+            play.Do(HoldE.Concat(new[] { "wait 2.5", "press Space" }).Concat(Walk(0.5f, 0)).Concat(HoldE).Concat(new[] { "wait 2.5", "press Space" }).ToArray());
+            var shown = play.Do("screen");
+            Assert.Contains("Canvas/PassiveAbilityUI/AbilityImage: image AbilitySprite1", shown);
+            Assert.Contains("Canvas/Anima: text \"100\"", shown);
+            Assert.False(Active("LightningAbility").isActive);
+            Assert.True(Active("FlameRainAbility").isActive);
+            shown = play.Do(Walk(-0.5f, 0).Concat(HoldE).Append("screen").ToArray());
+            Assert.Contains("Canvas/PassiveAbilityUI/AbilityImage: image AbilitySprite0", shown);
+            Assert.Contains("Canvas/Anima: text \"100\"", shown);
+            Assert.True(Active("LightningAbility").isActive);
+            Assert.False(Active("FlameRainAbility").isActive);
+        }
+
+        [Fact]
+        public void J17_DamagePetBoughtWithGoldShootsTheDummy()
+        {
+            using var play = new Play();
+            play.Game(new[] { "wait 1", "press KeypadMultiply" }.Concat(Levelled()).Concat(Enumerable.Repeat("press KeypadDivide", 5)).ToArray());
+            int gold = Stats.GetGold();
+            play.Do(HoldE);
+            Assert.Equal(gold, Stats.GetGold());
+            Assert.Null(SceneKit.Find("PetsContainer/DamagePetPf(Clone)"));
+            var shown = play.Do(new[] { "press KeypadMultiply" }.Concat(HoldE).Append("screen").ToArray());
+            Assert.Contains("InteractableText: text \"To Upgrade Pet Damage by 2 for 202\"", shown);
+            Assert.Equal(gold + 4800, Stats.GetGold());
+            shown = play.Do(Walk(0.9f, 0.9f).Concat(new[] { "wait 2", "screen" }).ToArray());
+            Assert.Contains("text \"- 30 Damage\"", shown);
+            Assert.True(Vector2.Distance(SceneKit.Find("PetsContainer/DamagePetPf(Clone)").transform.position, SceneKit.Find("PetPosition0").transform.position) < 0.1f);
+        }
+    }
+}
