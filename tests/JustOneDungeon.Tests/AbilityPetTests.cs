@@ -80,5 +80,43 @@ namespace JustOneDungeon.Tests
             Assert.Contains("text \"- 30 Damage\"", shown);
             Assert.True(Vector2.Distance(SceneKit.Find("PetsContainer/DamagePetPf(Clone)").transform.position, SceneKit.Find("PetPosition0").transform.position) < 0.1f);
         }
+
+        [Fact]
+        public void J17_OnePetAtATime_SupportBuffWithTimer_ReactivatingIsFree()
+        {
+            using var play = new Play();
+            play.Game(Enumerable.Repeat("press KeypadMultiply", 5).Concat(Levelled()).Concat(Walk(0.5f, 0)).Concat(HoldE).ToArray());
+            Assert.Equal(20, Stats.getLuck());
+            Assert.NotNull(SceneKit.Find("PetsContainer/LuckPetPf(Clone)"));
+            play.Do(Walk(0.5f, 0).Concat(HoldE).Concat(new[] { "wait 1.5", "hover Canvas/BuffUiContainer/buffPf(Clone)", "wait 1" }).ToArray());
+            var shown = play.Do("screen");
+            Assert.Equal(0, Stats.getLuck());
+            Assert.Equal(new[] { "SupportPetPf(Clone)" }, SceneKit.Find("PetsContainer").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+            Assert.Matches("buffPf\\(Clone\\)/Icon: image (DamageBuff|HealBuff|ShieldBuff|CantDieBuff)", shown);
+            Assert.Matches("Body: text \"Remaining: 1[0-9]s", shown);
+            int gold = Stats.GetGold();
+            play.Do(new[] { "unhover Canvas/BuffUiContainer/buffPf(Clone)" }.Concat(Walk(-0.5f, 0)).Concat(HoldE).ToArray());
+            Assert.Equal(gold, Stats.GetGold());
+            Assert.Equal(20, Stats.getLuck());
+            Assert.Null(SceneKit.Find("PetsContainer/SupportPetPf(Clone)"));
+        }
+
+        [Fact]
+        public void J17_AntiProjectilePetOnR_AoePetHitsAnArea_LonelyPet()
+        {
+            using var play = new Play();
+            play.Game(Enumerable.Repeat("press KeypadMultiply", 8).Concat(Levelled()).Concat(Walk(1.5f, 0)).Concat(HoldE)
+                .Concat(new[] { "wait 2.5", "press Space", "mouse 2 -2.6", "press R", "wait 2" }).ToArray());
+            var guard = SceneKit.Find("PetsContainer/ProjectilePetPf(Clone)");
+            Assert.Equal("CollisionPet", guard.tag);
+            Assert.True(Vector2.Distance(guard.transform.position, new Vector2(2, -2.6f)) < 0.1f);
+            var shown = play.Do(Walk(0.5f, 0).Concat(HoldE).Concat(Walk(0, 0.5f)).Concat(new[] { "wait 0.5", "screen" }).ToArray());
+            Assert.Null(SceneKit.Find("PetsContainer/ProjectilePetPf(Clone)"));
+            Assert.Contains("text \"- 30 Damage\"", shown);
+            shown = play.Do(Walk(0.5f, -0.5f).Concat(HoldE).Append("screen").ToArray());
+            Assert.Contains("text \"Activated Lonley Pet\"", shown);
+            Assert.NotNull(SceneKit.Find("PetsContainer/NotLonelyPetPf(Clone)"));
+            Assert.Null(SceneKit.Find("PetsContainer/MultiDmgPetPf(Clone)"));
+        }
     }
 }
