@@ -70,6 +70,14 @@ namespace Host
             guard.GetComponent<Rigidbody2D>().isKinematic = true;
             Set(assets, "ProjectilePetPf", guard.transform);
 
+            // The F2 panel's level field, so that G has targets that outlive a tick.
+            var debug = (DebugClass)scripts[typeof(DebugClass)];
+            var panel = canvas.Find("DebugUI");
+            var lvl = Obj("LvLInput", panel, typeof(Image)).AddComponent<TMPro.TMP_InputField>();
+            lvl.onEndEdit.AddListener(_ => debug.WhichLvL());
+            Set(debug, "textLvL", lvl);
+            Set(debug, "whichLvLText", Text("WhichLvLText", panel, ""));
+
             // The pet slots ask for player levels 1 to 40; the level-up NPC (J14) sells them for exp.
             Trigger("LvLUpNpc", null, -2, 1.5f, typeof(AudioSource), typeof(LvLUpNpc));
         }

@@ -118,5 +118,20 @@ namespace JustOneDungeon.Tests
             Assert.NotNull(SceneKit.Find("PetsContainer/NotLonelyPetPf(Clone)"));
             Assert.Null(SceneKit.Find("PetsContainer/MultiDmgPetPf(Clone)"));
         }
+
+        [Fact]
+        public void J16_GChangesTheTargetTheAbilityStrikes()
+        {
+            using var play = new Play();
+            play.Game(Enumerable.Repeat("press KeypadMultiply", 5).Concat(Levelled()).Concat(Walk(-3f, 0)).ToArray());
+            Stats.ChangeAnima(100, false);
+            play.Do(HoldE.Concat(new[] { "wait 2.5", "press Space", "press I", "press F1", "wait 0.1" }).Concat(Walk(0, 1))
+                .Concat(new[] { "press F2", "type LvLInput 30", "type EnemyInput 0", "click SpawnEnemy", "click SpawnEnemy", "press F2", "wait 1" }).ToArray());
+            var bars = SceneKit.Find("DebugClass").transform.Cast<Transform>().Where(t => t.Find("HealthBar") != null).Select(t => t.Find("HealthBar").gameObject).ToList();
+            bool Hurt(GameObject bar) => !SceneKit.Show(bar).Contains("currentHealth=131 ");
+            Assert.Equal(1, bars.Count(Hurt));
+            play.Do("press G", "wait 1", "press G", "wait 1", "press G", "wait 1");
+            Assert.True(bars.All(Hurt));
+        }
     }
 }
