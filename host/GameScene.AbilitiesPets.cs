@@ -70,7 +70,7 @@ namespace Host
             guard.GetComponent<Rigidbody2D>().isKinematic = true;
             Set(assets, "ProjectilePetPf", guard.transform);
 
-            // The F2 panel's level field, so that G has targets that outlive a tick.
+            // The F2 panel's enemy level field (DebugClass.WhichLvL, textLvL), which nothing wired: G needs targets that outlive a tick.
             var debug = (DebugClass)scripts[typeof(DebugClass)];
             var panel = canvas.Find("DebugUI");
             var lvl = Obj("LvLInput", panel, typeof(Image)).AddComponent<TMPro.TMP_InputField>();
