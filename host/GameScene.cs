@@ -108,6 +108,7 @@ namespace Host
             Weapons(player, canvas.transform, scripts);
             Enemies(player, scripts);
             Enchants(scripts);
+            AbilitiesAndPets(player, canvas.transform, gameManager, scripts);
             WorldItems(player, game.GetComponent<ItemWorldManager>(), scripts);
             Talk(player, canvas.transform, scripts);
             Quests(canvas.transform, shops.OfType<QuestsTable>().First(), scripts);
