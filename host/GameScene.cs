@@ -95,6 +95,7 @@ namespace Host
             var options = OptionsRoom(canvas.transform);
             var shops = Shops(canvas.transform, gameManager, chest);
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
+            DungeonRun((EnemyManager)scripts[typeof(EnemyManager)], canvas.transform);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
@@ -153,10 +154,11 @@ namespace Host
             Trigger("DungeonRoom", manager.transform, 100, 0);
             Trigger("BossRoom", manager.transform, 100, 20);
             var spawns = Obj("SpawnPos", manager.transform);
-            for (int area = 0; area < 5; area++)
+            for (int area = 0; area < 10; area++)
             {
                 var a = Obj("Area" + area, spawns.transform);
-                for (int i = 0; i < 6; i++) Obj("Point" + i, a.transform).transform.position = new Vector3(95 + 2 * i, area * 4);
+                a.transform.position = new Vector3(100, 10 * area);
+                for (int i = 0; i < 10; i++) Obj("Point" + i, a.transform).transform.localPosition = new Vector3(2 + i, 0);
             }
             var boss = Obj("BossSlider", manager.transform, typeof(Slider));
             Obj("Fill", boss.transform, typeof(Image));
@@ -186,6 +188,7 @@ namespace Host
         {
             var pf = GameObject.CreatePrefab(name, typeof(UnityEngine.AI.NavMeshAgent), typeof(Rigidbody2D), typeof(AudioSource), typeof(Animator));
             var bar = Obj("HealthBar", pf.transform, typeof(BoxCollider2D), typeof(Slider));
+            bar.GetComponent<BoxCollider2D>().isTrigger = true;
             bar.AddComponent<EnemyHealthBar>();
             Obj("Sprite", pf.transform, typeof(SpriteRenderer));
             var enemy = pf.AddComponent<T>();

@@ -103,10 +103,10 @@ namespace UnityEngine
                 Debug.Log("Scene '" + scene + "' is not built yet");
                 return;
             }
+            Physics2D.Reset();
             foreach (var root in roots.ToArray()) DestroyNow(root);
             FlushDestroyed();
             coroutines.Clear();
-            Physics2D.Reset();
             SceneName = scene;
             Debug.Log("Loaded scene " + scene);
             building = true;
@@ -138,6 +138,7 @@ namespace UnityEngine
             if (obj.destroyed) return;
             if (obj is GameObject go)
             {
+                Physics2D.Leave(go);
                 if (go.activeInHierarchy) go.Deactivate();
                 DestroyTree(go);
                 var parent = go.transform.parent;

@@ -112,6 +112,17 @@ namespace UnityEngine
 
         internal static void Reset() => pairs.Clear();
         internal static void Forget(Collider2D c) => pairs = pairs.Where(p => p.Key.Item1 != c && p.Key.Item2 != c).ToDictionary(p => p.Key, p => p.Value);
+        /// <summary>A tree that is destroyed leaves its pairs: exit messages to both sides, as Unity's callbacks on disable.</summary>
+        internal static void Leave(GameObject go)
+        {
+            bool In(Collider2D c) { for (var t = c.transform; t != null; t = t.parent) if (t == go.transform) return true; return false; }
+            foreach (var pair in pairs.Where(p => In(p.Key.Item1) || In(p.Key.Item2)).ToArray())
+            {
+                pairs.Remove(pair.Key);
+                Notify(pair.Key, pair.Value, "Exit");
+            }
+        }
+
         internal static IEnumerable<Collider2D> Live() => Engine.behaviours.OfType<Collider2D>().Where(c => c.isActiveAndEnabled).ToArray();
         internal static IEnumerable<Collider2D> Touching(Collider2D c) => pairs.Keys.Where(k => k.Item1 == c || k.Item2 == c).Select(k => k.Item1 == c ? k.Item2 : k.Item1);
 
