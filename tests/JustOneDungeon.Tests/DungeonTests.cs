@@ -1,6 +1,7 @@
 // J10 (the dungeon run) and the rules it rests on: level progression and the boss level, death and retry, the timer,
 // the quick mode.
 using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -10,6 +11,14 @@ namespace JustOneDungeon.Tests
     public class DungeonTests
     {
         private static Vector3 Player => SceneKit.Find("Player").transform.position;
+        /// <summary>Each test is a play session of its own, as a new start of the Unity player: the scripts' static events start empty.</summary>
+        public DungeonTests()
+        {
+            foreach (var type in typeof(EnemyManager).Assembly.GetTypes())
+                foreach (var e in type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    type.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+        }
+
         /// <summary>The sword from the F2 panel, equipped.</summary>
         private static readonly string[] Sword = { "wait 1", "press F2", "click AddWeapon2", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab" };
         private static int Level => EnemyManager.Instance.getDungeonLvL();
@@ -98,9 +107,9 @@ namespace JustOneDungeon.Tests
         public void J10_TimerQuickModeAndSaveAndQuit()
         {
             using var play = new Play();
-            play.Game("wait 1", "hold S", "wait 3.57", "release S", "hold D", "wait 2.5", "release D");
+            play.Game("wait 1", "hold S", "wait 3.57", "release S", "hold D", "wait 2.86", "release D", "hold S", "wait 3", "release S");
             Assert.Contains("Can't enter if Dungeon Level was never reached!", play.Do("screen"));
-            Assert.True(Player.x < 2);
+            Assert.Equal(-4.4f, Player.y, 1);
 
             play.Do("press L", "press L", "hold S", "wait 1.6", "release S");
             Assert.Contains("TimerUi/Time: text \"45\"", play.Do("screen"));
@@ -111,12 +120,12 @@ namespace JustOneDungeon.Tests
             Assert.Equal(1, Level);
             Assert.Equal(new Vector3(0, -2.5f), Player);
 
-            play.Do("hold D", "wait 2.5", "release D");
-            Assert.Equal(-30, Player.y, 2);
-            Assert.InRange(Player.x, 100, 101);
+            play.Do("hold D", "wait 2.86", "release D", "hold S", "wait 3", "release S");
+            Assert.InRange(Player.y, -30.5f, -29.5f);
+            Assert.Equal(100, Player.x, 1);
             Assert.False(GameManager.instance.GetNormalMode());
             Assert.Equal(EnemyManager.Instance.EnemyAlive[0].position, SceneKit.Find("FastModeSpawn").transform.position);
-            play.Do("hold A", "wait 5", "release A");
+            play.Do("hold A", "wait 4", "release A");
             Assert.True(GameManager.instance.GetNormalMode());
             Assert.Equal(-2.5f, Player.y, 2);
 
