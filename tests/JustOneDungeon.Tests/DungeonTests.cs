@@ -74,11 +74,15 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J10_BossEveryTenLevelsAndDeathDropsTheLevel()
+        public void J10_DropsBossEveryTenLevelsAndDeathDropsTheLevel()
         {
             using var play = new Play();
             play.Game(Sword.Concat(Enumerable.Repeat("press L", 10)).Append("wait 2.5").ToArray());
             Assert.Equal(10, Level);
+            var drops = play.Do("screen");
+            Assert.Contains("Panel/Name: text \"Head\"", drops);
+            Assert.Contains("Panel/Name: text \"ChestPlate\"", drops);
+            Assert.DoesNotContain("Canvas/Gold: text \"0\"", drops);
             play.Do("hold S", "wait 1.6", "release S");
             Assert.Equal(EnemyManager.Instance.SpawnPos.GetChild(0).position.y, Player.y, 0);
             WalkTo(play, 100, -2);
