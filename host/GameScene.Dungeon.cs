@@ -33,7 +33,7 @@ namespace Host
             for (int i = 0; i < portals.Length; i++)
             {
                 var portal = portals[i].gameObject;
-                portal.AddComponent<SpriteRenderer>();
+                portal.AddComponent<SpriteRenderer>().sprite = Blank<Sprite>("DungeonPortal");
                 portal.AddComponent<Animator>();
                 var col = portal.AddComponent<BoxCollider2D>();
                 col.isTrigger = true;
