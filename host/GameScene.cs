@@ -96,6 +96,7 @@ namespace Host
             var shops = Shops(canvas.transform, gameManager, chest);
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
             DungeonRun((EnemyManager)scripts[typeof(EnemyManager)], canvas.transform);
+            RitualDungeon(canvas.transform);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);
@@ -308,6 +309,7 @@ namespace Host
         {
             var ui = Obj("AnimationUi", canvas);
             var card = Obj("UnlockCard", ui.transform, typeof(Image));
+            Obj("Frame", card.transform, typeof(Image));
             Text("Body", card.transform, "");
             Obj("Icon", card.transform, typeof(Image));
             Text("Title", card.transform, "");

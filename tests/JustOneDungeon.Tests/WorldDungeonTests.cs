@@ -1,0 +1,58 @@
+// J13: the ritual dungeon and the rules it rests on.
+using System.Linq;
+using System.Reflection;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace JustOneDungeon.Tests
+{
+    public class WorldDungeonTests
+    {
+        /// <summary>Each test is a play session of its own, as a new start of the Unity player: the scripts' static events start empty.</summary>
+        public WorldDungeonTests()
+        {
+            foreach (var type in typeof(EnemyManager).Assembly.GetTypes())
+                foreach (var e in type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    type.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+        }
+
+        private static Vector3 Player => SceneKit.Find("Player").transform.position;
+        private static PlayerInventory Bag => SceneKit.Find("Player").GetComponent<PlayerInventory>();
+
+        /// <summary>From the start to the ritual portal, bumping it from above.</summary>
+        private static readonly string[] ToRitualPortal = { "wait 1", "hold S", "wait 3.57", "release S", "hold A", "wait 2.86", "release A", "hold S", "wait 3", "release S" };
+
+        [Fact]
+        public void J13_RitualKeyRaceAndPayout()
+        {
+            using var play = new Play();
+            play.Save("ClassData", "Zoomer23");
+            play.Game("wait 1", "press F2", "click AddWeapon2", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
+            Assert.Contains("Can only enter with a dungeon key!", play.Do(ToRitualPortal.Append("screen").ToArray()));
+            Assert.Equal(-4.4f, Player.y, 1);
+
+            Bag.AddItem(new Item { itemType = Item.Itemtype.RitualKey });
+            var shown = play.Do("hold W", "wait 0.3", "release W", "hold S", "wait 0.5", "release S", "wait 0.1", "screen");
+            Assert.Equal(100, Player.x, 2);
+            Assert.InRange(Player.y, -60.5f, -59.5f);
+            Assert.DoesNotContain(Bag.ListOfItems, i => i != null && i.itemType == Item.Itemtype.RitualKey);
+            Assert.Contains("BigDungeonUi/Time: text \"30\"", shown);
+            Assert.Contains("Ritual started", shown);
+
+            Assert.Contains("Canvas/Gold: text \"0\"", shown);
+            play.Do("mouse 103 -60", "hold D", "wait 2", "release D", "hold Mouse0", "wait 5", "release Mouse0");
+            Assert.Contains("Damage Done", play.Do("screen"));
+            shown = play.Do("wait 27", "screen");
+            Assert.Contains("Challenge Completed!", shown);
+            Assert.DoesNotContain("BigDungeonUi", shown);
+            Assert.DoesNotContain("Canvas/Gold: text \"0\"", shown);
+            Assert.NotNull(SceneKit.Find("ChestsContainer/ChestPF(Clone)"));
+
+            play.Do("press Space", "wait 0.5", "hold A", "wait 4.5", "release A");
+            Assert.Contains("Press E to leave", play.Do("screen"));
+            play.Do("press E");
+            Assert.InRange(Vector3.Distance(new Vector3(-2, -3.5f), Player), 0, 1);
+        }
+    }
+}
