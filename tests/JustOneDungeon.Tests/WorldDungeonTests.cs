@@ -20,8 +20,8 @@ namespace JustOneDungeon.Tests
         private static Vector3 Player => SceneKit.Find("Player").transform.position;
         private static PlayerInventory Bag => SceneKit.Find("Player").GetComponent<PlayerInventory>();
 
-        /// <summary>From the start to the ritual portal, bumping it from above.</summary>
-        private static readonly string[] ToRitualPortal = { "wait 1", "hold S", "wait 3.57", "release S", "hold A", "wait 2.86", "release A", "hold S", "wait 3", "release S" };
+        /// <summary>From the spot before the dungeon portal to the ritual portal, bumping it from above.</summary>
+        private static readonly string[] ToRitualPortal = { "hold A", "wait 2.86", "release A", "hold S", "wait 3", "release S" };
 
         [Fact]
         public void J13_RitualKeyRaceAndPayout()
@@ -29,7 +29,7 @@ namespace JustOneDungeon.Tests
             using var play = new Play();
             play.Save("ClassData", "Zoomer23");
             play.Game("wait 1", "press F2", "click AddWeapon2", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
-            Assert.Contains("Can only enter with a dungeon key!", play.Do(ToRitualPortal.Append("screen").ToArray()));
+            Assert.Contains("Can only enter with a dungeon key!", play.Do(ToRitualPortal.Prepend("release S").Prepend("wait 3.57").Prepend("hold S").Append("screen").ToArray()));
             Assert.Equal(-4.4f, Player.y, 1);
 
             Bag.AddItem(new Item { itemType = Item.Itemtype.RitualKey });
@@ -53,6 +53,26 @@ namespace JustOneDungeon.Tests
             Assert.Contains("Press E to leave", play.Do("screen"));
             play.Do("press E");
             Assert.InRange(Vector3.Distance(new Vector3(-2, -3.5f), Player), 0, 1);
+        }
+
+        private static string Gold(string screen) => screen.Split('\n').First(l => l.Contains("Canvas/Gold:"));
+
+        [Fact]
+        public void J13_DyingInTheRitualPaysNothingAndKeepsTheDungeonLevel()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press L", "press L");
+            Bag.AddItem(new Item { itemType = Item.Itemtype.RitualKey });
+            var gold = Gold(play.Do(ToRitualPortal.Append("screen").ToArray()));
+            play.Do(Enumerable.Repeat("press N", 12).Append("wait 1").ToArray());
+            var shown = play.Do("screen");
+            Assert.Contains("DeathScreen", shown);
+            Assert.Contains("Challenge Failed!", play.Do("click Retry", "wait 0.5", "screen"));
+            Assert.Equal(2, EnemyManager.Instance.getDungeonLvL());
+            Assert.Equal(gold, Gold(shown));
+            Assert.Null(SceneKit.Find("ChestsContainer/ChestPF(Clone)"));
+            Assert.True(SceneKit.Find("BigDungeon/LeavePortal").activeSelf);
+            Assert.DoesNotContain("BigDungeonUi", play.Do("screen"));
         }
     }
 }
