@@ -97,6 +97,7 @@ namespace Host
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
             DungeonRun((EnemyManager)scripts[typeof(EnemyManager)], canvas.transform);
             RitualDungeon(canvas.transform);
+            WorldDungeonRooms((WorldDungeonManager)scripts[typeof(WorldDungeonManager)]);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
             Inventory(canvas.transform, hud.inventory, inventory, scripts);

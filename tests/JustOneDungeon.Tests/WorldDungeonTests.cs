@@ -1,4 +1,4 @@
-// J13: the ritual dungeon and the rules it rests on.
+// J13: the world dungeons' entrances and the ritual dungeon, and the rules they rest on.
 using System.Linq;
 using System.Reflection;
 using Host;
@@ -55,6 +55,12 @@ namespace JustOneDungeon.Tests
             Assert.InRange(Vector3.Distance(new Vector3(-2, -3.5f), Player), 0, 1);
         }
 
+        private static void WalkTo(Play play, float x, float y)
+        {
+            for (int i = 0; i < 400 && Mathf.Abs(Player.x - x) > 0.05f; i++) play.Do(Player.x < x ? "hold D" : "hold A", "wait 0.03", "release D", "release A");
+            for (int i = 0; i < 400 && Mathf.Abs(Player.y - y) > 0.05f; i++) play.Do(Player.y < y ? "hold W" : "hold S", "wait 0.03", "release W", "release S");
+        }
+
         private static string Gold(string screen) => screen.Split('\n').First(l => l.Contains("Canvas/Gold:"));
 
         [Fact]
@@ -73,6 +79,21 @@ namespace JustOneDungeon.Tests
             Assert.Null(SceneKit.Find("ChestsContainer/ChestPF(Clone)"));
             Assert.True(SceneKit.Find("BigDungeon/LeavePortal").activeSelf);
             Assert.DoesNotContain("BigDungeonUi", play.Do("screen"));
+        }
+
+        [Fact]
+        public void J13_SkullKeyOpensTheFirstWorldDungeon()
+        {
+            using var play = new Play();
+            var shown = play.Game("wait 1", "hold S", "wait 1", "release S", "hold D", "wait 10", "release D", "wait 0.2", "screen");
+            Assert.Contains("Can not open without the FIRST Skull key!", shown);
+            play.Do("press Keypad0", "hold A", "wait 0.5", "release A", "hold D", "wait 0.6", "release D");
+            Assert.Equal(2, Bag.ListOfItems.Count(i => i != null && i.itemType == Item.Itemtype.SkullKey));
+            Assert.False(SceneKit.Find("WorldDungeonEntrance0").GetComponent<CircleCollider2D>().enabled);
+            WalkTo(play, 7, -0.5f);
+            shown = play.Do("screen");
+            Assert.Contains("Header: text \"World Dungeon\"", shown);
+            Assert.Contains("Body: text \"(EASY)\"", shown);
         }
     }
 }
