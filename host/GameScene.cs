@@ -100,6 +100,9 @@ namespace Host
             var shops = Shops(canvas.transform, gameManager, chest);
             UpgradeShops(shops.OfType<ResetNpc>().First());
             Dungeon((EnemyManager)scripts[typeof(EnemyManager)]);
+            DungeonRun((EnemyManager)scripts[typeof(EnemyManager)], canvas.transform);
+            RitualDungeon(canvas.transform);
+            WorldDungeonRooms((WorldDungeonManager)scripts[typeof(WorldDungeonManager)]);
             Set(scripts[typeof(DebugClass)], "resetNpc", shops.OfType<ResetNpc>().First());
             Tutorial((TutorialManager)scripts[typeof(TutorialManager)]);
             CraftingAndBank(canvas.transform, shops);
@@ -166,10 +169,11 @@ namespace Host
             Trigger("DungeonRoom", manager.transform, 100, 0);
             Trigger("BossRoom", manager.transform, 100, 20);
             var spawns = Obj("SpawnPos", manager.transform);
-            for (int area = 0; area < 5; area++)
+            for (int area = 0; area < 10; area++)
             {
                 var a = Obj("Area" + area, spawns.transform);
-                for (int i = 0; i < 6; i++) Obj("Point" + i, a.transform).transform.position = new Vector3(95 + 2 * i, area * 4);
+                a.transform.position = new Vector3(100, 10 * area);
+                for (int i = 0; i < 10; i++) Obj("Point" + i, a.transform).transform.localPosition = new Vector3(2 + i, 0);
             }
             var boss = Obj("BossSlider", manager.transform, typeof(Slider));
             Obj("Fill", boss.transform, typeof(Image));
