@@ -56,7 +56,7 @@ namespace Host
             Set(manager, "FastModeSpawn", fastSpawn.transform);
             Trigger("LeaveQuickModePortal", quickRoom.transform, 97, -30, typeof(LeaveQuickModePortal));
             var quick = Obj("QuickModePortal", null, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D));
-            quick.transform.position = new Vector3(2, -5);
+            quick.transform.position = new Vector3(4.5f, -3.8f);
             var quickPortal = quick.AddComponent<QuickModePortal>();
             Set(quickPortal, "portal", townPortal.GetComponent<Portal>());
             Fill(quickPortal);

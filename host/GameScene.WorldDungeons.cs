@@ -110,13 +110,13 @@ namespace Host
         private static void RitualDungeon(Transform canvas)
         {
             var entrance = Obj("BigDungeonPortal", null, typeof(SpriteRenderer), typeof(BoxCollider2D));
-            entrance.transform.position = new Vector3(-2, -5);
+            entrance.transform.position = new Vector3(-3.5f, -3.8f);
             entrance.AddComponent<BigDungeonPortal>();
             Obj("PortLocation", entrance.transform).transform.position = new Vector3(100, -60);
 
             var room = Obj("BigDungeon");
             room.transform.position = new Vector3(100, -60);
-            Obj("AfterPortLocation", room.transform).transform.position = new Vector3(-2, -3.5f);
+            Obj("AfterPortLocation", room.transform).transform.position = new Vector3(-3.5f, -2.9f);
             Obj("Arena", room.transform);
             var leave = Trigger("LeavePortal", room.transform, 98, -60);
             var press = Obj("PressEToLeave", leave.transform, typeof(Canvas));

@@ -68,7 +68,7 @@ namespace JustOneDungeon.Tests
         public void J10_DropsBossEveryTenLevelsAndDeathDropsTheLevel()
         {
             using var play = new Play();
-            play.Game(Sword.Concat(Enumerable.Repeat("press L", 10)).Append("wait 2.5").ToArray());
+            play.Game(Sword.Concat(Enumerable.Repeat("press L", 10)).Concat(new[] { "wait 2.6", "press Space", "wait 2.6", "press Space" }).ToArray()); // the kill and level statues' cards
             Assert.Equal(10, Level);
             var drops = play.Do("screen");
             Assert.Contains("Panel/Name: text \"Head\"", drops);
@@ -102,9 +102,9 @@ namespace JustOneDungeon.Tests
         public void J10_TimerQuickModeAndSaveAndQuit()
         {
             using var play = new Play();
-            play.Game("wait 1", "hold S", "wait 3.57", "release S", "hold D", "wait 2.86", "release D", "hold S", "wait 3", "release S");
+            play.Game("wait 1", "hold S", "wait 4.07", "release S", "hold D", "wait 6.43", "release D", "hold S", "wait 3", "release S");
             Assert.Contains("Can't enter if Dungeon Level was never reached!", play.Do("screen"));
-            Assert.Equal(-4.4f, Player.y, 1);
+            Assert.Equal(-3.2f, Player.y, 1);
 
             play.Do("press L", "press L", "hold S", "wait 1.6", "release S");
             Assert.Contains("TimerUi/Time: text \"45\"", play.Do("screen"));
@@ -115,7 +115,7 @@ namespace JustOneDungeon.Tests
             Assert.Equal(1, Level);
             Assert.Equal(new Vector3(0, -2.5f), Player);
 
-            play.Do("hold D", "wait 2.86", "release D", "hold S", "wait 3", "release S");
+            play.Do("hold S", "wait 0.5", "release S", "hold D", "wait 6.43", "release D", "hold S", "wait 0.7", "release S");
             Assert.InRange(Player.y, -30.5f, -29.5f);
             Assert.Equal(100, Player.x, 1);
             Assert.False(GameManager.instance.GetNormalMode());

@@ -10,7 +10,8 @@ namespace JustOneDungeon.Tests
     {
         private static PlayerInventory Bag => SceneKit.Find("Player").GetComponent<PlayerInventory>();
         private static QuestsTable Table => SceneKit.Find("QuestsTable").GetComponent<QuestsTable>();
-        private static readonly string[] ToTable = { "hold A", "wait 2.86", "release A", "hold W", "wait 5", "release W", "press E", "wait 0.1" };
+        /// <summary>From the spot before the dungeon portal, where L leaves the player, up to the start and on to the quest table.</summary>
+        private static readonly string[] ToTable = { "hold W", "wait 3.57", "release W", "hold A", "wait 2.86", "release A", "hold W", "wait 5", "release W", "press E", "wait 0.1" };
         private const string Entry = "QuestContainer/QuestTableUiPf(Clone)";
 
         /// <summary>Waits out each unlock card and presses a key to close it.</summary>
@@ -26,7 +27,7 @@ namespace JustOneDungeon.Tests
             play.Game("wait 1", "hold S", "wait 1", "release S", "hold D", "wait 9.3", "release D", "hold S", "wait 5.6", "release S", "wait 17");
             Assert.Contains("QuestsHolder/PlayerUiQuestPf(Clone)/Panel/QuestName: text \"Talk to Iwan\"", play.Do("screen"));
             Dismiss(play);
-            var shown = play.Do("hold W", "wait 9.9", "release W", "hold A", "wait 13.6", "release A", "hold W", "wait 3", "release W",
+            var shown = play.Do("hold A", "wait 0.5", "release A", "hold W", "wait 9.9", "release W", "hold A", "wait 13.1", "release A", "hold W", "wait 3", "release W",
                 "hold D", "wait 1.2", "release D", "hold S", "wait 0.4", "release S", "press E", "wait 0.1", "screen");
             Assert.Contains("questName: text \"Where is Gorgon\"", shown);
             Assert.Contains("questName: text \"Protect the town!\"", shown);
@@ -101,7 +102,7 @@ namespace JustOneDungeon.Tests
             Dismiss(play);
             Assert.Contains("achievementText=Master Of Anima Unlocked", play.Do("show AnimaReachedAchievement"));
             QuestsManager.Instance.addQuestAndSelectIt(new TalkToNpcQuest("Iwan", "", new List<Item>(), 33));
-            play.Do("hold A", "wait 7.14", "release A", "hold S", "wait 4.3", "release S", "hold W", "wait 10.9", "release W",
+            play.Do("hold W", "wait 3.57", "release W", "hold A", "wait 7.14", "release A", "hold S", "wait 4.3", "release S", "hold W", "wait 10.9", "release W",
                 "hold D", "wait 2.86", "release D");
             Dismiss(play);
             play.Do("hold D", "wait 1", "release D", "hold S", "wait 0.3", "release S", "press E", "wait 0.1");

@@ -11,17 +11,17 @@ namespace JustOneDungeon.Tests
         private static Vector3 Player => SceneKit.Find("Player").transform.position;
         private static PlayerInventory Bag => SceneKit.Find("Player").GetComponent<PlayerInventory>();
 
-        /// <summary>From the spot before the dungeon portal to the ritual portal, bumping it from above.</summary>
-        private static readonly string[] ToRitualPortal = { "hold A", "wait 2.86", "release A", "hold S", "wait 3", "release S" };
+        /// <summary>From the spot before the dungeon portal to the ritual portal, below the start chest, bumping it from above.</summary>
+        private static readonly string[] ToRitualPortal = { "hold S", "wait 0.5", "release S", "hold A", "wait 5", "release A", "hold S", "wait 1", "release S" };
 
         [Fact]
         public void J13_RitualKeyRaceAndPayout()
         {
             using var play = new Play();
             play.Save("ClassData", "Zoomer23");
-            play.Game("wait 1", "press F2", "click AddWeapon2", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
-            Assert.Contains("Can only enter with a dungeon key!", play.Do(ToRitualPortal.Prepend("release S").Prepend("wait 3.57").Prepend("hold S").Append("screen").ToArray()));
-            Assert.Equal(-4.4f, Player.y, 1);
+            Assert.Contains("Can only enter with a dungeon key!", play.Game(ToRitualPortal.Prepend("release S").Prepend("wait 3.57").Prepend("hold S").Append("screen").ToArray()));
+            Assert.Equal(-3.2f, Player.y, 1);
+            play.Do("press F2", "click AddWeapon2", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
 
             Bag.AddItem(new Item { itemType = Item.Itemtype.RitualKey });
             var shown = play.Do("hold W", "wait 0.3", "release W", "hold S", "wait 0.5", "release S", "wait 0.1", "screen");
@@ -43,7 +43,7 @@ namespace JustOneDungeon.Tests
             play.Do("press Space", "wait 0.5", "hold A", "wait 4.5", "release A");
             Assert.Contains("Press E to leave", play.Do("screen"));
             play.Do("press E");
-            Assert.InRange(Vector3.Distance(new Vector3(-2, -3.5f), Player), 0, 1);
+            Assert.InRange(Vector3.Distance(new Vector3(-3.5f, -2.9f), Player), 0, 1);
         }
 
         private static void WalkTo(Play play, float x, float y)
