@@ -117,7 +117,7 @@ namespace JustOneDungeon.Tests
         {
             using var play = new Play();
             Assert.Contains("Player: active at (0, 0)", play.Game("wait 1", "press Escape", "wait 0.1", "show Player"));
-            play.Do("hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "wait 0.1");
+            play.Do(Play.StartChest.Append("wait 0.1").ToArray());
             Assert.Null(SceneKit.Find("StartChestGate"));
             var shown = play.Do("hold D", "wait 4.86", "release D", "hold S", "wait 5", "release S", "screen");
             Assert.Contains("text \"Needs a blue key\"", shown);

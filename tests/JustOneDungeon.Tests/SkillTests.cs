@@ -68,7 +68,7 @@ namespace JustOneDungeon.Tests
             using var play = new Play();
             play.Save("ClassData", "BabyBoomer45");
             // The start chest first, which unlocks the options room where the save NPC stands.
-            play.Game(new[] { "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "hold D", "wait 3.43", "release D", "hold W", "wait 2.2", "release W" }.Concat(WithPoints).ToArray());
+            play.Game(Play.StartChest.Concat(new[] { "hold D", "wait 3.43", "release D", "hold W", "wait 2.2", "release W" }).Concat(WithPoints).ToArray());
             var tree = play.Do("press E", "wait 3", "press Return", "screen");
             Assert.Contains("Skill0/Text: text \"0/4\"", tree);
             Assert.Contains("Skill1/Text: text \"\"", tree);

@@ -35,7 +35,7 @@ namespace JustOneDungeon.Tests
             Assert.Contains("ItemsTab/ItemCollections/ItemHolderPf(Clone): image RedPotion", shown);
             Assert.Contains("ItemsTab/ItemCollections/ItemHolderPf(Clone): image SkullKey", shown);
             Assert.Equal(31, shown.Split('\n').Count(l => l.Contains("ItemHolderPf(Clone): image QuestionMark")));
-            play.Do("press Tab", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
+            play.Do(new[] { "press Tab" }.Concat(Play.StartChest).Concat(new[] { "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E" }).ToArray());
             shown = play.Game("wait 1", "press Tab", "click ItemsTabFront", "wait 0.1", "screen");
             Assert.Contains("ItemHolderPf(Clone): image RedPotion", shown);
         }
