@@ -47,10 +47,10 @@ namespace Host
 
             // The first: seven rooms in a row, a door after each, the sixth door opened by the wall button, the boss last.
             var first = manager.transform.GetChild(0);
+            first.position = new Vector3(242, 0);
             var spots = Hall(first, new Vector3(200, 0), 8, 6);
             Set(first.GetComponent<FirstWorldDungeon>(), "PositioningsToSpawn", spots.Take(6).Append(spots[7]).ToList());
             Set(first.GetComponent<FirstWorldDungeon>(), "Doors", Enumerable.Range(0, 7).Select(i => Door(first, spots[i].position + new Vector3(3, 0))).ToList());
-            first.position = spots[6].position;
             first.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
             var button = Obj("PressEOnWall", first, typeof(Canvas));
             Text("Text", button.transform, "Press E");

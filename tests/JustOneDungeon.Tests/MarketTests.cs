@@ -34,7 +34,7 @@ namespace JustOneDungeon.Tests
         }
 
         /// <summary>Walks across to the market door beside the portal and down through it: the player comes in at (0, -30).</summary>
-        private static string[] ToMarket()
+        internal static string[] ToMarket()
         {
             var at = SceneKit.Find("Player").transform.position;
             var across = Walk(-0.75f, at.y);

@@ -46,10 +46,60 @@ namespace JustOneDungeon.Tests
             Assert.InRange(Vector3.Distance(new Vector3(-3.5f, -2.9f), Player), 0, 1);
         }
 
-        private static void WalkTo(Play play, float x, float y)
+        /// <summary>Walks across, then up or down (or the other way round), to (x, y); stops if a port carries the player away.</summary>
+        private static void WalkTo(Play play, float x, float y, bool upFirst = false)
         {
-            for (int i = 0; i < 400 && Mathf.Abs(Player.x - x) > 0.05f; i++) play.Do(Player.x < x ? "hold D" : "hold A", "wait 0.03", "release D", "release A");
-            for (int i = 0; i < 400 && Mathf.Abs(Player.y - y) > 0.05f; i++) play.Do(Player.y < y ? "hold W" : "hold S", "wait 0.03", "release W", "release S");
+            void Leg(System.Func<float> at, float to, string plus, string minus)
+            {
+                for (int i = 0; i < 400 && Mathf.Abs(to - at()) is > 0.05f and < 20; i++)
+                    play.Do("hold " + (at() < to ? plus : minus), "wait " + Mathf.Clamp(Mathf.Abs(to - at()) / 0.84f, 0.02f, 1).ToString(System.Globalization.CultureInfo.InvariantCulture), "release " + plus, "release " + minus);
+            }
+            if (upFirst) Leg(() => Player.y, y, "W", "S");
+            Leg(() => Player.x, x, "D", "A");
+            Leg(() => Player.y, y, "W", "S");
+        }
+
+        /// <summary>Fights the world dungeon's enemies left of x with the sword: walks up to the nearest and swings at it.</summary>
+        private static void Clear(Play play, float right)
+        {
+            for (int i = 0; i < 600; i++)
+            {
+                var near = Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.x is > 199 and var ex && ex < right)
+                    .OrderBy(e => Vector3.Distance(e.transform.position, Player)).FirstOrDefault();
+                if (near == null) return;
+                var at = near.transform.position;
+                play.Do($"mouse {at.x.ToString(System.Globalization.CultureInfo.InvariantCulture)} {at.y.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
+                var to = at - Player;
+                if (to.magnitude < 0.35f) play.Do("hold Mouse0", "wait 0.6", "release Mouse0");
+                else
+                {
+                    var key = Mathf.Abs(to.x) > Mathf.Abs(to.y) ? (to.x > 0 ? "D" : "A") : (to.y > 0 ? "W" : "S");
+                    play.Do("hold " + key, "wait " + Mathf.Min(to.magnitude / 0.84f, 0.5f).ToString(System.Globalization.CultureInfo.InvariantCulture), "release " + key);
+                }
+            }
+        }
+
+        /// <summary>A player strong enough for the first world dungeon's level-100 enemies, made as a player can: the sword, the
+        /// debug key's gold spent on 200 health upgrades, and the damage, health and healing artifacts active in the market.</summary>
+        private static void Strong(Play play)
+        {
+            play.Game("wait 1", "press F2", "click AddWeapon2", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
+            play.Do(Enumerable.Repeat("press KeypadMultiply", 14).Concat(new[] { "wait 2.6", "press Space", "wait 2.6", "press Space" }).ToArray());
+            WalkTo(play, 5.25f, 1, upFirst: true);
+            for (int i = 0; i < 2; i++) play.Do("hold LeftControl", "hold E", "wait 1.2", "release E", "release LeftControl", "wait 0.1");
+            int[] artifacts = { 0, 1, 4 };
+            while (!artifacts.All(a => Bag.artifactsInventory.Any(o => o.whichArtifact == a))) play.Do("press C", "wait 2.6", "press Space", "wait 0.1");
+            WalkTo(play, -0.75f, 1);
+            play.Do(MarketTests.ToMarket());
+            foreach (var which in artifacts)
+            {
+                WalkTo(play, -2.25f + 0.5f * which, -28.5f, upFirst: true);
+                play.Do("hold E", "wait 1.2", "release E", "wait 0.1");
+            }
+            WalkTo(play, 0, -33.9f);
+            WalkTo(play, -1.5f, -4.36f);
+            WalkTo(play, -1.5f, -0.85f, upFirst: true);
+            WalkTo(play, 6.3f, -0.85f);
         }
 
         private static string Gold(string screen) => screen.Split('\n').First(l => l.Contains("Canvas/Gold:"));
@@ -81,10 +131,41 @@ namespace JustOneDungeon.Tests
             play.Do("press Keypad0", "hold A", "wait 0.5", "release A", "hold D", "wait 0.6", "release D");
             Assert.Equal(2, Bag.ListOfItems.Count(i => i != null && i.itemType == Item.Itemtype.SkullKey));
             Assert.False(SceneKit.Find("WorldDungeonEntrance0").GetComponent<CircleCollider2D>().enabled);
-            WalkTo(play, 7, -0.5f);
+            WalkTo(play, 7, -0.5f, upFirst: true);
             shown = play.Do("screen");
             Assert.Contains("Header: text \"World Dungeon\"", shown);
             Assert.Contains("Body: text \"(EASY)\"", shown);
+        }
+
+        [Fact]
+        public void J13_SkullKeyOpensTheFirstWorldDungeon_ClearedItRaisesTheWorldLevel()
+        {
+            using var play = new Play();
+            Strong(play);
+            play.Do("press Keypad0");
+            var items = Bag.ListOfItems.Count(i => i != null);
+            WalkTo(play, 6.85f, -0.5f, upFirst: true);
+            Assert.Equal(200.6f, Player.x, 0);
+            for (int room = 0; room < 6; room++)
+            {
+                Assert.True(SceneKit.Find("FirstWorldDungeon/Door#" + (room + 1)).activeSelf);
+                Clear(play, 206 + 6 * room + 4.5f);
+                Assert.False(SceneKit.Find("FirstWorldDungeon/Door#" + (room + 1)).activeSelf);
+            }
+            WalkTo(play, 242, 0);
+            Assert.Contains("Press E", play.Do("screen"));
+            Assert.Contains("You've heard a clicking noise, probably a door...", play.Do("press E", "wait 0.2", "screen"));
+            Assert.False(SceneKit.Find("FirstWorldDungeon/Door#7").activeSelf);
+            Clear(play, 260);
+
+            var shown = play.Do("wait 0.5", "screen");
+            Assert.Contains("UnlockCard/Title: text \"Completed First World Dungeon!\"", shown);
+            Assert.Equal(2, EnemyManager.Instance.thisWorldLevel.worldLeveLInt);
+            Assert.InRange(Vector3.Distance(new Vector3(5, 1), Player), 0, 0.5f);
+            Assert.DoesNotContain(Object.FindObjectsOfType<BlockingWorldObject>(), b => b.which == 1);
+            // The loot chest opens as it lands against the player, and its items go into the bag.
+            Assert.Equal(ItemAssets.Instance.ItemChestOpened, SceneKit.Find("ChestsContainer/ChestPF(Clone)").GetComponent<SpriteRenderer>().sprite);
+            Assert.True(Bag.ListOfItems.Count(i => i != null) > items);
         }
     }
 }
