@@ -60,17 +60,18 @@ namespace JustOneDungeon.Tests
         }
 
         /// <summary>Fights the world dungeon's enemies left of x with the sword: walks up to the nearest and swings at it.</summary>
-        private static void Clear(Play play, float right)
+        private static void Clear(Play play, float right, float low = -1000, float high = 1000)
         {
             for (int i = 0; i < 600; i++)
             {
-                var near = Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.x is > 199 and var ex && ex < right)
+                var near = Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.x is > 199 and var ex && ex < right && e.transform.position.y > low && e.transform.position.y < high)
                     .OrderBy(e => Vector3.Distance(e.transform.position, Player)).FirstOrDefault();
                 if (near == null) return;
                 var at = near.transform.position;
                 play.Do($"mouse {at.x.ToString(System.Globalization.CultureInfo.InvariantCulture)} {at.y.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
                 var to = at - Player;
-                if (to.magnitude < 0.35f) play.Do("hold Mouse0", "wait 0.6", "release Mouse0");
+                if (to.magnitude < 0.15f) play.Do("hold A", "wait 0.25", "release A"); // too close to aim at
+                else if (to.magnitude < 0.35f) play.Do("hold Mouse0", "wait 0.6", "release Mouse0");
                 else
                 {
                     var key = Mathf.Abs(to.x) > Mathf.Abs(to.y) ? (to.x > 0 ? "D" : "A") : (to.y > 0 ? "W" : "S");
@@ -123,7 +124,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J13_SkullKeyOpensTheFirstWorldDungeon()
+        public void J13_EntranceNeedsAKeyOnce_DeathPutsThePlayerBack_BlockedUntilTheFirstIsDone()
         {
             using var play = new Play();
             var shown = play.Game("wait 1", "hold S", "wait 1", "release S", "hold D", "wait 10", "release D", "wait 0.2", "screen");
@@ -135,6 +136,18 @@ namespace JustOneDungeon.Tests
             shown = play.Do("screen");
             Assert.Contains("Header: text \"World Dungeon\"", shown);
             Assert.Contains("Body: text \"(EASY)\"", shown);
+
+            // Dying in it puts the player before the entrance and takes its enemies away; the opened entrance needs no second key.
+            Assert.Equal(26, Object.FindObjectsOfType<Enemy>().Count(e => e.transform.position.x > 199));
+            play.Do(Enumerable.Repeat("press N", 12).Append("wait 0.5").Append("click Retry").Append("wait 0.5").ToArray());
+            Assert.Equal(new Vector3(5.8f, -0.5f), Player);
+            Assert.Empty(Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.x > 199));
+            WalkTo(play, 6.2f, 1, upFirst: true);
+            Assert.Contains("You should successfully finish the FIRST World Dungeon before going past here!", play.Do("hold D", "wait 0.5", "release D", "screen"));
+            WalkTo(play, 5.8f, -0.5f);
+            WalkTo(play, 7, -0.5f);
+            Assert.Equal(200.6f, Player.x, 0);
+            Assert.Equal(2, Bag.ListOfItems.Count(i => i != null && i.itemType == Item.Itemtype.SkullKey));
         }
 
         [Fact]
