@@ -47,7 +47,7 @@ namespace Host
 
             // The first: seven rooms in a row, a door after each, the sixth door opened by the wall button, the boss last.
             var first = manager.transform.GetChild(0);
-            first.position = new Vector3(242, 0);
+            first.position = new Vector3(242, 0); // its trigger on the wall button's spot, before the halls are built under it
             var spots = Hall(first, new Vector3(200, 0), 8, 6);
             Set(first.GetComponent<FirstWorldDungeon>(), "PositioningsToSpawn", spots.Take(6).Append(spots[7]).ToList());
             Set(first.GetComponent<FirstWorldDungeon>(), "Doors", Enumerable.Range(0, 7).Select(i => Door(first, spots[i].position + new Vector3(3, 0))).ToList());

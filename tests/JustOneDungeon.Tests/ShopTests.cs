@@ -11,7 +11,7 @@ namespace JustOneDungeon.Tests
         private static PlayerStats Stats => SceneKit.Find("Player").GetComponent<PlayerStats>();
 
         /// <summary>Holds E (with Shift or Ctrl if given) long enough to interact, then lets go.</summary>
-        private static string[] Interact(string mod = null) => mod == null
+        internal static string[] Interact(string mod = null) => mod == null
             ? new[] { "hold E", "wait 1.2", "release E", "wait 0.1" }
             : new[] { "hold " + mod, "hold E", "wait 1.2", "release E", "release " + mod, "wait 0.1" };
 

@@ -1,4 +1,5 @@
 // J13: the world dungeons' entrances and the ritual dungeon, and the rules they rest on.
+using System.Globalization;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -52,7 +53,7 @@ namespace JustOneDungeon.Tests
             void Leg(System.Func<float> at, float to, string plus, string minus)
             {
                 for (int i = 0; i < 400 && Mathf.Abs(to - at()) is > 0.05f and < 20; i++)
-                    play.Do("hold " + (at() < to ? plus : minus), "wait " + Mathf.Clamp(Mathf.Abs(to - at()) / 0.84f, 0.02f, 1).ToString(System.Globalization.CultureInfo.InvariantCulture), "release " + plus, "release " + minus);
+                    play.Do("hold " + (at() < to ? plus : minus), "wait " + Mathf.Clamp(Mathf.Abs(to - at()) / 0.84f, 0.02f, 1).ToString(CultureInfo.InvariantCulture), "release " + plus, "release " + minus);
             }
             if (upFirst) Leg(() => Player.y, y, "W", "S");
             Leg(() => Player.x, x, "D", "A");
@@ -60,22 +61,22 @@ namespace JustOneDungeon.Tests
         }
 
         /// <summary>Fights the world dungeon's enemies left of x with the sword: walks up to the nearest and swings at it.</summary>
-        private static void Clear(Play play, float right, float low = -1000, float high = 1000)
+        private static void Clear(Play play, float right)
         {
             for (int i = 0; i < 600; i++)
             {
-                var near = Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.x is > 199 and var ex && ex < right && e.transform.position.y > low && e.transform.position.y < high)
+                var near = Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.x > 199 && e.transform.position.x < right)
                     .OrderBy(e => Vector3.Distance(e.transform.position, Player)).FirstOrDefault();
                 if (near == null) return;
                 var at = near.transform.position;
-                play.Do($"mouse {at.x.ToString(System.Globalization.CultureInfo.InvariantCulture)} {at.y.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
+                play.Do($"mouse {at.x.ToString(CultureInfo.InvariantCulture)} {at.y.ToString(CultureInfo.InvariantCulture)}");
                 var to = at - Player;
                 if (to.magnitude < 0.15f) play.Do("hold A", "wait 0.25", "release A"); // too close to aim at
                 else if (to.magnitude < 0.35f) play.Do("hold Mouse0", "wait 0.6", "release Mouse0");
                 else
                 {
                     var key = Mathf.Abs(to.x) > Mathf.Abs(to.y) ? (to.x > 0 ? "D" : "A") : (to.y > 0 ? "W" : "S");
-                    play.Do("hold " + key, "wait " + Mathf.Min(to.magnitude / 0.84f, 0.5f).ToString(System.Globalization.CultureInfo.InvariantCulture), "release " + key);
+                    play.Do("hold " + key, "wait " + Mathf.Min(to.magnitude / 0.84f, 0.5f).ToString(CultureInfo.InvariantCulture), "release " + key);
                 }
             }
         }
@@ -87,7 +88,7 @@ namespace JustOneDungeon.Tests
             play.Game("wait 1", "press F2", "click AddWeapon2", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
             play.Do(Enumerable.Repeat("press KeypadMultiply", 14).Concat(new[] { "wait 2.6", "press Space", "wait 2.6", "press Space" }).ToArray());
             WalkTo(play, 5.25f, 1, upFirst: true);
-            for (int i = 0; i < 2; i++) play.Do("hold LeftControl", "hold E", "wait 1.2", "release E", "release LeftControl", "wait 0.1");
+            for (int i = 0; i < 2; i++) play.Do(ShopTests.Interact("LeftControl"));
             int[] artifacts = { 0, 1, 4 };
             while (!artifacts.All(a => Bag.artifactsInventory.Any(o => o.whichArtifact == a))) play.Do("press C", "wait 2.6", "press Space", "wait 0.1");
             WalkTo(play, -0.75f, 1);
@@ -95,7 +96,7 @@ namespace JustOneDungeon.Tests
             foreach (var which in artifacts)
             {
                 WalkTo(play, -2.25f + 0.5f * which, -28.5f, upFirst: true);
-                play.Do("hold E", "wait 1.2", "release E", "wait 0.1");
+                play.Do(ShopTests.Interact());
             }
             WalkTo(play, 0, -33.9f);
             WalkTo(play, -1.5f, -4.36f);
