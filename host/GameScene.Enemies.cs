@@ -49,7 +49,11 @@ namespace Host
 
             var circleMage = EnemyPf<CircleMageEnemy>("CircleMageEnemyPf");
             Set(circleMage.GetComponent<CircleMageEnemy>(), "FireBallPf", Area("FireBallPf", 0.05f).transform);
-            Set(circleMage.GetComponent<CircleMageEnemy>(), "CircleWithoutHole", Area("CircleWithoutHole", 1.2f).transform);
+            var circle = GameObject.CreatePrefab("CircleWithoutHole", typeof(SpriteRenderer), typeof(PolygonCollider2D));
+            circle.GetComponent<SpriteRenderer>().sprite = Ring("CircleWithoutHole", 0);
+            circle.GetComponent<PolygonCollider2D>().isTrigger = true;
+            Set(circleMage.GetComponent<CircleMageEnemy>(), "CircleWithoutHole", circle.transform);
+            Set(circleMage.GetComponent<CircleMageEnemy>(), "CircleWithHole", Ring("CircleWithHole", 60));
 
             var necromancer = EnemyPf<NecromancerEnemy>("NecromancerEnemyPf");
             Set(necromancer.GetComponent<NecromancerEnemy>(), "Skeleton", Minion("NecroSkeletonPf"));
@@ -81,6 +85,22 @@ namespace Host
             var all = new[] { skeleton, fire, laser, jumper, eye, rain, spider, doll, circleMage, necromancer, druide, shadow, golem, ccMage };
             foreach (var pf in all) Fill(pf.GetComponent<Enemy>());
             return all.Select(pf => pf.transform).ToList();
+        }
+
+        /// <summary>
+        /// The circle mage's ring (radius 1.2, 0.1 wide) as its art outlines it: whole, or with a gap of the given
+        /// degrees on the side its angle turns to.
+        /// </summary>
+        private static Sprite Ring(string name, float gap)
+        {
+            Vector2[] Arc(float r, float from, float to) => Enumerable.Range(0, 37)
+                .Select(i => (from + (to - from) * i / 36) * Mathf.PI / 180).Select(a => new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r)).ToArray();
+            return new Sprite
+            {
+                name = name,
+                outline = gap == 0 ? new[] { Arc(1.2f, 0, 360), Arc(1.1f, 0, 360) }
+                    : new[] { Arc(1.2f, gap / 2, 360 - gap / 2).Concat(Arc(1.1f, 360 - gap / 2, gap / 2)).ToArray() },
+            };
         }
 
         /// <summary>What the enemies share outside their prefabs: dead sprites, the stomp and wall projectile and the player's ray layer.</summary>

@@ -159,7 +159,11 @@ namespace Host
         public static string Show(GameObject go)
         {
             var p = go.transform.position;
-            var sb = new StringBuilder($"{PathOf(go.transform)}: {(go.activeInHierarchy ? "active" : "inactive")} at ({p.x:0.##}, {p.y:0.##})\n");
+            var sb = new StringBuilder($"{PathOf(go.transform)}: {(go.activeInHierarchy ? "active" : "inactive")} at ({p.x:0.##}, {p.y:0.##})");
+            // What the art shows of its turn and size (a ring's gap, how far it has shrunk).
+            if (go.transform.eulerAngles.z != 0) sb.Append($" turned {go.transform.eulerAngles.z:0}°");
+            if (go.transform.localScale != Vector3.one) sb.Append($" scaled {go.transform.localScale.x:0.##}");
+            sb.Append('\n');
             foreach (var c in go.Components.Where(c => !(c is Transform)))
             {
                 sb.Append("  ").Append(c.GetType().Name).Append(':');

@@ -5,7 +5,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Sprite : Object { }
+    public class Sprite : Object
+    {
+        /// <summary>Host: the art's physics outline, as closed paths, that a PolygonCollider2D added beside it takes.</summary>
+        public Vector2[][] outline;
+    }
 
     public class AudioClip : Object
     {

@@ -47,6 +47,12 @@ namespace UnityEngine
             down.Clear();
             up.Clear();
         }
+
+        internal static void Clear()
+        {
+            held.Clear();
+            EndFrame();
+        }
     }
 
     public static class Debug

@@ -79,9 +79,55 @@ namespace UnityEngine
 
     public class PolygonCollider2D : Collider2D
     {
-        /// <summary>Host: the polygon's points; the stand-in uses their bounds.</summary>
-        public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, 0.5f) };
-        internal override Vector2 halfExtents => new Vector2((points.Max(p => p.x) - points.Min(p => p.x)) * scale.x / 2, (points.Max(p => p.y) - points.Min(p => p.y)) * scale.y / 2);
+        private static readonly Vector2[][] square = { new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) } };
+        private Vector2[][] paths;
+
+        /// <summary>The closed paths in the world, from the outline of the sprite beside it, as Unity traces the art.</summary>
+        internal Vector2[][] World => (paths ??= GetComponent<SpriteRenderer>()?.sprite?.outline ?? square)
+            .Select(path => path.Select(p => (Vector2)transform.TransformPoint(p)).ToArray()).ToArray();
+
+        internal override Vector2 halfExtents
+        {
+            get
+            {
+                var all = World.SelectMany(p => p).ToArray();
+                return new Vector2((all.Max(p => p.x) - all.Min(p => p.x)) / 2, (all.Max(p => p.y) - all.Min(p => p.y)) / 2);
+            }
+        }
+
+        /// <summary>Whether the box lies inside the shape (inside an odd number of paths) or an edge crosses it.</summary>
+        internal bool Touches(Vector2 center, Vector2 half)
+        {
+            bool inside = false;
+            foreach (var path in World)
+                for (int i = 0, j = path.Length - 1; i < path.Length; j = i++)
+                {
+                    Vector2 a = path[j], b = path[i];
+                    if (a.y > center.y != b.y > center.y && center.x < a.x + (center.y - a.y) / (b.y - a.y) * (b.x - a.x)) inside = !inside;
+                    if (Crosses(a - center, b - center, half)) return true;
+                }
+            return inside;
+        }
+
+        /// <summary>Whether the segment a-b meets the box of half extents h around the origin (clipped axis by axis).</summary>
+        private static bool Crosses(Vector2 a, Vector2 b, Vector2 h)
+        {
+            float t0 = 0, t1 = 1;
+            for (int axis = 0; axis < 2; axis++)
+            {
+                float p = axis == 0 ? a.x : a.y, d = axis == 0 ? b.x - a.x : b.y - a.y, r = axis == 0 ? h.x : h.y;
+                if (Mathf.Abs(d) < 1e-8f)
+                {
+                    if (Mathf.Abs(p) > r) return false;
+                    continue;
+                }
+                float u = (-r - p) / d, v = (r - p) / d;
+                t0 = Mathf.Max(t0, Mathf.Min(u, v));
+                t1 = Mathf.Min(t1, Mathf.Max(u, v));
+                if (t0 > t1) return false;
+            }
+            return true;
+        }
     }
 
     public class Collision2D
@@ -182,6 +228,8 @@ namespace UnityEngine
             push = Vector2.zero;
             Vector2 ca = a.center, cb = b.center, d = ca - cb;
             float ra = a.circleRadius, rb = b.circleRadius;
+            if (a is PolygonCollider2D || b is PolygonCollider2D)
+                return a is PolygonCollider2D pa ? pa.Touches(cb, b.halfExtents) : ((PolygonCollider2D)b).Touches(ca, a.halfExtents);
             if (ra >= 0 && rb >= 0)
             {
                 float dist = d.magnitude, depth = ra + rb - dist;

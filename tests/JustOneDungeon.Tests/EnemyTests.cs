@@ -116,5 +116,21 @@ namespace JustOneDungeon.Tests
             Assert.Contains("Canvas/Gold: text \"3\"", debug.Do("wait 5", "release LeftControl", "screen"));
             Assert.False(SceneKit.Find("BossSlider").activeSelf);
         }
+
+        [Fact]
+        public void J11_CircleMageBossRingSpawnsAroundThePlayer_OpensAfterTwoSeconds_HitsForMaxHealthWhenItCloses()
+        {
+            using var play = new Play();
+            play.Save("ClassData", "Zoomer23");
+            play.Game("press F1", "wait 0.2", "press F2", "click BossOn", "type EnemyInput 8", "click SpawnEnemy", "press F2", "hold W", "wait 0.5", "release W");
+            const string ring = "EnemyManager/EnemyProjectilesContainer/CircleWithoutHole(Clone)";
+            for (int i = 0; i < 50 && SceneKit.Find(ring) == null; i++) play.Do("wait 0.1");
+            Assert.Equal(SceneKit.Find("Player").transform.position, SceneKit.Find(ring).transform.position);
+            var shown = play.Do("wait 1.9", "screen", "show " + ring);
+            Assert.DoesNotContain("- 10 Health", shown);
+            Assert.Contains("sprite=CircleWithoutHole", shown);
+            Assert.Contains("sprite=CircleWithHole", play.Do("wait 0.2", "show " + ring));
+            Assert.Contains("- 10 Health", play.Do("wait 11", "screen"));
+        }
     }
 }
