@@ -47,12 +47,6 @@ namespace UnityEngine
             down.Clear();
             up.Clear();
         }
-
-        internal static void Clear()
-        {
-            held.Clear();
-            EndFrame();
-        }
     }
 
     public static class Debug

@@ -33,11 +33,10 @@ namespace UnityEngine
         public static int PendingAsync => context.pending;
         public static IEnumerable<GameObject> Roots => roots.ToArray();
 
-        /// <summary>Loads a scene at once, as the player does with the first scene; no key is held yet.</summary>
+        /// <summary>Loads a scene at once, as the player does with the first scene.</summary>
         public static void Load(string scene)
         {
             SynchronizationContext.SetSynchronizationContext(context);
-            Input.Clear();
             pendingScene = scene;
             LoadPending();
         }

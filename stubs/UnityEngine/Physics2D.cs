@@ -274,12 +274,16 @@ namespace UnityEngine
                 body.velocity *= Mathf.Max(0, 1 - body.drag * Time.fixedDeltaTime);
             }
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
+            // Each shape's bounds once a step: pairs whose bounds are a unit apart (more than any push in a step) are not looked at further.
+            var centers = colliders.Select(c => c.center).ToArray();
+            var halves = colliders.Select(c => c.halfExtents).ToArray();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D ba = bodies[i], bb = bodies[j];
                     if (ba is null && bb is null || ba == bb) continue;
+                    if (Mathf.Abs(centers[i].x - centers[j].x) > halves[i].x + halves[j].x + 1 || Mathf.Abs(centers[i].y - centers[j].y) > halves[i].y + halves[j].y + 1) continue;
                     if (!Separation(a, b, out var push)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     now[(a, b)] = trigger;
