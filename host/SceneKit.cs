@@ -161,7 +161,8 @@ namespace Host
             var p = go.transform.position;
             var sb = new StringBuilder($"{PathOf(go.transform)}: {(go.activeInHierarchy ? "active" : "inactive")} at ({p.x:0.##}, {p.y:0.##})");
             // What the art shows of its turn and size (a ring's gap, how far it has shrunk).
-            if (go.transform.eulerAngles.z != 0) sb.Append($" turned {go.transform.eulerAngles.z:0}°");
+            float turn = go.transform.eulerAngles.z;
+            if (turn != 0) sb.Append($" turned {turn:0}°");
             if (go.transform.localScale != Vector3.one) sb.Append($" scaled {go.transform.localScale.x:0.##}");
             sb.Append('\n');
             foreach (var c in go.Components.Where(c => !(c is Transform)))

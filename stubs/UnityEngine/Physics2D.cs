@@ -86,12 +86,14 @@ namespace UnityEngine
         internal Vector2[][] World => (paths ??= GetComponent<SpriteRenderer>()?.sprite?.outline ?? square)
             .Select(path => path.Select(p => (Vector2)transform.TransformPoint(p)).ToArray()).ToArray();
 
+        /// <summary>The reach of the paths from the collider's center, which the bounds tests pair it with.</summary>
         internal override Vector2 halfExtents
         {
             get
             {
                 var all = World.SelectMany(p => p).ToArray();
-                return new Vector2((all.Max(p => p.x) - all.Min(p => p.x)) / 2, (all.Max(p => p.y) - all.Min(p => p.y)) / 2);
+                Vector2 c = center;
+                return new Vector2(all.Max(p => Mathf.Abs(p.x - c.x)), all.Max(p => Mathf.Abs(p.y - c.y)));
             }
         }
 

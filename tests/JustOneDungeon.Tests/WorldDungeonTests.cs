@@ -142,7 +142,7 @@ namespace JustOneDungeon.Tests
             Assert.Equal(26, Object.FindObjectsOfType<Enemy>().Count(e => e.transform.position.x > 199));
             play.Do(Enumerable.Repeat("press N", 12).Append("wait 0.5").Append("click Retry").Append("wait 0.5").ToArray());
             Assert.Equal(new Vector3(5.8f, -0.5f), Player);
-            Assert.Empty(Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.x > 199));
+            Assert.DoesNotContain(Object.FindObjectsOfType<Enemy>(), e => e.transform.position.x > 199);
             WalkTo(play, 6.2f, 1, upFirst: true);
             Assert.Contains("You should successfully finish the FIRST World Dungeon before going past here!", play.Do("hold D", "wait 0.5", "release D", "screen"));
             WalkTo(play, 5.8f, -0.5f);
