@@ -1,7 +1,6 @@
 // Stand-in for Unity's Mathf, Random, Ray2D and Ray (UnityEngine): float math helpers, a seedable
 // random source and simple rays.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -110,8 +109,8 @@ namespace UnityEngine
     /// <summary>A half-line in 2D: an origin and a unit direction.</summary>
     public struct Ray2D
     {
-        private Vector2 _origin;
-        private Vector2 _direction;
+        private readonly Vector2 _origin;
+        private readonly Vector2 _direction;
 
         public Ray2D(Vector2 origin, Vector2 direction)
         {
@@ -119,31 +118,15 @@ namespace UnityEngine
             _direction = direction.normalized;
         }
 
-        public Vector2 origin
-        {
-            get => _origin;
-            set => _origin = value;
-        }
-
-        /// <summary>The unit direction; a value set here is normalized.</summary>
-        public Vector2 direction
-        {
-            get => _direction;
-            set => _direction = value.normalized;
-        }
-
         /// <summary>The point distance units along the ray.</summary>
         public Vector2 GetPoint(float distance) => _origin + _direction * distance;
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", _origin, _direction);
     }
 
     /// <summary>A half-line in 3D: an origin and a unit direction.</summary>
     public struct Ray
     {
-        private Vector3 _origin;
-        private Vector3 _direction;
+        private readonly Vector3 _origin;
+        private readonly Vector3 _direction;
 
         public Ray(Vector3 origin, Vector3 direction)
         {
@@ -151,23 +134,7 @@ namespace UnityEngine
             _direction = direction.normalized;
         }
 
-        public Vector3 origin
-        {
-            get => _origin;
-            set => _origin = value;
-        }
-
-        /// <summary>The unit direction; a value set here is normalized.</summary>
-        public Vector3 direction
-        {
-            get => _direction;
-            set => _direction = value.normalized;
-        }
-
         /// <summary>The point distance units along the ray.</summary>
         public Vector3 GetPoint(float distance) => _origin + _direction * distance;
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", _origin, _direction);
     }
 }
