@@ -19,14 +19,18 @@ namespace Host
             Trigger("UpgradeDefense", null, 6.75f, 1, typeof(UpgradeDefense));
             Trigger("LvLUpNpc", null, -1.5f, -0.9f, typeof(AudioSource), typeof(LvLUpNpc));
             Trigger("HealShopNpc", null, 1.5f, -0.9f, typeof(HealShopNpc));
-
-            var anima = Obj("AnimaShop");
-            foreach (var (slot, i) in new[] { "AnimaDmg", "AnimaHealth", "AnimaAbilityPower", "AnimaStartChest", "HealNpc", "PermanentPetDmg" }.Select((s, i) => (s, i)))
-                Obj("Icon", Trigger("Upgrade" + slot, anima.transform, -3.75f + 1.5f * i, 2.5f).transform, typeof(SpriteRenderer));
-            anima.AddComponent<AnimaShop>();
-
             reset.transform.position = new Vector3(1.5f, -2.4f);
             Set(Trigger("HighScoreNpc", null, -1.5f, -2.4f, typeof(HighScoreScript)).GetComponent<HighScoreScript>(), "npc", reset);
+        }
+
+        /// <summary>The anima shop adds its slots in Start and loads them from that list, so it starts before SaveLoadManager.
+        /// Its slots are as small as the ability shop's, clear of the spot where a loaded game puts the player (PlayerMovement.LoadData).</summary>
+        private static void AnimaShops()
+        {
+            var anima = Obj("AnimaShop");
+            foreach (var (slot, i) in new[] { "AnimaDmg", "AnimaHealth", "AnimaAbilityPower", "AnimaStartChest", "HealNpc", "PermanentPetDmg" }.Select((s, i) => (s, i)))
+                Obj("Icon", Slot("Upgrade" + slot, anima.transform, -3.75f + 1.5f * i, 2.5f).transform, typeof(SpriteRenderer));
+            anima.AddComponent<AnimaShop>();
         }
     }
 }

@@ -57,9 +57,10 @@ namespace Host
             var hud = Hud(canvas.transform, gameManager);
             scripts[typeof(AnimationUi)] = Popups(canvas.transform, hud.health);
 
-            // Start order: the gates lock the options room, then the save loads (and may open them), before the player's
-            // Start closes the inventory, so that the collections in its tabs are found.
+            // Start order: the gates lock the options room and the anima shop adds its slots, then the save loads (and may
+            // open the gates), before the player's Start closes the inventory, so that the collections in its tabs are found.
             Gates();
+            AnimaShops();
             scripts[typeof(SaveLoadManager)] = Obj("SaveLoadManager", null, typeof(SaveLoadManager)).GetComponent<SaveLoadManager>();
             var player = Obj("Player", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource));
             player.tag = "Player";

@@ -102,13 +102,13 @@ namespace JustOneDungeon.Tests
             play.Do("press Tab", "wait 0.1", "hover Slots/Slot0/ItemUiPf(Clone)", "press Mouse1", "wait 0.1", "press Tab");
             Assert.Equal(100, Stats.getAnima());
             play.Do("wait 2.6", "press Space"); // the anima statue's card
-            Walk(play, -2.25f, 2.2f);
+            Walk(play, -2.25f, 2.5f);
             play.Do(Interact());
-            Walk(play, -0.75f, 2.2f);
+            Walk(play, -0.75f, 2.5f);
             var shown = play.Do(Interact().Append("screen").ToArray());
             Assert.Contains("Canvas/Health: text \"47/47\"", shown);
             Assert.Contains("text \"To Upgrade Your AbilityPower Permanently by 2 for 7 Anima\"", shown);
-            Walk(play, 2.25f, 2.2f);
+            Walk(play, 2.25f, 2.5f);
             shown = play.Do(Interact().Append("screen").ToArray());
             Assert.Contains("text \"To Upgrade so Tortaren does not cost any Gold anymore for 1000 Anima\"", shown);
             Assert.Contains("HoldKeyUI/RedBackGround: image", shown);
@@ -122,6 +122,13 @@ namespace JustOneDungeon.Tests
             Assert.Equal(2, Stats.GetAbilityPower());
             Assert.Contains("expNeeded=10 ", shown);
             Assert.Contains("price=7 ", shown);
+
+            // A new start on that save: the slots offer their next price, a reset keeps the buys, the load spot shows no prompt.
+            shown = play.Game("screen", "show UpgradeAnimaHealth", "press F", "wait 1.2", "screen");
+            Assert.DoesNotContain("InteractableText: text \"To ", shown);
+            Assert.Contains("price=7 ", shown);
+            Assert.Contains("Canvas/Health: text \"37/37\"", shown);
+            Assert.Equal(2, Stats.GetAbilityPower());
         }
 
         [Fact]
