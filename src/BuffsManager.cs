@@ -35,7 +35,11 @@ public class BuffsManager : MonoBehaviour, IResetable
 
     public void StopBuffs()
     {
-
+        foreach (Buff buff in new List<Buff>(buffInformationList))
+        {
+            buff.StopToolTip();
+            RemoveBuffs(buff);
+        }
     }
 
     public void InitBuff(BuffType whichBuff, int howLong)

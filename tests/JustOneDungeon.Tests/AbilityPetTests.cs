@@ -88,6 +88,7 @@ namespace JustOneDungeon.Tests
             play.Game(Enumerable.Repeat("press KeypadMultiply", 5).Concat(Levelled()).Concat(Walk(0.5f, 0)).Concat(HoldE).ToArray());
             Assert.Equal(20, Stats.getLuck());
             Assert.NotNull(SceneKit.Find("PetsContainer/LuckPetPf(Clone)"));
+            int dmg = Stats.getDmg(), shield = Stats.GetShield();
             play.Do(Walk(0.5f, 0).Concat(HoldE).Concat(new[] { "wait 1.5", "hover Canvas/BuffUiContainer/buffPf(Clone)", "wait 1" }).ToArray());
             var shown = play.Do("screen");
             Assert.Equal(0, Stats.getLuck());
@@ -99,6 +100,8 @@ namespace JustOneDungeon.Tests
             Assert.Equal(gold, Stats.GetGold());
             Assert.Equal(20, Stats.getLuck());
             Assert.Null(SceneKit.Find("PetsContainer/SupportPetPf(Clone)"));
+            Assert.DoesNotContain("buffPf", play.Do("wait 0.1", "screen")); // the buff ends with the pet
+            Assert.Equal((dmg, shield), (Stats.getDmg(), Stats.GetShield()));
         }
 
         [Fact]
