@@ -149,7 +149,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         private static readonly List<string> namedLayers = new List<string>();
-        private static Dictionary<(Collider2D, Collider2D), bool> pairs = new Dictionary<(Collider2D, Collider2D), bool>();
+        private static Dictionary<(Collider2D, Collider2D), bool> pairs = new Dictionary<(Collider2D, Collider2D), bool>(), ended = new Dictionary<(Collider2D, Collider2D), bool>();
 
         /// <summary>Host: the index of a project layer, made on first use.</summary>
         public static int Layer(string name)
@@ -158,8 +158,19 @@ namespace UnityEngine
             return 8 + namedLayers.IndexOf(name);
         }
 
-        internal static void Reset() => pairs.Clear();
-        internal static void Forget(Collider2D c) => pairs = pairs.Where(p => p.Key.Item1 != c && p.Key.Item2 != c).ToDictionary(p => p.Key, p => p.Value);
+        internal static void Reset()
+        {
+            pairs.Clear();
+            ended.Clear();
+        }
+
+        /// <summary>A collider whose shape changes ends its contacts as Unity does: exit at the next step, then enter again if still touching.</summary>
+        internal static void Forget(Collider2D c)
+        {
+            foreach (var pair in pairs.Where(p => p.Key.Item1 == c || p.Key.Item2 == c)) ended[pair.Key] = pair.Value;
+            pairs = pairs.Where(p => p.Key.Item1 != c && p.Key.Item2 != c).ToDictionary(p => p.Key, p => p.Value);
+        }
+
         /// <summary>A tree that is destroyed leaves its pairs: exit messages to both sides, as Unity's callbacks on disable.</summary>
         internal static void Leave(GameObject go)
         {
@@ -297,6 +308,10 @@ namespace UnityEngine
                 }
             var before = pairs;
             pairs = now;
+            var left = ended;
+            ended = new Dictionary<(Collider2D, Collider2D), bool>();
+            foreach (var pair in left)
+                Notify(pair.Key, pair.Value, "Exit");
             foreach (var pair in now)
                 Notify(pair.Key, pair.Value, before.ContainsKey(pair.Key) ? "Stay" : "Enter");
             foreach (var pair in before.Where(p => !now.ContainsKey(p.Key)))

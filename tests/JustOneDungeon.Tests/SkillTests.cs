@@ -18,7 +18,7 @@ namespace JustOneDungeon.Tests
         private static string Points(Play play) => play.Do("screen").Split("SkillTreeUi/Points: text \"")[1].Split('"')[0];
 
         [Fact]
-        public void J24_PointBuysTheDashWhichFiresOnSpace()
+        public void J24_PointBuysTheDashWhichFiresOnSpace_TheArrowRainHitsTheDummyOnceATick()
         {
             using var play = new Play();
             play.Game(WithPoints);
@@ -34,6 +34,18 @@ namespace JustOneDungeon.Tests
             Assert.True(Vector3.Distance(SceneKit.Find("Player").transform.position, from) > 0.2f);
             Assert.Contains("SpaceAbility/Cooldown: text \"5\"", dashed);
             Assert.Contains("SpaceAbility: image - fill 0.0", dashed);
+
+            // Down the tree to the arrow rain (Q): away from the dummy it hits nothing, on it once a tick.
+            var stats = SceneKit.Find("Player").GetComponent<PlayerStats>();
+            stats.ChangeSkillPoints(115);
+            play.Do("press E", "wait 0.1");
+            foreach (var (skill, times) in new[] { (0, 3), (2, 3), (3, 6), (7, 2), (8, 100), (9, 1) })
+                for (int i = 0; i < times; i++) play.Do("click Skill" + skill);
+            var away = play.Do("press Escape", "wait 20", "mouse 0 2", "press Q", "wait 3", "screen");
+            Assert.Contains("QAbility/Cooldown: text \"17\"", away);
+            Assert.DoesNotContain("Damage", away);
+            var rain = play.Do("wait 17.1", "mouse 2 0", "press Q", "wait 2.1", "screen");
+            Assert.Equal(3, rain.Split($"- {stats.getDmg(false) + 1} Damage\"").Length - 1);
         }
         [Fact]
         public void TankTreeRefusesWithoutPointParentOrRoomLeft()
