@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace UnityEngine.AI
 {
-    /// <summary>The whole plane is walkable: the agent moves straight at its speed toward its destination.</summary>
+    /// <summary>All but the walls is walkable: the agent moves straight at its speed toward its destination.</summary>
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f, radius = 0.5f, stoppingDistance;
@@ -35,15 +35,20 @@ namespace UnityEngine.AI
         internal override void Tick()
         {
             moved = Vector3.zero;
-            if (pushed != Vector3.zero && !isStopped) transform.position += pushed * Time.deltaTime;
+            if (pushed != Vector3.zero && !isStopped) Step(transform.position + pushed * Time.deltaTime);
             pushed = Vector3.zero;
             if (goal is null || isStopped) return;
             var here = transform.position;
             var target = new Vector3(goal.Value.x, goal.Value.y, here.z);
             if (Vector3.Distance(here, target) <= stoppingDistance) return;
-            var next = Vector3.MoveTowards(here, target, speed * Time.deltaTime);
-            moved = (next - here) / Time.deltaTime;
-            transform.position = next;
+            Step(Vector3.MoveTowards(here, target, speed * Time.deltaTime));
+            moved = (transform.position - here) / Time.deltaTime;
+        }
+
+        /// <summary>The baked NavMesh keeps the agent off the walls: it does not step into one (out of one it may).</summary>
+        private void Step(Vector3 next)
+        {
+            if (Physics2D.OutOfWalls(next) == Vector2.zero || Physics2D.OutOfWalls(transform.position) != Vector2.zero) transform.position = next;
         }
     }
 
@@ -56,10 +61,12 @@ namespace UnityEngine.AI
     {
         public const int AllAreas = -1;
 
+        /// <summary>The point itself, or out of a wall the nearest point beside it, found if within maxDistance.</summary>
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition };
-            return true;
+            var way = Physics2D.OutOfWalls(sourcePosition);
+            hit = new NavMeshHit { position = sourcePosition + (Vector3)way };
+            return way.magnitude <= maxDistance;
         }
 
         public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)

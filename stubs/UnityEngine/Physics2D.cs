@@ -150,6 +150,7 @@ namespace UnityEngine
     {
         private static readonly List<string> namedLayers = new List<string>();
         private static Dictionary<(Collider2D, Collider2D), bool> pairs = new Dictionary<(Collider2D, Collider2D), bool>(), ended = new Dictionary<(Collider2D, Collider2D), bool>();
+        private static Collider2D[] walls = new Collider2D[0];
 
         /// <summary>Host: the index of a project layer, made on first use.</summary>
         public static int Layer(string name)
@@ -169,6 +170,14 @@ namespace UnityEngine
         {
             foreach (var pair in pairs.Where(p => p.Key.Item1 == c || p.Key.Item2 == c)) ended[pair.Key] = pair.Value;
             pairs = pairs.Where(p => p.Key.Item1 != c && p.Key.Item2 != c).ToDictionary(p => p.Key, p => p.Value);
+        }
+
+        /// <summary>The shortest way out of the solid colliders without a body (the walls, which the NavMesh is baked around) from a point
+        /// inside one (a ray from it meets the wall at once), past the side of its bounds; zero outside them.</summary>
+        internal static Vector2 OutOfWalls(Vector2 point)
+        {
+            var wall = walls.FirstOrDefault(c => c.isActiveAndEnabled && RayDistance(point, Vector2.right, c) == 0);
+            return wall is null ? Vector2.zero : BoxPush(point - wall.center, wall.halfExtents) * 1.01f;
         }
 
         /// <summary>A tree that is destroyed leaves its pairs: exit messages to both sides, as Unity's callbacks on disable.</summary>
@@ -280,6 +289,7 @@ namespace UnityEngine
         {
             var colliders = Live().ToArray();
             var bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
+            walls = colliders.Where((c, i) => bodies[i] is null && !c.isTrigger).ToArray();
             foreach (var body in bodies.Where(b => b != null).Distinct())
             {
                 body.position = body.target ?? body.position + body.velocity * Time.fixedDeltaTime;

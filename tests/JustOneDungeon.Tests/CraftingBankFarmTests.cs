@@ -195,10 +195,17 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J23_NunchucksGetMeatFromAFleeingCow()
+        public void J23_CowsWanderInsideTheWalls_NunchucksGetMeatFromAFleeingCow()
         {
             using var play = new Play();
             play.Game("wait 1", "press F2", "click AddWeapon5", "press F2", "wait 150");
+            // Five minutes of wandering: each cow stays inside the town's walls (their inner sides at x ±7.5 and y ±5.5).
+            for (int i = 0; i < 60; i++)
+            {
+                var cows = SceneKit.Find("ResourceManager").transform.Cast<Transform>().Where(t => t.name == "CowResourcePf(Clone)").ToList();
+                Assert.All(cows, c => Assert.True(Mathf.Abs(c.position.x) < 7.5f && Mathf.Abs(c.position.y) < 5.5f, c.position.ToString()));
+                play.Do("wait 5");
+            }
             Equip(play, Item.Itemtype.Weapon);
             Walk(play, At("Player").x, 0.8f);
             Walk(play, At("ResourceManager/CowResourcePf(Clone)").x, At("ResourceManager/CowResourcePf(Clone)").y + 0.5f);

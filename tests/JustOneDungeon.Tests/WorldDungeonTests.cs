@@ -71,7 +71,7 @@ namespace JustOneDungeon.Tests
                 var at = near.transform.position;
                 play.Do($"mouse {at.x.ToString(CultureInfo.InvariantCulture)} {at.y.ToString(CultureInfo.InvariantCulture)}");
                 var to = at - Player;
-                if (to.magnitude < 0.15f) play.Do("hold A", "wait 0.25", "release A"); // too close to aim at
+                if (to.magnitude < 0.15f) play.Do(to.x > 0 ? "hold A" : "hold D", "wait 0.25", "release A", "release D"); // too close to aim at: a step away
                 else if (to.magnitude < 0.35f) play.Do("hold Mouse0", "wait 0.6", "release Mouse0");
                 else
                 {
