@@ -130,8 +130,8 @@ namespace Host
             tutorial.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
             Obj("CameraStop", tutorial.transform);
             Set(tutorial, "tutorialFirstNpc", Obj("FirstNpc", null, typeof(SpriteRenderer), typeof(Animator)).transform);
-            var loadSave = Obj("LoadSaveNpc", null, typeof(SpriteRenderer), typeof(AudioSource), typeof(CircleCollider2D));
-            Set(loadSave.AddComponent<SpeechBubbleTrigger>(), "id", 1);
+            var loadSave = Villager(Obj("LoadSaveNpc"), 1, "Mira", "the scribe", "I write down how far you got, *name*. Esc takes you to the save NPC.");
+            loadSave.transform.position = new Vector3(-6.5f, 1.5f);
             loadSave.SetActive(false);
             Set(tutorial, "LoadSaveNpc", loadSave.transform);
         }

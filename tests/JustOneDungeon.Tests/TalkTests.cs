@@ -13,8 +13,13 @@ namespace JustOneDungeon.Tests
         public void J27_SignBubblePopupAndTutorialStep()
         {
             using var play = new Play();
-            play.Game(("wait 1|" + IntoTheHouse).Split('|'));
-            var shown = play.Do("hold D", "wait 1.5", "release D", "screen");
+            // The first tutorial's cutscene, then the load-save NPC it shows speaks while the player stands by it.
+            play.Game("wait 1", "hold S", "wait 1", "release S", "hold D", "wait 9.3", "release D", "hold S", "wait 5.6", "release S", "wait 17", "wait 2.6", "press K");
+            var shown = play.Do("hold W", "wait 4.6", "release W", "hold A", "wait 18.5", "release A", "hold W", "wait 3.4", "release W", "wait 0.1", "screen");
+            Assert.Contains("Bubble/Text: text \"I write down how far you got, Hero. Esc takes you to the save NPC.\"", shown);
+            Assert.DoesNotContain("Bubble", play.Do("hold S", "wait 1.64", "release S", "wait 1.5", "screen"));
+            play.Do(("hold D|wait 9.29|release D|" + IntoTheHouse).Split('|'));
+            shown = play.Do("hold D", "wait 1.5", "release D", "screen");
             Assert.Contains("PopUpUiPf(Clone)/Body: text \"Esc takes you to the options room.\"", shown);
             shown = play.Do("hold A", "wait 4.5", "release A", "screen", "hold D", "wait 3", "release D", "hold W", "wait 1.5", "release W", "screen");
             Assert.Contains("Canvas/SignUi/Header: text \"Town\"", shown);
