@@ -54,7 +54,7 @@ namespace Host
         {
             var pickUp = Obj("ItemsPickUp", player.transform, typeof(BoxCollider2D));
             pickUp.tag = "ItemsPickUp";
-            pickUp.transform.localPosition = new Vector3(0, -0.2f);
+            pickUp.transform.localPosition = new Vector3(0, -0.45f);
             var feet = pickUp.GetComponent<BoxCollider2D>();
             feet.isTrigger = true;
             feet.size = new Vector2(0.3f, 0.1f);

@@ -73,6 +73,7 @@ namespace Host
                     Console.WriteLine(SceneKit.Screen());
                     return true;
             }
+            if (words[0] != "show") Engine.StartPending();
             var target = SceneKit.Find(rest[0]);
             if (target == null)
             {

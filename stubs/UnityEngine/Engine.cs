@@ -63,13 +63,7 @@ namespace UnityEngine
             SynchronizationContext.SetSynchronizationContext(context);
             FrameCount++;
             Time = FrameCount * (double)Step;
-            var live = behaviours.Where(b => b.isActiveAndEnabled).ToArray();
-            foreach (var b in live)
-                if (!b.started && b.isActiveAndEnabled)
-                {
-                    b.started = true;
-                    Send(b, "Start");
-                }
+            var live = StartPending();
             foreach (var b in live)
                 if (b.started && b.isActiveAndEnabled) Send(b, "FixedUpdate");
             Physics2D.Simulate();
@@ -89,6 +83,19 @@ namespace UnityEngine
             if (QuitRequested) SendAll("OnApplicationQuit");
             LoadPending();
             Input.EndFrame();
+        }
+
+        /// <summary>Runs Start on the active behaviours that have not started, as Unity does before their first frame or any input reaches them; answers the active ones.</summary>
+        public static Behaviour[] StartPending()
+        {
+            var live = behaviours.Where(b => b.isActiveAndEnabled).ToArray();
+            foreach (var b in live)
+                if (!b.started && b.isActiveAndEnabled)
+                {
+                    b.started = true;
+                    Send(b, "Start");
+                }
+            return live;
         }
 
         internal static void RequestScene(string scene) => pendingScene = scene;

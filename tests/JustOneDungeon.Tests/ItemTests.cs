@@ -31,6 +31,15 @@ namespace JustOneDungeon.Tests
             play.Do("press N", "wait 0.1", "drag " + Icon("Slots/Slot1") + " ShortCutSlot1", "press Tab", "press Alpha1", "wait 0.1");
             Assert.Null(Bag.ListOfItems[1]);
             Assert.Contains("Canvas/Health: text \"12/12\"", play.Do("screen"));
+            play.Do("press Tab", "hold S", "wait 0.1", "drag " + Icon("Slots/Slot2") + " DropSpace", "wait 0.5", "release S");
+            Assert.Null(Bag.ListOfItems[1]);
+            Assert.Null(Bag.ListOfItems[2]);
+            play.Do("hold W");
+            for (int i = 0; i < 120 && Bag.ListOfItems[1] == null; i++) play.Do("wait 0.01");
+            var drags = play.Do("release W", "drag " + Icon("Slots/Slot1") + " Slots/Slot5", "drag " + Icon("Slots/Slot3") + " Slots/Slot6");
+            Assert.DoesNotContain("Exception", drags);
+            Assert.Equal(Item.Itemtype.SkullKey, Bag.ListOfItems[5].itemType);
+            Assert.Equal(Item.Itemtype.SkullKey, Bag.ListOfItems[6].itemType);
         }
 
         [Fact]
