@@ -172,7 +172,7 @@ namespace UnityEngine
             pairs = pairs.Where(p => p.Key.Item1 != c && p.Key.Item2 != c).ToDictionary(p => p.Key, p => p.Value);
         }
 
-        /// <summary>The shortest way out of the solid colliders without a body (the walls, which the NavMesh is baked around) from a point
+        /// <summary>The shortest way out of the walls (solid, without a body, tagged "Collision": what the NavMesh is baked around) from a point
         /// inside one (a ray from it meets the wall at once), past the side of its bounds; zero outside them.</summary>
         internal static Vector2 OutOfWalls(Vector2 point)
         {
@@ -289,7 +289,7 @@ namespace UnityEngine
         {
             var colliders = Live().ToArray();
             var bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
-            walls = colliders.Where((c, i) => bodies[i] is null && !c.isTrigger).ToArray();
+            walls = colliders.Where((c, i) => bodies[i] is null && !c.isTrigger && c.tag == "Collision").ToArray();
             foreach (var body in bodies.Where(b => b != null).Distinct())
             {
                 body.position = body.target ?? body.position + body.velocity * Time.fixedDeltaTime;

@@ -46,6 +46,17 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J16_DruideWolfRunsToTheDummyAndBites()
+        {
+            using var play = new Play();
+            play.Game(Walk(-1, 3.3f));
+            Stats.ChangeAnima(1000, false);
+            var shown = play.Do(HoldE.Concat(new[] { "wait 2.5", "press Space" }).Concat(Walk(2.4f, -3.3f)).Concat(new[] { "wait 1.5", "screen" }).ToArray());
+            Assert.Contains("Canvas/PassiveAbilityUI/AbilityImage: image AbilitySprite4", shown);
+            Assert.Contains("text \"- 500 Damage\"", shown);
+        }
+
+        [Fact]
         public void J16_OneAbilityActive_SwitchingBackIsFree()
         {
             using var play = new Play();
