@@ -1,4 +1,6 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -10,7 +12,8 @@ public class DataToLoadSave
     {
         NullValueHandling = NullValueHandling.Ignore,
         MissingMemberHandling = MissingMemberHandling.Ignore,
-        TypeNameHandling = TypeNameHandling.Objects
+        TypeNameHandling = TypeNameHandling.Objects,
+        SerializationBinder = new SaveTypesBinder()
     };
     //Controll Variables
     public List<bool> TutorialsComplete = new List<bool>();
@@ -421,4 +424,18 @@ public class RecipeListWrapper
 {
     [DataMember]
     public List<Item> RecipeItems = new List<Item>();
+}
+
+//A save names the classes of its items, quests and recipes: only those of the game's own are made, no other class or assembly
+public class SaveTypesBinder : DefaultSerializationBinder
+{
+    public override Type BindToType(string assemblyName, string typeName)
+    {
+        Type type = assemblyName == typeof(Item).Assembly.GetName().Name ? typeof(Item).Assembly.GetType(typeName) : null;
+        if (type != null && (typeof(Item).IsAssignableFrom(type) || typeof(Quest).IsAssignableFrom(type) || type == typeof(ItemExtraStat) || type == typeof(RecipeListWrapper)))
+        {
+            return type;
+        }
+        throw new JsonSerializationException("A save cannot name the type " + typeName + ", " + assemblyName);
+    }
 }
