@@ -222,7 +222,8 @@ public class SaveLoadManager : MonoBehaviour
         string modifiedData = "";
         for (int i = 0; i < data.Length; i++)
         {
-            modifiedData += (char)(data[i] ^ encryptionCodeWord[i % encryptionCodeWord.Length]);
+            char modified = (char)(data[i] ^ encryptionCodeWord[i % encryptionCodeWord.Length]);
+            modifiedData += modified == '\n' ? data[i] : modified; //a char that would become a line break stays as it is (the lines hold none), so the file keeps its lines both ways
         }
         return modifiedData;
     }
