@@ -519,7 +519,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave {
 
 
     public void AddToInventory(Item item) {
-        if (InventoryFull) {
+        if (Array.IndexOf(ListOfItems, null) == -1) {
             ItemWorldManager.Instance.SpawnItemWorld(item, transform.position);
         }
 
