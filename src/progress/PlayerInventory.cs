@@ -570,6 +570,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave {
 
         var saved = ListOfItems[SlotNumber];
         if (!FromInventory) {
+            if (oldSlotNumber == -1) return; // an item from a slot outside the chest (a chest mod...) goes only onto an empty slot
             var otherChest = personalPlayerChest;
             ListOfItems[SlotNumber] = item;
             otherChest.ItemsInChest[oldSlotNumber] = saved;
@@ -624,6 +625,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave {
         }
 
         if (!FromInventory) {
+            if (oldSlotNumber == -1) return; // an item from a slot outside the chest goes only into an empty slot
             personalPlayerChest.RemoveItemAtSlot(oldSlotNumber);
             ListOfEquipment[SlotNumber] = item;
             personalPlayerChest.AddItem(saved);

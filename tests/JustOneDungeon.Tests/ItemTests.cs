@@ -103,6 +103,27 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J9_RemovedModClosesItsTab_ItemsFromModSlotsGoOnlyOntoEmptySlots()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "hold W", "wait 5.7", "release W", "hold A", "wait 8.4", "release A");
+            var chest = GameManager.instance.personalPlayerChest;
+            for (int i = 0; i < 16; i++) chest.AddItem(new Item { itemType = Item.Itemtype.Stone });
+            Bag.AddItem(new Item { itemType = Item.Itemtype.ChestMod, LvL = 4 });
+            Bag.AddItem(new Item { itemType = Item.Itemtype.ChestMod, LvL = 4 });
+            Bag.AddItem(new Item { itemType = Item.Itemtype.Wood });
+            var firstMod = Bag.ListOfItems[0];
+            play.Do("press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " ChestModSlot1", "drag " + Icon("Slots/Slot1") + " ChestModSlot2", "wait 0.1",
+                "drag " + Icon("ChestModSlot1") + " Slots/Slot5", "wait 0.1", "hover " + Icon("Slots/Slot2"), "hold LeftShift", "press Mouse0", "release LeftShift", "wait 0.1");
+            Assert.Null(chest.ItemsInChest[16]);
+            Assert.Equal(Item.Itemtype.Wood, chest.ItemsInChest[32].itemType);
+            var shown = play.Do("drag " + Icon("ChestModSlot2") + " Tab0/ChestSlot3", "wait 0.1", "drag " + Icon("ChestModSlot2") + " Slots/Slot5", "wait 0.1");
+            Assert.DoesNotContain("Exception", shown);
+            Assert.Equal(Item.Itemtype.Stone, chest.ItemsInChest[3].itemType);
+            Assert.Same(firstMod, Bag.ListOfItems[5]);
+        }
+
+        [Fact]
         public void J31_DamagePotionBuffShowsAndEnds()
         {
             using var play = new Play();

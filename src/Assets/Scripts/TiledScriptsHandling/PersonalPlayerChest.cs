@@ -159,9 +159,9 @@ public class PersonalPlayerChest : MonoBehaviour, ILoadSave, IResetable, IItemCo
             {
                 playerInv.AddItem(ItemsInChest[i]);
                 ItemsInChest[i] = null;
-                UiChestSlots[i].gameObject.SetActive(false);
 
             }
+            UiChestSlots[i].gameObject.SetActive(false);
         }
         currentSlots -= item.getLvL();
 
@@ -400,6 +400,7 @@ public class PersonalPlayerChest : MonoBehaviour, ILoadSave, IResetable, IItemCo
             }
             else
             {
+                if (oldSlotNumber == -1) return; //an item from a slot outside the chest (a chest mod...) goes only onto an empty slot, as its own slot takes one only when empty
                 ItemsInChest[SlotNumber] = item;
                 ItemsInChest[oldSlotNumber] = tempItem;
                 RefreshChest();
@@ -447,7 +448,7 @@ public class PersonalPlayerChest : MonoBehaviour, ILoadSave, IResetable, IItemCo
         {
             for (int i = 0; i <= end; i++)
             {
-                if (ItemsInChest[i] == null)
+                if (UiChestSlots[i].gameObject.activeSelf && ItemsInChest[i] == null)
                 {
                     Debug.Log(i);
                     ItemsInChest[i] = item;
