@@ -78,6 +78,16 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J8_LootedExtraStatsRollEveryStat_LifestealAndThornsToo()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            var rolled = Enumerable.Range(0, 2000).Select(_ => { var loot = new Item { itemType = Item.Itemtype.ExtraStatsHolder }; loot.SetItem(Item.Itemtype.ExtraStatsHolder); return loot.extraStat; }).ToList();
+            Assert.Contains(rolled, stat => stat.BonusLifesteal > 0);
+            Assert.Contains(rolled, stat => stat.BonusThornmail > 0);
+        }
+
+        [Fact]
         public void J9_PersonalChestTakesItemsUnlocksTabsAndKeepsThem()
         {
             using var play = new Play();

@@ -61,7 +61,7 @@ public class ItemExtraStat
     {
         System.Random rand = new System.Random();
         int shouldIGet = rand.Next(0, 101);
-        int whichStat = rand.Next(0, 8);
+        int whichStat = rand.Next(0, 10);
         int maxstats= 1;
         switch (Rarity)
         {
