@@ -221,7 +221,7 @@ public class Item
                 LvL = 16;
             }
         }
-        if (this.itemType == Itemtype.ExtraStatsHolder)
+        if (itemType == Itemtype.ExtraStatsHolder)
         {
             Rarity = UnityEngine.Random.Range(0, 4);
             this.extraStat = new ItemExtraStat(Rarity, EnemyManager.Instance.getDungeonLvL());
