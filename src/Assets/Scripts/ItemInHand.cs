@@ -47,7 +47,7 @@ public class ItemInHand : MonoBehaviour
     {
         if(item == null) {return;}
 
-        ToolTipManager.Instance.initToolTip(item.getToolTipInformation()); 
+        toolTip = ToolTipManager.Instance.initToolTip(item.getToolTipInformation()); 
     }
 
     void OnMouseExit()
