@@ -59,6 +59,21 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J7_EquipmentBonusesStopAtTheCapTogether()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            var stats = SceneKit.Find("Player").GetComponent<PlayerStats>();
+            Item Lucky(Item item) { item.extraStat.BonusLuck = 60; return item; }
+            Bag.AddItem(Lucky(new Head(0, 0, -1)));
+            Bag.AddItem(Lucky(new ChestPlate(0, 0, -1)));
+            play.Do("press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " Equipment/Head", "drag " + Icon("Slots/Slot1") + " Equipment/Chest", "wait 0.1");
+            Assert.Equal(100, stats.getLuck());
+            play.Do("drag " + Icon("Equipment/Head") + " Slots/Slot0", "wait 0.1");
+            Assert.Equal(60, stats.getLuck());
+        }
+
+        [Fact]
         public void J8_PickupStartChestLootChestAndLostWeaponFix()
         {
             using var play = new Play();

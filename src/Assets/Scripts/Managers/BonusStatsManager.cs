@@ -90,9 +90,9 @@ public class BonusStatsManager : MonoBehaviour, IResetable
                 BonusAp = BonusAp + ItemInfo[ItemInfo.Count - 1][0];
                 BonusDmg = BonusDmg + ItemInfo[ItemInfo.Count - 1][1];
                 BonusHp = BonusHp + ItemInfo[ItemInfo.Count - 1][2];
-                if (PlayerStats.getAttackSpeedMod() * 100 + ItemInfo[ItemInfo.Count - 1][3] >= 100)
+                if (PlayerStats.getAttackSpeedMod() * 100 + BonusAttackSpeed + ItemInfo[ItemInfo.Count - 1][3] >= 100)
                 {
-                    var tmpAs = (100 - PlayerStats.getAttackSpeedMod() * 100);
+                    var tmpAs = (100 - PlayerStats.getAttackSpeedMod() * 100 - BonusAttackSpeed);
                     BonusAttackSpeed = BonusAttackSpeed + (int)Math.Round(tmpAs);
                     ItemInfo[ItemInfo.Count - 1][3] = (int)Math.Round(tmpAs);
                 }
@@ -100,9 +100,9 @@ public class BonusStatsManager : MonoBehaviour, IResetable
                 {
                     BonusAttackSpeed = BonusAttackSpeed + ItemInfo[ItemInfo.Count - 1][3];
                 }
-                if (PlayerStats.getLuck() + ItemInfo[ItemInfo.Count - 1][4] >= 100)
+                if (PlayerStats.getLuck() + BonusLuck + ItemInfo[ItemInfo.Count - 1][4] >= 100)
                 {
-                    var tmpLuck = (100 - PlayerStats.getLuck());
+                    var tmpLuck = (100 - PlayerStats.getLuck() - BonusLuck);
                     BonusLuck = BonusLuck + tmpLuck;
                     ItemInfo[ItemInfo.Count - 1][4] = tmpLuck;
                 }
@@ -110,9 +110,9 @@ public class BonusStatsManager : MonoBehaviour, IResetable
                 {
                     BonusLuck = BonusLuck + ItemInfo[ItemInfo.Count - 1][4];
                 }
-                if (PlayerStats.getDoubleShotPercent() + ItemInfo[ItemInfo.Count - 1][5] >= 100)
+                if (PlayerStats.getDoubleShotPercent() + BonusDoubleShot + ItemInfo[ItemInfo.Count - 1][5] >= 100)
                 {
-                    float tmpDouble = (100 - (int)PlayerStats.getDoubleShotPercent());
+                    float tmpDouble = (100 - (int)PlayerStats.getDoubleShotPercent() - BonusDoubleShot);
                     BonusDoubleShot = BonusDoubleShot + (int)Math.Round(tmpDouble);
                     ItemInfo[ItemInfo.Count - 1][5] = (int)Math.Round(tmpDouble);
 
@@ -121,9 +121,9 @@ public class BonusStatsManager : MonoBehaviour, IResetable
                 {
                     BonusDoubleShot = BonusDoubleShot + ItemInfo[ItemInfo.Count - 1][5];
                 }
-                if (PlayerStats.getCrit() + ItemInfo[ItemInfo.Count - 1][6] >= 100)
+                if (PlayerStats.getCrit() + BonusCrit + ItemInfo[ItemInfo.Count - 1][6] >= 100)
                 {
-                    float tmpCr = (100 - (int)PlayerStats.getCrit());
+                    float tmpCr = (100 - (int)PlayerStats.getCrit() - BonusCrit);
                     BonusCrit = BonusCrit + (int)Math.Round(tmpCr);
                     ItemInfo[ItemInfo.Count - 1][6] = (int)Math.Round(tmpCr);
                 }
@@ -170,6 +170,9 @@ public class BonusStatsManager : MonoBehaviour, IResetable
         BonusDoubleShot = 0;
         BonusCrit = 0;
         BonusDefense = 0;
+        BonusLifeSteal = 0;
+        BonusThornstat = 0;
+        ItemInfo.Clear();
     }
 
 
