@@ -22,7 +22,7 @@ public class PopUpManager : MonoBehaviour, ILoadSave
 
     public void LoadData(DataToLoadSave data)
     {
-       currentId = 1;   
+       currentId = data.PopUpUiInt;   
     }
 
     public void SaveData(ref DataToLoadSave data)
