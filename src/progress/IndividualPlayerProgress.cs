@@ -158,7 +158,7 @@ public class IndividualPlayerProgress : MonoBehaviour, IResetable, ILoadSave {
         currentProgress.Health = data.PIPArray[1];
         currentProgress.Exp = data.PIPArray[2];
         currentProgress.Gold = data.PIPArray[3];
-        currentProgress.Health = data.PIPArray[4];
+        currentProgress.otherStats = data.PIPArray[4];
         currentProgress.Lvl = data.PIPArray[5];
     }
 
@@ -168,7 +168,7 @@ public class IndividualPlayerProgress : MonoBehaviour, IResetable, ILoadSave {
         data.PIPArray[2] = currentProgress.Exp;
         data.PIPArray[3] = currentProgress.Gold;
 
-        data.PIPArray[4] = currentProgress.Health;
+        data.PIPArray[4] = currentProgress.otherStats;
         data.PIPArray[5] = currentProgress.Lvl;
     }
 
