@@ -59,6 +59,21 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J7_EquipmentBonusesStopAtTheCapTogether()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            var stats = SceneKit.Find("Player").GetComponent<PlayerStats>();
+            Item Lucky(Item item) { item.extraStat.BonusLuck = 60; return item; }
+            Bag.AddItem(Lucky(new Head(0, 0, -1)));
+            Bag.AddItem(Lucky(new ChestPlate(0, 0, -1)));
+            play.Do("press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " Equipment/Head", "drag " + Icon("Slots/Slot1") + " Equipment/Chest", "wait 0.1");
+            Assert.Equal(100, stats.getLuck());
+            play.Do("drag " + Icon("Equipment/Head") + " Slots/Slot0", "wait 0.1");
+            Assert.Equal(60, stats.getLuck());
+        }
+
+        [Fact]
         public void J8_PickupStartChestLootChestAndLostWeaponFix()
         {
             using var play = new Play();
@@ -75,6 +90,16 @@ namespace JustOneDungeon.Tests
             play.Do("hold S", "wait 3", "release S");
             Assert.Equal(Item.Itemtype.Bone, Bag.ListOfItems[5].itemType);
             Assert.Equal(4, Bag.ListOfItems.Skip(6).Count(i => i != null));
+        }
+
+        [Fact]
+        public void J8_LootedExtraStatsRollEveryStat_LifestealAndThornsToo()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            var rolled = Enumerable.Range(0, 2000).Select(_ => { var loot = new Item { itemType = Item.Itemtype.ExtraStatsHolder }; loot.SetItem(Item.Itemtype.ExtraStatsHolder); return loot.extraStat; }).ToList();
+            Assert.Contains(rolled, stat => stat.BonusLifesteal > 0);
+            Assert.Contains(rolled, stat => stat.BonusThornmail > 0);
         }
 
         [Fact]
@@ -100,6 +125,27 @@ namespace JustOneDungeon.Tests
             Assert.NotNull(play.Saved("DataToSave"));
             play.Game("wait 1");
             Assert.Equal(Item.Itemtype.Healthpot, GameManager.instance.personalPlayerChest.ItemsInChest[16].itemType);
+        }
+
+        [Fact]
+        public void J9_RemovedModClosesItsTab_ItemsFromModSlotsGoOnlyOntoEmptySlots()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "hold W", "wait 5.7", "release W", "hold A", "wait 8.4", "release A");
+            var chest = GameManager.instance.personalPlayerChest;
+            for (int i = 0; i < 16; i++) chest.AddItem(new Item { itemType = Item.Itemtype.Stone });
+            Bag.AddItem(new Item { itemType = Item.Itemtype.ChestMod, LvL = 4 });
+            Bag.AddItem(new Item { itemType = Item.Itemtype.ChestMod, LvL = 4 });
+            Bag.AddItem(new Item { itemType = Item.Itemtype.Wood });
+            var firstMod = Bag.ListOfItems[0];
+            play.Do("press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " ChestModSlot1", "drag " + Icon("Slots/Slot1") + " ChestModSlot2", "wait 0.1",
+                "drag " + Icon("ChestModSlot1") + " Slots/Slot5", "wait 0.1", "hover " + Icon("Slots/Slot2"), "hold LeftShift", "press Mouse0", "release LeftShift", "wait 0.1");
+            Assert.Null(chest.ItemsInChest[16]);
+            Assert.Equal(Item.Itemtype.Wood, chest.ItemsInChest[32].itemType);
+            var shown = play.Do("drag " + Icon("ChestModSlot2") + " Tab0/ChestSlot3", "wait 0.1", "drag " + Icon("ChestModSlot2") + " Slots/Slot5", "wait 0.1");
+            Assert.DoesNotContain("Exception", shown);
+            Assert.Equal(Item.Itemtype.Stone, chest.ItemsInChest[3].itemType);
+            Assert.Same(firstMod, Bag.ListOfItems[5]);
         }
 
         [Fact]
