@@ -46,7 +46,8 @@ public class BankShop : MonoBehaviour, ILoadSave, IResetable
                 ChangeWedsInBank(amountOfMoney);
             } else {
                 //Player can't pay enough
-                amountOfMoney = wedsInBank*-1-playerMoney;
+                amountOfMoney = playerMoney;
+                _stats.TryBuy(amountOfMoney);
                 ChangeWedsInBank(amountOfMoney);
             }
             if(wedsInBank==0){
@@ -93,6 +94,7 @@ public class BankShop : MonoBehaviour, ILoadSave, IResetable
         //Gets the amount from the input field
         try{
             int weds = int.Parse(moneyInput.text);
+            if(weds < 0){AnimationUi.Instance.InitUiPopUp("","Invalid Input"); return;}
             //Withdraw measures
             if(!deposit){
                 if(wedsInBank-weds >=0){
@@ -181,7 +183,7 @@ public class BankShop : MonoBehaviour, ILoadSave, IResetable
     }
     private void OnChange(bool isActive){
         this.isActive = !isActive;
-        GameManager.instance.LockShoot(isActive);
+        GameManager.instance.LockShoot(this.isActive);
         PressEToOpenBank.gameObject.SetActive(!this.isActive);
         BankUi.gameObject.SetActive(this.isActive);
     }

@@ -98,6 +98,7 @@ namespace JustOneDungeon.Tests
             var shown = OpenBank(play);
             Assert.Contains("InteractableText: text \" You need to reach LvL 20\"", shown);
             Assert.Contains("BankUi/Weds: text \"0\"", shown);
+            Assert.False(GameManager.instance.getShootLock());
             Assert.Contains("Canvas/Gold: text \"5000\"", play.Do("screen"));
             shown = play.Do("type MoneyInput 1000", "click Deposit", "type MoneyInput 300", "click Withdraw", "screen");
             Assert.Contains("BankUi/Weds: text \"700\"", shown);
@@ -106,6 +107,11 @@ namespace JustOneDungeon.Tests
             Assert.Contains("text \"Not enough weds!\"", shown);
             Assert.Contains("text \"Invalid Input\"", play.Do("type MoneyInput lots", "click Deposit", "screen"));
             Assert.Contains("BankUi/Weds: text \"700\"", play.Do("screen"));
+            shown = play.Do("type MoneyInput -99999", "click Withdraw", "type MoneyInput -99999", "click Deposit", "screen");
+            Assert.Contains("BankUi/Weds: text \"700\"", shown);
+            Assert.Contains("Canvas/Gold: text \"4300\"", shown);
+            play.Do("press E", "wait 0.1");
+            Assert.True(GameManager.instance.getShootLock());
         }
 
         /// <summary>A boss from the debug panel (main's J32 panel switches bosses on with BossOn), killed by what the scripts call when its health runs out.</summary>
@@ -135,8 +141,10 @@ namespace JustOneDungeon.Tests
             play.Do(Enumerable.Repeat("press KeypadDivide", 6).ToArray());
             shown = KillBoss(play);
             Assert.Contains("The banker has taken 1000 weds and ", shown);
+            Assert.True(Stats.GetGold() < 1000);
             Assert.True(Bag.ListOfItems.Count(i => i != null) < 5);
             Assert.Contains("BankUi/Weds: text \"-1000\"", play.Do("screen"));
+            play.Do(new[] { "press KeypadMultiply" }.Concat(Enumerable.Repeat("press KeypadDivide", 4)).ToArray());
             shown = KillBoss(play);
             Assert.Contains("The banker has taken 1000 weds from you since you did not pay them back!", shown);
             Assert.True(Stats.GetGold() < 1000);
