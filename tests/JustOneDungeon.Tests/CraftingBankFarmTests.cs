@@ -76,6 +76,33 @@ namespace JustOneDungeon.Tests
             Assert.False(SceneKit.Find("CraftingTableUi").activeSelf);
         }
 
+        [Fact]
+        public void J21_ARecipeLearnedAgainTakesNoSecondSlot_AlsoAfterALoad_TheOpenTableLocksShooting()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            Bag.AddItem(new Item { itemType = Item.Itemtype.CraftingTableRepairHammer });
+            for (int i = 0; i < 2; i++) Bag.AddItem(new Recipe(CraftingTable.GlobalRecipes[3].Item1, CraftingTable.GlobalRecipes[3].Item2));
+            for (int i = 0; i < 3; i++) Use(play, i);
+            Walk(play, 0, 3);
+            Walk(play, 2, 3.6f);
+            var shown = play.Do("press E", "wait 0.1", "click RecipesBack", "screen");
+            Assert.Contains("Recipes/RecipeSlot0/RecipePf(Clone)/Text", shown);
+            Assert.DoesNotContain("Recipes/RecipeSlot1/RecipePf(Clone)", shown);
+            Assert.False(GameManager.instance.getShootLock());
+            play.Do("press E", "wait 0.1");
+            Assert.True(GameManager.instance.getShootLock());
+
+            // A new start on the saved game (the reset saves it): the learned recipe is no longer offered, and learning it again adds no slot.
+            play.Do("press F", "wait 1.2");
+            play.Game("wait 1");
+            Assert.DoesNotContain(CraftingTable.GlobalRecipes[3], SceneKit.Find("CraftingTable").GetComponent<CraftingTable>().GetRecipesNotUsed());
+            Bag.AddItem(new Recipe(CraftingTable.GlobalRecipes[3].Item1, CraftingTable.GlobalRecipes[3].Item2));
+            Use(play, 0);
+            Assert.NotNull(SceneKit.Find("Recipes/RecipeSlot0/RecipePf(Clone)"));
+            Assert.Null(SceneKit.Find("Recipes/RecipeSlot1/RecipePf(Clone)"));
+        }
+
         /// <summary>Unlocks the bank at level 20 and stands in it with its window open.</summary>
         private static string OpenBank(Play play)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -166,7 +167,7 @@ public class CraftingTable : MonoBehaviour, ILoadSave
         List<Tuple<String , List<Item>>> Output = new List<Tuple<String , List<Item>>>();
         foreach(var entry in GlobalRecipes)
         {
-            if(!RecipeList.Contains(entry.Item2))
+            if(!RecipeList.Exists(r => r.Select(i => i.itemType).SequenceEqual(entry.Item2.Select(i => i.itemType))))
             {
                 Output.Add(entry);
             }
@@ -175,7 +176,7 @@ public class CraftingTable : MonoBehaviour, ILoadSave
     }
     private void AddRecipe(List<Item> newRecipe)
     {
-        if(RecipeList.Contains(new List<Item>()))
+        if(RecipeList.Exists(r => r.Select(i => i.itemType).SequenceEqual(newRecipe.Select(i => i.itemType))))
         {
             return;
         }
@@ -347,7 +348,7 @@ public class CraftingTable : MonoBehaviour, ILoadSave
     private void OnChange(bool isActive)
     {
         this.isActive = !isActive;
-        GameManager.instance.LockShoot(isActive);
+        GameManager.instance.LockShoot(this.isActive);
         PressETo.gameObject.SetActive(!this.isActive);
         CraftingTableUi.SetActive(this.isActive);
         if (this.isActive)
