@@ -89,6 +89,9 @@ namespace JustOneDungeon.Tests
             Assert.Contains("\"resetAnima\":0,", saved);
             Assert.Contains("\"resetCounter\":2,", saved);
             Assert.Contains("\"dungeonToUnlock\":103,", saved);
+            // A reset that reached no new level brings no reward again.
+            while (SceneKit.Find("AnimationUi/UnlockCard").activeSelf) play.Do("wait 2.6", "press K", "wait 0.1");
+            Assert.DoesNotContain("BLUE KEY", play.Do("press F", "wait 1.2", "screen"));
         }
 
         [Fact]

@@ -92,6 +92,7 @@ public class ResetNpc : Interactable, ILoadSave
         PlayerStats.ChangeAnima(anima, true);
         maxDungeonLvlReachedThisReset = 1;
         anima = 0;
+        bool newReset = MadeProgress;
         if (MadeProgress)
         {
             dungeonToUnlock = getMaxDungeonReached() + 1;
@@ -102,13 +103,13 @@ public class ResetNpc : Interactable, ILoadSave
         foreach (var i in FindObjectsOfType<MonoBehaviour>().OfType<IResetable>())
             i.ResetThis();
         PlayerStats.ChangeSkillPoints(resetCounter - 1);
-        StartCoroutine(saveDelay());
+        StartCoroutine(saveDelay(newReset));
     }
 
-    IEnumerator saveDelay()
+    IEnumerator saveDelay(bool newReset)
     {
         yield return new WaitForSeconds(1f);
-        if (resetCounter == 2)
+        if (newReset && resetCounter == 2)
         {
             AnimationUi.Instance.InitUi("BLUE KEY", "This key has blue shimmering all over it, usually those are used to open doors... maybe this time its different (its not)", ItemAssets.Instance.BlueKey);
             playerInventory.AddItem(new Item { itemType = Item.Itemtype.BlueKey });
@@ -116,19 +117,19 @@ public class ResetNpc : Interactable, ILoadSave
             playerInventory.AddItem(new Item { itemType = Item.Itemtype.BlueKey });
             AnimationUi.Instance.InitUi("WORLD LEVEL", "Since you have resetted, your World Level is on beginner again, if you want it to increase visit a World Dungeon and finish it!", ItemAssets.Instance.QuestionMark);
         }
-        if (resetCounter == 3)
+        if (newReset && resetCounter == 3)
         {
             AnimationUi.Instance.InitUi("GREEN KEY", "This key has green shimmering all over it, usually those are used to open doors... maybe this time its different (its not)", ItemAssets.Instance.GreenKey);
             playerInventory.AddItem(new Item { itemType = Item.Itemtype.GreenKey });
             playerInventory.AddItem(new Item { itemType = Item.Itemtype.GreenKey });
         }
-        if (resetCounter == 4)
+        if (newReset && resetCounter == 4)
         {
             AnimationUi.Instance.InitUi("RED KEY", "This key has red shimmering all over it, usually those are used to open doors... maybe this time its different (its not)", ItemAssets.Instance.RedKey);
             playerInventory.AddItem(new Item { itemType = Item.Itemtype.RedKey });
             playerInventory.AddItem(new Item { itemType = Item.Itemtype.RedKey });
         }
-        if (resetCounter == 5)
+        if (newReset && resetCounter == 5)
         {
             AnimationUi.Instance.InitUi("HAMMER", "This thing could be used to smash skulls, maybe even little rocks...", ItemAssets.Instance.Hammer);
             playerInventory.AddItem(new Item { itemType = Item.Itemtype.Hammer });
