@@ -41,6 +41,7 @@ public class ShopSlot : Interactable
         itemInThisSlot = null;
     }
     private void TryBuying(){
+        if(itemInThisSlot == null){return;}
         if (playerInventory.isFull())
         {
             TextFeedback.Instance.InitFeedback(0,"Inventory full! :(",PlayerStats.gameObject,false,false,Color.red);
