@@ -123,7 +123,7 @@ public class ArtifactSlot : Interactable, ILoadSave
         } else {Avail = false;}
         if(data.getArtiData(whichOne)[1]==1){
             activate?.Invoke(artifactInThisSlot.whichArtifact,true);
-            modifiableString = "Upgrade "+artifactInThisSlot.getName()+" ("+playerInventory.getArtifactsCount(artifactInThisSlot.whichArtifact).ToString()+"/"+upgradeAmount+")";
+            modifiableString = "Upgrade "+artifactInThisSlot.getName()+" ("+playerInventory.getArtifactsCount(artifactInThisSlot.whichArtifact).ToString()+"/"+data.getArtiData(whichOne)[2]+")";
             shiftMod = 5;
         }
         upgradeAmount = data.getArtiData(whichOne)[2];
