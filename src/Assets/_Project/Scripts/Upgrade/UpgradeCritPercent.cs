@@ -20,6 +20,11 @@ public class UpgradeCritPercent : UpgradeSlot, IResetable, ILoadSave
         StandartStats();
     }
 
+    private void OnDestroy()
+    {
+        BonusStatsManager.onRefresh -= StatsRefreshed;
+    }
+
 
     public void ResetThis()
     {

@@ -19,6 +19,11 @@ public class UpgradeDoubleShotPercent : UpgradeSlot, IResetable, ILoadSave
         StandartStats();
     }
 
+    private void OnDestroy()
+    {
+        BonusStatsManager.onRefresh -= StatsRefreshed;
+    }
+
 
 
     public void ResetThis()
