@@ -278,6 +278,7 @@ namespace JustOneDungeon.Tests
             Assert.InRange(At("Player").y, -23f, -21f);
             Walk(play, 20, -18.2f);
             play.Do("press Tab", "press E", "wait 0.1", "drag Slots/Slot1/ItemUiPf(Clone) FarmSlot1", "drag Slots/Slot2/ItemUiPf(Clone) FarmSlot0", "wait 0.1");
+            Assert.False(GameManager.instance.getShootLock());
             Assert.Equal(Item.Itemtype.Weapon, Bag.ListOfItems[1].itemType);
             Assert.Null(Bag.ListOfItems[2]);
             Assert.Contains("FarmUi/Growing0: image Stone", play.Do("screen"));
