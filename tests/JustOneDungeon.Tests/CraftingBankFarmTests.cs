@@ -76,6 +76,33 @@ namespace JustOneDungeon.Tests
             Assert.False(SceneKit.Find("CraftingTableUi").activeSelf);
         }
 
+        [Fact]
+        public void J21_ARecipeLearnedAgainTakesNoSecondSlot_AlsoAfterALoad_TheOpenTableLocksShooting()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            Bag.AddItem(new Item { itemType = Item.Itemtype.CraftingTableRepairHammer });
+            for (int i = 0; i < 2; i++) Bag.AddItem(new Recipe(CraftingTable.GlobalRecipes[3].Item1, CraftingTable.GlobalRecipes[3].Item2));
+            for (int i = 0; i < 3; i++) Use(play, i);
+            Walk(play, 0, 3);
+            Walk(play, 2, 3.6f);
+            var shown = play.Do("press E", "wait 0.1", "click RecipesBack", "screen");
+            Assert.Contains("Recipes/RecipeSlot0/RecipePf(Clone)/Text", shown);
+            Assert.DoesNotContain("Recipes/RecipeSlot1/RecipePf(Clone)", shown);
+            Assert.False(GameManager.instance.getShootLock());
+            play.Do("press E", "wait 0.1");
+            Assert.True(GameManager.instance.getShootLock());
+
+            // A new start on the saved game (the reset saves it): the learned recipe is no longer offered, and learning it again adds no slot.
+            play.Do("press F", "wait 1.2");
+            play.Game("wait 1");
+            Assert.DoesNotContain(CraftingTable.GlobalRecipes[3], SceneKit.Find("CraftingTable").GetComponent<CraftingTable>().GetRecipesNotUsed());
+            Bag.AddItem(new Recipe(CraftingTable.GlobalRecipes[3].Item1, CraftingTable.GlobalRecipes[3].Item2));
+            Use(play, 0);
+            Assert.NotNull(SceneKit.Find("Recipes/RecipeSlot0/RecipePf(Clone)"));
+            Assert.Null(SceneKit.Find("Recipes/RecipeSlot1/RecipePf(Clone)"));
+        }
+
         /// <summary>Unlocks the bank at level 20 and stands in it with its window open.</summary>
         private static string OpenBank(Play play)
         {
@@ -98,6 +125,7 @@ namespace JustOneDungeon.Tests
             var shown = OpenBank(play);
             Assert.Contains("InteractableText: text \" You need to reach LvL 20\"", shown);
             Assert.Contains("BankUi/Weds: text \"0\"", shown);
+            Assert.False(GameManager.instance.getShootLock());
             Assert.Contains("Canvas/Gold: text \"5000\"", play.Do("screen"));
             shown = play.Do("type MoneyInput 1000", "click Deposit", "type MoneyInput 300", "click Withdraw", "screen");
             Assert.Contains("BankUi/Weds: text \"700\"", shown);
@@ -106,6 +134,11 @@ namespace JustOneDungeon.Tests
             Assert.Contains("text \"Not enough weds!\"", shown);
             Assert.Contains("text \"Invalid Input\"", play.Do("type MoneyInput lots", "click Deposit", "screen"));
             Assert.Contains("BankUi/Weds: text \"700\"", play.Do("screen"));
+            shown = play.Do("type MoneyInput -99999", "click Withdraw", "type MoneyInput -99999", "click Deposit", "screen");
+            Assert.Contains("BankUi/Weds: text \"700\"", shown);
+            Assert.Contains("Canvas/Gold: text \"4300\"", shown);
+            play.Do("press E", "wait 0.1");
+            Assert.True(GameManager.instance.getShootLock());
         }
 
         /// <summary>A boss from the debug panel (main's J32 panel switches bosses on with BossOn), killed by what the scripts call when its health runs out.</summary>
@@ -135,8 +168,10 @@ namespace JustOneDungeon.Tests
             play.Do(Enumerable.Repeat("press KeypadDivide", 6).ToArray());
             shown = KillBoss(play);
             Assert.Contains("The banker has taken 1000 weds and ", shown);
+            Assert.True(Stats.GetGold() < 1000);
             Assert.True(Bag.ListOfItems.Count(i => i != null) < 5);
             Assert.Contains("BankUi/Weds: text \"-1000\"", play.Do("screen"));
+            play.Do(new[] { "press KeypadMultiply" }.Concat(Enumerable.Repeat("press KeypadDivide", 4)).ToArray());
             shown = KillBoss(play);
             Assert.Contains("The banker has taken 1000 weds from you since you did not pay them back!", shown);
             Assert.True(Stats.GetGold() < 1000);
@@ -243,6 +278,7 @@ namespace JustOneDungeon.Tests
             Assert.InRange(At("Player").y, -23f, -21f);
             Walk(play, 20, -18.2f);
             play.Do("press Tab", "press E", "wait 0.1", "drag Slots/Slot1/ItemUiPf(Clone) FarmSlot1", "drag Slots/Slot2/ItemUiPf(Clone) FarmSlot0", "wait 0.1");
+            Assert.False(GameManager.instance.getShootLock());
             Assert.Equal(Item.Itemtype.Weapon, Bag.ListOfItems[1].itemType);
             Assert.Null(Bag.ListOfItems[2]);
             Assert.Contains("FarmUi/Growing0: image Stone", play.Do("screen"));
