@@ -127,7 +127,7 @@ public class SpinningFireEnemy : Enemy, IEnemy
         // max distance
         Vector2 dir = (transform.position - GameManager.instance.Player.position).normalized;
         UnityEngine.AI.NavMeshHit hit;
-        UnityEngine.AI.NavMesh.Raycast(transform.position, dir * 3, out hit, 4);
+        UnityEngine.AI.NavMesh.Raycast(transform.position, (Vector2)transform.position + dir * 3, out hit, UnityEngine.AI.NavMesh.AllAreas);
         // double the speed
         agent.speed *= 2;
         // go to location
