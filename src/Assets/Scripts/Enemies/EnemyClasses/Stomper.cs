@@ -54,7 +54,7 @@ internal class Stomper : MonoBehaviour, IPausable
     }
     private void Update()
     {
-        if (!starter) return;
+        if (!starter || onPause) return;
         if (Time.time - lastAttack > attackSpeed)
         {
             if (target != null)
