@@ -83,8 +83,8 @@ namespace DefaultNamespace
                 {
                     Vector3 randomMiddleOfRoom = RandomNavSphere(middleOfRoom, 0.5f, -1);
 
-                    Instantiate(this.gameObject, transform.parent).GetComponent<FireBall>()
-                        .SetTarget(middleOfRoom, dmg, 2, middleOfRoom, toDamage);
+                    secondFireBall = Instantiate(this.gameObject, transform.parent).GetComponent<FireBall>();
+                    secondFireBall.SetTarget(middleOfRoom, dmg, 2, middleOfRoom, toDamage);
                     
                     state = 2;
                     target = randomMiddleOfRoom;
