@@ -31,6 +31,7 @@ namespace Host
             var jumper = EnemyPf<JumpingEnemy>("JumpingEnemyPf");
             Set(jumper.GetComponent<JumpingEnemy>(), "JumpCirclePf", Area("JumpCirclePf", 0.3f).transform);
             Set(jumper.GetComponent<JumpingEnemy>(), "animTime", 1);
+            jumper.transform.GetChild(0).GetComponent<BoxCollider2D>().isTrigger = false; // solid but while it jumps, as JumpingEnemy turns it
 
             var eye = EnemyPf<WallEnemy>("WallEnemyPf", typeof(BoxCollider2D));
             Touch(eye, 0.3f);

@@ -100,14 +100,14 @@ public class JumpingEnemy : Enemy, IEnemy
 
         yield return new WaitForSeconds(1.1f); //This is the circle going small then jump
 
-        Transform lastCircle = Instantiate(JumpCirclePf, transform);
+        lastCircle = Instantiate(JumpCirclePf, transform);
         lastCircle.gameObject.AddComponent<JumpCircle>().dmg = dmg;
 
         lastCircle.gameObject.GetComponent<JumpCircle>().setCircle(this);
 
         yield return new WaitForSeconds(0.4f); //actual jump
 
-        anim.GetComponent<Collider2D>().isTrigger = true;
+        anim.GetComponent<Collider2D>().isTrigger = false;
 
         agent.radius = 0.16f; //Bigger so it can be hit and takes dmg
 
