@@ -841,7 +841,7 @@ public class worldLevelInformation
         var randomValue = Random.Range(0, 100);
         var whichInt = Random.Range(0, enemiesAvailable.Count);
         if (randomValue >= 50)
-            return enemiesAvailable[Random.Range(getEnemiesCount(), enemiesAvailable.Count)];
+            return enemiesAvailable[Random.Range(0, enemiesAvailable.Count - getEnemiesCount())];
         return enemiesAvailable[whichInt];
     }
 
