@@ -13,6 +13,7 @@ internal class StunRootArea : MonoBehaviour
     private void Awake()
     {
         int randomSeconds = Random.Range(4, 10);
+        timeItShouldTake = randomSeconds;
         lastRoutine = StartCoroutine(destroyThisDelay(randomSeconds, true));
     }
 
