@@ -52,6 +52,8 @@ class JumpAndSpawnFireEnemy : MonoBehaviour, IPausable
     private void SpawnFire() 
     {
         Vector3 startingPos = thisEnemy.transform.position;
+        for (int i = 0; i < CurrentRoutines.Length; i++)
+            StopRoutine(i);
 
         //Create middle fire
         SpawnFireLine(-1, Vector3.zero, startingPos);
