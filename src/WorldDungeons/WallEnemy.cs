@@ -17,6 +17,7 @@ public class WallEnemy : Enemy, IEnemy
     {
         DealTikDmg = false;
         TouchDmgTikRate = 0.5f;
+        TouchDmg = dmg;
         lastTik = -TouchDmgTikRate;
         if (isBoss)
         {
