@@ -71,7 +71,7 @@ public class NoInputEnemy : Enemy, IEnemy
     {
         if (onPause)
         {
-            startingTime += Time.deltaTime;
+            timeItShouldReach += Time.deltaTime;
         }
 
         if (checkUpdateStop()) return;
@@ -138,7 +138,7 @@ public class NoInputEnemy : Enemy, IEnemy
         base.Continue();
         if (isActive)
         {
-            float tempTime = timeItShouldReach - startingTime;
+            float tempTime = timeItShouldReach - Time.time;
             if (tempTime < 0)
                 tempTime = 0;
             lastCoroutine = StartCoroutine(GreenRed(tempTime));
