@@ -69,7 +69,7 @@ public class ShadowEnemy : Enemy, IEnemy
 
     void Update()
     {
-        if (isDashing)
+        if (isDashing && !onPause)
         {
             startingTime += Time.deltaTime;
         }
@@ -156,6 +156,7 @@ public class ShadowEnemy : Enemy, IEnemy
         col.enabled = true;
         // dash
         isDashing = true;
+        timeItShouldReach = Time.time + timeRemaining;
         // change sprite texture (they must be in index 1)
         Sprite tmp = sprite.sprite;
         sprite.sprite = EntitiesAssets.instance.BlurredShadowSprite;
