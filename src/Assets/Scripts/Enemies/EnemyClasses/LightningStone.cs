@@ -51,7 +51,8 @@ internal class LightningStone : MonoBehaviour
             case > 3f and < 3.15f:
             case > 4f and < 4.15f:
             case > 5f and < 5.15f:
-                SpawnLightning();
+                if (LightningList.Count <= (int)activeTime)
+                    SpawnLightning();
                 break;
         }
 
