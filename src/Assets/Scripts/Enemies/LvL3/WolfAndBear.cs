@@ -127,9 +127,9 @@ namespace DefaultNamespace
             health -= dmg;
             float actualDmg = dmg;
 
-            if(health - actualDmg <= 0)
+            if(health <= 0)
             {
-                actualDmg = dmg - health;
+                actualDmg = dmg + health;
             }
 
             if(caller != null)
