@@ -191,6 +191,7 @@ public class Enemy : MonoBehaviour, IStunable
             return;
         if (this.whichEnchant == -1)
             return;
+        alreadyEnchanted = true;
         EnemyEnchantedAssets EEA = EnemyEnchantedAssets.Instance;
         enchantShow = Instantiate(EEA.EnchantPf, transform);
         if (isBoss)
