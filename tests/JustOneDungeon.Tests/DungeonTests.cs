@@ -99,6 +99,23 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J10_RaisedWorldLevelSpawnsMostlyItsNewestEnemies()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            EnemyManager.Instance.thisWorldLevel = new worldLevelInformation(2); // as the first world dungeon leaves it (J13)
+            var spawned = new System.Collections.Generic.List<string>();
+            for (int lvl = 1; lvl < 20; lvl++)
+            {
+                play.Do("press L");
+                if (lvl > 10) spawned.AddRange(EnemyManager.Instance.EnemyAlive.Select(e => e.name));
+            }
+            // Half the picks are from the newest tier (Flame Juggler, Syphon, Spiweb, Red Magnus), half from all seven.
+            int oldest = spawned.Count(n => n.StartsWith("SkeletonEnemyPf") || n.StartsWith("JumpingEnemyPf") || n.StartsWith("WallEnemyPf"));
+            Assert.True(spawned.Count > 20 && oldest < spawned.Count * 0.4, oldest + " of " + spawned.Count + " from the oldest tier");
+        }
+
+        [Fact]
         public void J10_TimerQuickModeAndSaveAndQuit()
         {
             using var play = new Play();

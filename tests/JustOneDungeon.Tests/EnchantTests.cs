@@ -57,6 +57,20 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J12_IceAreaPausedInItsFirstMomentOutlastsTheOptionsRoom()
+        {
+            using var play = new Play();
+            play.Save("ClassData", "Zoomer23");
+            play.Game(Play.StartChest);
+            play.Do("press F1", "wait 0.2", "press F2", "type textLvL 0", "type textEnchant 10", "type EnemyInput 0", "click SpawnEnemy", "click PauseEnemies",
+                "press F2", "hold W", "wait 0.5", "release W", "hold D", "wait 0.25", "release D");
+            var area = SceneKit.Find("EnemyManager/EnemyProjectilesContainer/AreaToStunSnarePf(Clone)");
+            play.Do("press Escape", "wait 2", "press Escape", "wait 1");
+            Assert.True(area != null, "the area lasts its random 4 to 9 s");
+            Assert.DoesNotContain("Stunned", play.Do("screen"));
+        }
+
+        [Fact]
         public void J12_ExplosiveBlowsUpOnDeathAndGreedTakesGold()
         {
             using var explosive = Enchanted(0, false, 0, (6, 0));

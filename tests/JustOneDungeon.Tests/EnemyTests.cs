@@ -118,6 +118,47 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J11_FireDashesAwayFromThePlayer_JumperLandsOnItsCircleAndTurnsSolid_WallTouchHurts()
+        {
+            using var fire = Facing(3, 1, 0);
+            fire.Do("wait 1.5");
+            var dashed = SceneKit.Find("DebugClass/SpinningFireEnemyPf(Clone)").transform.position;
+            Assert.InRange(dashed.x, -30.1f, -29.9f);
+            Assert.True(dashed.y > 1, "the dash goes three units from the enemy, away from the player below it");
+
+            using var jumper = Facing(3, 3, 0);
+            const string jumping = "DebugClass/JumpingEnemyPf(Clone)";
+            Assert.True(Get<BoxCollider2D>(jumping + "/HealthBar").isTrigger);
+            jumper.Do("wait 1.2");
+            var landing = (Vector3)typeof(JumpingEnemy).GetField("lastPos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(Get<JumpingEnemy>(jumping));
+            Assert.Equal(landing, SceneKit.Find(jumping + "/JumpCirclePf(Clone)").transform.position);
+            jumper.Do("wait 0.5");
+            Assert.False(Get<BoxCollider2D>(jumping + "/HealthBar").isTrigger);
+
+            using var wall = Facing(3, 4, 2);
+            Assert.Contains("Canvas/Health: text \"10/10\"", wall.Do("screen"));
+            Assert.Contains("Canvas/Health: text \"0/10\"", wall.Do("hold W", "wait 0.7", "release W", "wait 1", "screen"));
+        }
+
+        [Fact]
+        public void J11_PauseKeepsTheGreenLightsTimeAndHoldsTheSecondFireball()
+        {
+            using var doll = Facing(3, 7, 0);
+            const string sprite = "show DebugClass/NoInputEnemyPf(Clone)/Sprite";
+            doll.Do("wait 1", "press F2", "click PauseEnemies", "wait 5", "click ContinueEnemies", "press F2");
+            Assert.DoesNotContain("sprite=RedSprite", doll.Do("wait 0.5", sprite));
+            Assert.Contains("sprite=RedSprite", doll.Do("wait 2", sprite));
+
+            using var mage = Facing(3, 8, 0);
+            const string second = "EnemyManager/EnemyProjectilesContainer/FireBallPf(Clone)(Clone)";
+            mage.Do("wait 9", "press F2", "click PauseEnemies", "press F2");
+            var held = SceneKit.Find(second).transform.position;
+            mage.Do("wait 1");
+            Assert.Equal(held, SceneKit.Find(second).transform.position);
+        }
+
+        [Fact]
         public void J11_CircleMageBossRingSpawnsAroundThePlayer_OpensAfterTwoSeconds_HitsForMaxHealthWhenItCloses()
         {
             using var play = new Play();
