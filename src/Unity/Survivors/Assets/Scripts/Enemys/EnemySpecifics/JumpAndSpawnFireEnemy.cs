@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using Unity.VisualScripting;
 using UnityEngine;
 
@@ -13,7 +14,7 @@ class JumpAndSpawnFireEnemy : MonoBehaviour, IPausable
     const float StartingScale = 0.1f;
     const float Scaler = 0.1f;
 
-    Coroutine[] CurrentRoutines = new Coroutine[4];
+    List<Coroutine> CurrentRoutines = new List<Coroutine>();
 
     IDamageable target;
 
@@ -52,22 +53,21 @@ class JumpAndSpawnFireEnemy : MonoBehaviour, IPausable
     private void SpawnFire() 
     {
         Vector3 startingPos = thisEnemy.transform.position;
-        for (int i = 0; i < CurrentRoutines.Length; i++)
-            StopRoutine(i);
+        int first = CurrentRoutines.Count;
 
         //Create middle fire
         SpawnFireLine(-1, Vector3.zero, startingPos);
 
         //create up fire
-        CurrentRoutines[0] = StartCoroutine(FireSpawning(0, Vector2.up * 0.1f, startingPos));
-        CurrentRoutines[1] = StartCoroutine(FireSpawning(1, Vector2.down * 0.1f, startingPos));
-        CurrentRoutines[2] = StartCoroutine(FireSpawning(2, Vector2.right * 0.1f, startingPos));
-        CurrentRoutines[3] = StartCoroutine(FireSpawning(3, Vector2.left * 0.1f, startingPos));
+        CurrentRoutines.Add(StartCoroutine(FireSpawning(first, Vector2.up * 0.1f, startingPos)));
+        CurrentRoutines.Add(StartCoroutine(FireSpawning(first + 1, Vector2.down * 0.1f, startingPos)));
+        CurrentRoutines.Add(StartCoroutine(FireSpawning(first + 2, Vector2.right * 0.1f, startingPos)));
+        CurrentRoutines.Add(StartCoroutine(FireSpawning(first + 3, Vector2.left * 0.1f, startingPos)));
     }
 
     void StopRoutine(int i)
     {
-        if (i == -1)
+        if (i == -1 || i >= CurrentRoutines.Count)
             return;
 
         if (CurrentRoutines[i] == null)
@@ -84,7 +84,7 @@ class JumpAndSpawnFireEnemy : MonoBehaviour, IPausable
 
         Vector2 newDir = Vector2.zero;
 
-        switch (id)
+        switch (id % 4)
         {
             case 0:
                 newDir = new Vector2(0, dir.y + 0.1f);
