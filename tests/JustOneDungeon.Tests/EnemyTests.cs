@@ -64,6 +64,20 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J31_FlameAgainRestartsItsTenTicks_TheLastEndsIt_OnEveryEnemyKind()
+        {
+            using var play = Facing(6, 0, 20, paused: true);
+            const string skeleton = "DebugClass/SkeletonEnemyPf(Clone)";
+            play.Do("wait 5", "press Mouse1", "wait 6", "press Mouse1", "wait 14");
+            Assert.Equal(71f - 2 * (5 + 10), Health(skeleton));
+            Assert.False(Get<EnemyHealthBar>(skeleton + "/HealthBar").HasFlameDebuff());
+
+            using var mage = Facing(6, 13, 20, paused: true);
+            mage.Do("wait 5", "press Mouse1", "wait 3");
+            Assert.True(Health("DebugClass/CCMagePf(Clone)") < 71, "the flame ticks on the CC mage");
+        }
+
+        [Fact]
         public void J31_FourthFistHitStunsTheEnemyForItsTime()
         {
             using var play = Facing(0, 0, 20, paused: true);

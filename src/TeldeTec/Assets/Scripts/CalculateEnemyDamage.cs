@@ -22,7 +22,7 @@ public class CalculateEnemyDamage
         effectiveList.Add(new() { 1, 0, 1, 1, 1, 0, 0, 0, 1, 0, 0, -1 });
         effectiveList.Add(new() { -1, 1, 0, 0, -1, 1, -1, -1, -1, 0, -1, 1 });
         effectiveList.Add(new() { 0, -1, 1, 1, 1, 1, 0, 1, 1, 0, 0, -1 });
-        effectiveList.Add(new() { 0, -1, 1, 1, 1, 1, 0, 1, 1, 0, -1 });
+        effectiveList.Add(new() { 0, -1, 1, 1, 1, 1, 0, 1, 1, 0, -1, 0 });
     }
 
     public static CalculateEnemyDamage Instance
