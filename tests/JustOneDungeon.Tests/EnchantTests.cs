@@ -48,6 +48,12 @@ namespace JustOneDungeon.Tests
             aura.Do("wait 1");
             Assert.True(SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)").GetComponent<Enemy>().getDmg() > 16);
             Assert.Equal(16, SceneKit.Find("DebugClass/NecromancerEnemyPf(Clone)").GetComponent<Enemy>().getDmg());
+            // The buffed skeleton's defense takes the bow's 2 damage away; it does not turn the hit into a heal.
+            var bar = SceneKit.Find("DebugClass/SkeletonEnemyPf(Clone)/HealthBar").GetComponent<EnemyHealthBar>();
+            var health = typeof(EnemyHealthBar).GetField("currentHealth", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            float full = (float)health.GetValue(bar);
+            Assert.Contains("<1 Health", aura.Do("hold LeftControl", "wait 1", "release LeftControl", "screen"));
+            Assert.Equal(full, (float)health.GetValue(bar));
 
             using var scaling = Enchanted(0, false, 3, (14, 0));
             Assert.Contains("Scale Enchanted", scaling.Do("wait 1", "screen"));

@@ -153,7 +153,7 @@ public class EnemyHealthBar : MonoBehaviour, IDamageable, IDebuffable, IBuffable
         textColor = combinedTuple.Item2;
 
         if (defenseIncreaseForDamageBuff > 0)
-            dmgAfterCalc -= defenseIncreaseForDamageBuff;
+            dmgAfterCalc = Mathf.Max(dmgAfterCalc - defenseIncreaseForDamageBuff, 0);
 
         currentHealth -= (int)dmgAfterCalc;
 
