@@ -47,6 +47,22 @@ namespace JustOneDungeon.Tests
             Assert.InRange(Vector3.Distance(new Vector3(-3.5f, -2.9f), Player), 0, 1);
         }
 
+        [Fact]
+        public void J13_RitualFlameAgainRestartsItsTicks_TheLastEndsIt()
+        {
+            using var play = new Play();
+            play.Save("ClassData", "Zoomer23");
+            play.Game(ToRitualPortal.Prepend("release S").Prepend("wait 3.57").Prepend("hold S").ToArray());
+            play.Do("press F2", "click AddWeapon6", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
+            Bag.AddItem(new Item { itemType = Item.Itemtype.RitualKey });
+            play.Do("hold W", "wait 0.3", "release W", "hold S", "wait 0.5", "release S", "wait 0.1", "mouse 103 -60", "hold D", "wait 1", "release D",
+                "wait 4", "press Mouse1", "wait 6", "press Mouse1", "wait 14");
+            var ritual = Object.FindObjectsOfType<BigDungeonEnemy>().Single();
+            var done = typeof(BigDungeonEnemy).GetField("DamageDone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.Equal(2 * (6 + 10), done.GetValue(ritual)); // six ticks of the whip's first flame, ten of the second
+            Assert.False(ritual.HasFlameDebuff());
+        }
+
         /// <summary>Walks across, then up or down (or the other way round), to (x, y); stops if a port carries the player away.</summary>
         private static void WalkTo(Play play, float x, float y, bool upFirst = false)
         {

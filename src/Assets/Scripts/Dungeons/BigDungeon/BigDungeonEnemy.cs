@@ -260,7 +260,8 @@ public class BigDungeonEnemy : MonoBehaviour, IDamageable, IDebuffable
         {
             takeDamage(dmg, -4, null);
         }
-        StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
+        Coroutine next = StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
+        debuffs[whichDebuff] = time > 1 ? next : null; //the last one only decays
     }
 
     public bool HasFlameDebuff()
