@@ -62,7 +62,8 @@ public class Dummy : MonoBehaviour, IDamageable, IDebuffable, IStunable
             takeDamage(dmg, (int)DebuffTypes.PoisonDmg,null);
             
         }
-        StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
+        Coroutine next = StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
+        debuffs[whichDebuff] = time > 1 ? next : null; //the last one only decays
     }
     public bool HasFlameDebuff()
     {
