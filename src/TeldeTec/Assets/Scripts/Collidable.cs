@@ -25,9 +25,8 @@ public class Collidable : MonoBehaviour
                     continue;
 
                 OnCollide(hits[i]);
-
-                CleanHits();
             }
+            CleanHits();
         }
     }
 
