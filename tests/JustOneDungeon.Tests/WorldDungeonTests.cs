@@ -63,6 +63,26 @@ namespace JustOneDungeon.Tests
             Assert.False(ritual.HasFlameDebuff());
         }
 
+        [Fact]
+        public void J13_ThirdWorldDungeonSpawnsEachGroupItsOwnEnemies()
+        {
+            string save;
+            using (var first = new Play())
+            {
+                first.Game("wait 1", "press F", "wait 1.2");
+                save = first.Saved("DataToSave");
+            }
+            using var play = new Play();
+            // As saved by a player who has opened the way past the first two world dungeons.
+            play.Save("DataToSave", save.Replace("\"WorldBlockedOpened\":[false,false,false,false]", "\"WorldBlockedOpened\":[true,true,false,false]"));
+            play.Game("wait 1", "press Keypad0", "hold W", "wait 0.5", "release W", "hold D", "wait 11", "release D", "wait 0.2");
+            Assert.InRange(Player.x, 200, 203);
+            var enemies = Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.y > 199).ToList();
+            Assert.Equal(195, enemies.Count);
+            // The third group has three of the fourth kind; the fourth group is the jumper and the druid.
+            Assert.Equal(new[] { "DruideEnemy", "JumpingEnemy" }, enemies.Where(e => Vector3.Distance(e.transform.position, new Vector3(212, 200)) < 1).Select(e => e.GetType().Name).OrderBy(n => n));
+        }
+
         /// <summary>Walks across, then up or down (or the other way round), to (x, y); stops if a port carries the player away.</summary>
         private static void WalkTo(Play play, float x, float y, bool upFirst = false)
         {

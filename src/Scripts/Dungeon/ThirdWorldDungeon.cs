@@ -74,7 +74,7 @@ public class ThirdWorldDungeon : MonoBehaviour, IWorldDungeon
         EnemiesToSpawn.Add(5);
         EnemiesToSpawn.Add(13);
 
-        individualGroupsCount.Add(2);//number of 1 enemies and 1 boss (boss take 1)
+        individualGroupsCount.Add(3);//number of 1 enemies and 1 boss (boss take 1)
         EnchantsOfEnemies.Add(Random.Range(0, 15));//Enemy
         EnemiesToSpawn.Add(4);
         EnemiesToSpawn.Add(4);
