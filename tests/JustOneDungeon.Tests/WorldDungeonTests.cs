@@ -48,11 +48,11 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J13_RitualFlameAgainRestartsItsTicks_TheLastEndsIt()
+        public void J13_RitualAfterASceneReload_FlameAgainRestartsItsTicks_TheLastEndsIt()
         {
             using var play = new Play();
             play.Save("ClassData", "Zoomer23");
-            play.Game(ToRitualPortal.Prepend("release S").Prepend("wait 3.57").Prepend("hold S").ToArray());
+            play.Game(ToRitualPortal.Prepend("release S").Prepend("wait 3.57").Prepend("hold S").Prepend("wait 1").Prepend("press U").ToArray());
             play.Do("press F2", "click AddWeapon6", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
             Bag.AddItem(new Item { itemType = Item.Itemtype.RitualKey });
             play.Do("hold W", "wait 0.3", "release W", "hold S", "wait 0.5", "release S", "wait 0.1", "mouse 103 -60", "hold D", "wait 1", "release D",

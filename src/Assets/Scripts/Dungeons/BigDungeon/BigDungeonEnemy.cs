@@ -26,6 +26,11 @@ public class BigDungeonEnemy : MonoBehaviour, IDamageable, IDebuffable
         HealthBar.OnDeath += OnChallengeFailed;
         thisState = LootState.StoneLoot;
     }
+    private void OnDestroy()
+    {
+        BigDungeonPortal.onEnter -= ResetRitual;
+        HealthBar.OnDeath -= OnChallengeFailed;
+    }
     void ChangeUiIcon()
     {
         UiLootState.GetComponent<Image>().sprite = getIcon();
