@@ -47,6 +47,42 @@ namespace JustOneDungeon.Tests
             Assert.InRange(Vector3.Distance(new Vector3(-3.5f, -2.9f), Player), 0, 1);
         }
 
+        [Fact]
+        public void J13_RitualAfterASceneReload_FlameAgainRestartsItsTicks_TheLastEndsIt()
+        {
+            using var play = new Play();
+            play.Save("ClassData", "Zoomer23");
+            play.Game(ToRitualPortal.Prepend("release S").Prepend("wait 3.57").Prepend("hold S").Prepend("wait 1").Prepend("press U").ToArray());
+            play.Do("press F2", "click AddWeapon6", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
+            Bag.AddItem(new Item { itemType = Item.Itemtype.RitualKey });
+            play.Do("hold W", "wait 0.3", "release W", "hold S", "wait 0.5", "release S", "wait 0.1", "mouse 103 -60", "hold D", "wait 1", "release D",
+                "wait 4", "press Mouse1", "wait 6", "press Mouse1", "wait 14");
+            var ritual = Object.FindObjectsOfType<BigDungeonEnemy>().Single();
+            var done = typeof(BigDungeonEnemy).GetField("DamageDone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.Equal(2 * (6 + 10), done.GetValue(ritual)); // six ticks of the whip's first flame, ten of the second
+            Assert.False(ritual.HasFlameDebuff());
+        }
+
+        [Fact]
+        public void J13_ThirdWorldDungeonSpawnsEachGroupItsOwnEnemies()
+        {
+            string save;
+            using (var first = new Play())
+            {
+                first.Game("wait 1", "press F", "wait 1.2");
+                save = first.Saved("DataToSave");
+            }
+            using var play = new Play();
+            // As saved by a player who has opened the way past the first two world dungeons.
+            play.Save("DataToSave", save.Replace("\"WorldBlockedOpened\":[false,false,false,false]", "\"WorldBlockedOpened\":[true,true,false,false]"));
+            play.Game("wait 1", "press Keypad0", "hold W", "wait 0.5", "release W", "hold D", "wait 11", "release D", "wait 0.2");
+            Assert.InRange(Player.x, 200, 203);
+            var enemies = Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.y > 199).ToList();
+            Assert.Equal(195, enemies.Count);
+            // The third group has three of the fourth kind; the fourth group is the jumper and the druid.
+            Assert.Equal(new[] { "DruideEnemy", "JumpingEnemy" }, enemies.Where(e => Vector3.Distance(e.transform.position, new Vector3(212, 200)) < 1).Select(e => e.GetType().Name).OrderBy(n => n));
+        }
+
         /// <summary>Walks across, then up or down (or the other way round), to (x, y); stops if a port carries the player away.</summary>
         private static void WalkTo(Play play, float x, float y, bool upFirst = false)
         {

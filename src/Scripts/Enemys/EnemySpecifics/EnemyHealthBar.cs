@@ -153,7 +153,7 @@ public class EnemyHealthBar : MonoBehaviour, IDamageable, IDebuffable, IBuffable
         textColor = combinedTuple.Item2;
 
         if (defenseIncreaseForDamageBuff > 0)
-            dmgAfterCalc -= defenseIncreaseForDamageBuff;
+            dmgAfterCalc = Mathf.Max(dmgAfterCalc - defenseIncreaseForDamageBuff, 0);
 
         currentHealth -= (int)dmgAfterCalc;
 
@@ -260,7 +260,8 @@ public class EnemyHealthBar : MonoBehaviour, IDamageable, IDebuffable, IBuffable
         if (dmg > 0)
             takeDamage(dmg, -4, null);
 
-        StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
+        Coroutine next = StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
+        debuffs[whichDebuff] = time > 1 ? next : null; //the last one only decays
     }
 
     public bool HasFlameDebuff()

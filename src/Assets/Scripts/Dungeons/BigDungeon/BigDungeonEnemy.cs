@@ -26,6 +26,11 @@ public class BigDungeonEnemy : MonoBehaviour, IDamageable, IDebuffable
         HealthBar.OnDeath += OnChallengeFailed;
         thisState = LootState.StoneLoot;
     }
+    private void OnDestroy()
+    {
+        BigDungeonPortal.onEnter -= ResetRitual;
+        HealthBar.OnDeath -= OnChallengeFailed;
+    }
     void ChangeUiIcon()
     {
         UiLootState.GetComponent<Image>().sprite = getIcon();
@@ -260,7 +265,8 @@ public class BigDungeonEnemy : MonoBehaviour, IDamageable, IDebuffable
         {
             takeDamage(dmg, -4, null);
         }
-        StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
+        Coroutine next = StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
+        debuffs[whichDebuff] = time > 1 ? next : null; //the last one only decays
     }
 
     public bool HasFlameDebuff()
