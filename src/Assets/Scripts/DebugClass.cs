@@ -216,7 +216,7 @@ public class DebugClass : MonoBehaviour, ILoadSave
         if (Input.GetKeyDown(KeyCode.Keypad1) && debug) {
             EnemyStatsCalculator.Simulate(true);
         }
-        if (Input.GetKeyDown(KeyCode.KeypadPlus) || Input.GetKeyDown(KeyCode.L) && debug) {
+        if ((Input.GetKeyDown(KeyCode.KeypadPlus) || Input.GetKeyDown(KeyCode.L)) && debug) {
             Debug.Log("DUNGEON LVL UP HERE FOR DEBUGG");
             for (int i = 0; i < 1; i++) {
                 EnemyManager.Instance.DebugLvLChange();
