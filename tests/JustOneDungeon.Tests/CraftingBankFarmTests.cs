@@ -242,6 +242,10 @@ namespace JustOneDungeon.Tests
             Assert.False(SceneKit.Find("FarmFence").activeSelf);
             Assert.InRange(At("Player").y, -23f, -21f);
             Walk(play, 20, -18.2f);
+            play.Do("press E", "wait 0.1");
+            Assert.False(GameManager.instance.getShootLock()); // the open farm window holds the weapons, the closed one frees them
+            play.Do("press E", "wait 0.1");
+            Assert.True(GameManager.instance.getShootLock());
             play.Do("press Tab", "press E", "wait 0.1", "drag Slots/Slot1/ItemUiPf(Clone) FarmSlot1", "drag Slots/Slot2/ItemUiPf(Clone) FarmSlot0", "wait 0.1");
             Assert.Equal(Item.Itemtype.Weapon, Bag.ListOfItems[1].itemType);
             Assert.Null(Bag.ListOfItems[2]);

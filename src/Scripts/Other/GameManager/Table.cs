@@ -32,7 +32,7 @@ public class Table : MonoBehaviour //Base class for every Table window
     private void OnChange(bool isActive)
     { 
         this.isActive = !isActive;
-        GameManager.instance.LockShoot(isActive);
+        GameManager.instance.LockShoot(this.isActive);
         PressETo.gameObject.SetActive(!this.isActive);
         UiObject.gameObject.SetActive(this.isActive);
     }
