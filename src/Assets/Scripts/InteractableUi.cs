@@ -168,7 +168,7 @@ public class InteractableUi : MonoBehaviour, IResetable
         {
             InteractableId++; 
             loop++;
-            return SendInteractable(Text, loop, DungeonLvLNeeded);
+            return SendInteractableForReset(Text, loop, DungeonLvLNeeded);
         }
 
         if(DungeonLvLNeeded > EnemyManager.Instance.getDungeonLvL())
