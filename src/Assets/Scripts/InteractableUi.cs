@@ -195,7 +195,7 @@ public class InteractableUi : MonoBehaviour, IResetable
         {
             InteractableId++; 
             loop++;
-           return SendInteractable(Text, loop, Anima);
+           return SendInteractableForAnima(Text, loop, Anima);
         }
 
         if(Anima > playerStats.getAnima())
