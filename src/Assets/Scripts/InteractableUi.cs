@@ -222,7 +222,7 @@ public class InteractableUi : MonoBehaviour, IResetable
         {
             InteractableId++; 
             loop++;
-           return SendInteractable(Text, loop);
+           return SendDoubleShotInteractable(Text, loop);
         }
 
         if((playerStats.getAttackSpeedMod() * 100f) < 100f)
