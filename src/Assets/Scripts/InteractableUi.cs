@@ -118,7 +118,6 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
             return SendInteractable(Text, loop, LvLNeeded);
         }
@@ -145,7 +144,6 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
            return SendInteractable(Text, loop);
         }
@@ -166,7 +164,6 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
             return SendInteractableForReset(Text, loop, DungeonLvLNeeded);
         }
@@ -193,7 +190,6 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
            return SendInteractableForAnima(Text, loop, Anima);
         }
@@ -220,7 +216,6 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
            return SendDoubleShotInteractable(Text, loop);
         }
