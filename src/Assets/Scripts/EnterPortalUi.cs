@@ -12,6 +12,12 @@ public class EnterPortalUi : MonoBehaviour
         AfterPortal.exitedTrigger += DeleteThisPortal;
     }
 
+    private void OnDestroy()
+    {
+        AfterPortal.enteredTrigger -= SetThisPortal;
+        AfterPortal.exitedTrigger -= DeleteThisPortal;
+    }
+
     private void SetThisPortal(AfterPortal portal)
     {
         thisPortal.Add(portal);
