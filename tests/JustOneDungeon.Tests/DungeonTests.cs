@@ -35,7 +35,7 @@ namespace JustOneDungeon.Tests
         public void J10_PortalInKillAndNextLevel()
         {
             using var play = new Play();
-            play.Game(Sword);
+            play.Game(new[] { "wait 1", "press U", "wait 1" }.Concat(Sword).ToArray()); // U reloads the scene: the portals are those of the new one
             var shown = play.Do("hold S", "wait 4.9", "release S", "screen");
             Assert.Contains("Header: text \"Dungeon - LvL: 0\"", shown);
             Assert.Contains("TimerUi/Time: text \"45\"", shown);

@@ -29,6 +29,11 @@ public class ChangeDungeonLvlManager : MonoBehaviour
         thisCol = GetComponent<BoxCollider2D>();
         AfterPortal.entered += ChangeDungeonLvL;
     }
+
+    private void OnDestroy()
+    {
+        AfterPortal.entered -= ChangeDungeonLvL;
+    }
     public void ChangePortals()
     {
         if (!canChangePortals) return;
