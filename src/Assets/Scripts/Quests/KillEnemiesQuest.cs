@@ -23,6 +23,7 @@ public class KillEnemiesQuest : Quest
     {
         if (actualAmount >= _amount)
         {
+            if (!forTracking) { Enemy.enemyDied -= IncreaseAmount; }
             return true;
         }
 
