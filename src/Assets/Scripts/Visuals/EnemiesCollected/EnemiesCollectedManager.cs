@@ -32,6 +32,11 @@ public class EnemiesCollectedManager : MonoBehaviour, ILoadSave
         SetCollectors();
     }
 
+    private void OnDestroy()
+    {
+        Enemy.enemySeen -= CheckUnlocked;
+    }
+
     public void CheckUnlocked(int whichEnemy)
     {
         if (EnemyCollecterList[whichEnemy].getUnlocked()) return;
