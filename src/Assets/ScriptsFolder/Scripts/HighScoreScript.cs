@@ -10,6 +10,10 @@ public class HighScoreScript : Interactable , ILoadSave
         EnemyManager.OnLvlUp += DngCheck;
         shiftMod = -1;
     }
+    private void OnDisable()
+    {
+        EnemyManager.OnLvlUp -= DngCheck;
+    }
     void DngCheck(int LvL)
     {
         if(maxDungeonReached < LvL)
