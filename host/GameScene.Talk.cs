@@ -70,7 +70,10 @@ namespace Host
             var water = Trigger("Water", null, 33, -1.5f);
             water.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
             for (int row = 0; row < 2; row++)
-                for (int i = 0; i < 2; i++) Obj("Tile" + i, Obj("Row" + row, water.transform).transform, typeof(Animator));
+            {
+                var line = Obj("Row" + row, water.transform).transform;
+                for (int i = 0; i < 2; i++) Obj("Tile" + i, line, typeof(Animator));
+            }
             water.AddComponent<WaterAnimController>();
 
             var inventory = canvas.Find("Inventory");
