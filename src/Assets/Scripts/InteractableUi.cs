@@ -118,7 +118,6 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
             return SendInteractable(Text, loop, LvLNeeded);
         }
@@ -145,7 +144,6 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
            return SendInteractable(Text, loop);
         }
@@ -166,9 +164,8 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
-            return SendInteractable(Text, loop, DungeonLvLNeeded);
+            return SendInteractableForReset(Text, loop, DungeonLvLNeeded);
         }
 
         if(DungeonLvLNeeded > EnemyManager.Instance.getDungeonLvL())
@@ -193,9 +190,8 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
-           return SendInteractable(Text, loop, Anima);
+           return SendInteractableForAnima(Text, loop, Anima);
         }
 
         if(Anima > playerStats.getAnima())
@@ -220,9 +216,8 @@ public class InteractableUi : MonoBehaviour, IResetable
         if(InteractableId >= 10) {InteractableId = 0;}
         if(InteractableInformation[InteractableId] != null)
         {
-            InteractableId++; 
             loop++;
-           return SendInteractable(Text, loop);
+           return SendDoubleShotInteractable(Text, loop);
         }
 
         if((playerStats.getAttackSpeedMod() * 100f) < 100f)
