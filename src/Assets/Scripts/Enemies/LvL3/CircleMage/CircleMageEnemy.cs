@@ -43,7 +43,7 @@ public class CircleMageEnemy : Enemy, IEnemy
     private void Update()
     {
         //handle time 
-        if (isAnimating)
+        if (isAnimating && !onPause)
         {
             startingTime += Time.deltaTime;
         }
