@@ -71,6 +71,9 @@ namespace JustOneDungeon.Tests
             Assert.Equal(100, stats.getLuck());
             play.Do("drag " + Icon("Equipment/Head") + " Slots/Slot0", "wait 0.1");
             Assert.Equal(60, stats.getLuck());
+            // A reset clears the equipment and the stats together: no bonus is taken off the stats the reset already cleared.
+            play.Do("press Tab", "press F", "wait 1.2");
+            Assert.Equal(0, stats.getLuck());
         }
 
         [Fact]

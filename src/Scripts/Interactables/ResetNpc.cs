@@ -100,7 +100,8 @@ public class ResetNpc : Interactable, ILoadSave
         }
 
         MadeProgress = false;
-        foreach (var i in FindObjectsOfType<MonoBehaviour>().OfType<IResetable>())
+        //The bonus stats go first: the inventory's reset then takes off no bonus from stats that their own reset has already cleared
+        foreach (var i in FindObjectsOfType<MonoBehaviour>().OfType<IResetable>().OrderBy(i => !(i is BonusStatsManager)))
             i.ResetThis();
         PlayerStats.ChangeSkillPoints(resetCounter - 1);
         StartCoroutine(saveDelay(newReset));
