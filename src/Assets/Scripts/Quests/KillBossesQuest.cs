@@ -22,6 +22,7 @@ public class KillBossesQuest : Quest
     {
         if (actualAmount >= _amount)
         {
+            if (!forTracking) { Enemy.bossDied -= IncreaseAmount; }
             return true;
         }
 
