@@ -39,6 +39,7 @@ namespace JustOneDungeon.Tests
             var shown = play.Do("hold S", "wait 4.9", "release S", "screen");
             Assert.Contains("Header: text \"Dungeon - LvL: 0\"", shown);
             Assert.Contains("TimerUi/Time: text \"45\"", shown);
+            Assert.DoesNotContain("'EnemyManager' is inactive", shown); // the old scene's manager has left the portal's event
             var area = EnemyManager.Instance.thisSpawnLocation.position;
             WalkTo(play, area.x, area.y);
             Assert.DoesNotContain("Press E to enter", play.Do("press E", "screen"));

@@ -152,6 +152,17 @@ public class EnemyManager : MonoBehaviour, IResetable, ILoadSave
         _timerText = TimerUi.GetChild(1).GetComponent<TextMeshProUGUI>();
     }
 
+    private void OnDestroy()
+    {
+        Enemy.bossDied -= checkAudioClip;
+        Enemy.bossDied -= ShowUiWhenBossDies;
+        Enemy.died -= RemoveEnemyThatDied;
+        GameManager.OnModeChange -= OnModeChange;
+        HealthBar.OnDeath -= OnLoose;
+        RoomEnter.OnEnter -= SetBossMusic;
+        Portal.OnEnter -= OnEnterDungeon;
+    }
+
     private void ShowUiWhenBossDies(bool isWorldDungeonEnemy)
     {
         if (isWorldDungeonEnemy)
