@@ -27,6 +27,24 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J5_NunchucksHonourTheShootLock_ADoubleShotStrikesOnceMore()
+        {
+            using var play = Armed(5, "wait 3");
+            play.Do("hold LeftControl", "wait 0.1", "press Tab", "wait 5");
+            Assert.DoesNotContain("Damage", play.Do("wait 3", "screen", "release LeftControl"));
+
+            // At a double-shot chance of 100 % the dagger's and the scythe's strike is followed by one more, not by a chain of them.
+            foreach (var weapon in new[] { 7, 8 })
+            {
+                using var chance = Armed(weapon, "wait 3");
+                SceneKit.Find("Player").GetComponent<PlayerStats>().ChangeDoubleShot(100);
+                var shown = chance.Do("press LeftControl", "wait 0.8", "screen");
+                Assert.Contains("DoubleShot :)!", shown);
+                Assert.DoesNotContain("x DoubleShot", shown);
+            }
+        }
+
+        [Fact]
         public void J5_CooldownAndShootLock()
         {
             using var play = Armed(2, "wait 3");

@@ -116,6 +116,7 @@ public class Dagger : MonoBehaviour, IWeapon
 
     IEnumerator DaggerDash(bool isDoubleShot)
     {
+        this.isDoubleShot = isDoubleShot;
         isDashing = true;
         playerMovement.LockMove(true);
         thisCol.enabled = true;

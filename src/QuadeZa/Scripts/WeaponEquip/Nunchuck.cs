@@ -52,7 +52,7 @@ public class Nunchuck : MonoBehaviour, IWeapon
         {
             Visual.gameObject.SetActive(false);
         }
-        if (UiInventory.inventory.opened&&GameManager.instance.getShootLock())
+        if (UiInventory.inventory.opened||!GameManager.instance.getShootLock())
         {
             attacking = false;
             anim.SetBool("Attack", attacking);

@@ -90,6 +90,7 @@ public class Scythe : MonoBehaviour, IWeapon
 
     IEnumerator ScytheAnim(bool isDoubleShot)
     {
+        this.isDoubleShot = isDoubleShot;
         thisCol.enabled = true;
         TriggerShake();
         anim.SetTrigger("Attack");
@@ -100,7 +101,6 @@ public class Scythe : MonoBehaviour, IWeapon
         yield return new WaitForSeconds(.3f);
         thisCol.enabled = false;
         thisCol.enabled = true;
-        this.isDoubleShot = isDoubleShot;
         TriggerShake();
         yield return new WaitForSeconds(.1f);
         thisCol.enabled = false;
