@@ -74,6 +74,15 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J18_ArtifactsPickedUpHealNothing()
+        {
+            using var play = new Play();
+            play.Game("wait 1", "press N", "press N");
+            CollectArtifacts(play, owned => owned.Contains(1));
+            Assert.Contains("Canvas/Health: text \"10/12\"", play.Do("screen"));
+        }
+
+        [Fact]
         public void J18_UnlockNeedsLevelAndGold_KeptInSave()
         {
             using var play = new Play();

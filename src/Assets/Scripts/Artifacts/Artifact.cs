@@ -228,7 +228,10 @@ public class Artifact : MonoBehaviour, IResetable
         else
         {
             playerStats.IncreaseMaxHealth(-ArtifactHealth);
-            playerStats.HealFullLife();
+            if (ArtifactHealth != 0)
+            {
+                playerStats.HealFullLife();
+            }
             Reset();
         }
     }
