@@ -59,6 +59,24 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
+        public void J7_MirrorCleansesAStun_ALaterStunLastsItsTime()
+        {
+            using var play = new Play();
+            play.Game("wait 1");
+            var player = SceneKit.Find("Player").transform;
+            Bag.AddItem(new Item { itemType = Item.Itemtype.Mirror });
+            player.GetComponent<PlayerStats>().StunPlayer(2); // an enemy's stun (J11)
+            play.Do("press Tab", "wait 0.1", "hover " + Icon("Slots/Slot0"), "press Mouse1", "press Tab");
+            var from = player.position;
+            play.Do("hold D", "wait 0.5", "release D");
+            Assert.True(player.position.x > from.x);
+            player.GetComponent<PlayerStats>().StunPlayer(2);
+            from = player.position;
+            play.Do("hold D", "wait 1.8", "release D");
+            Assert.Equal(from, player.position);
+        }
+
+        [Fact]
         public void J8_PickupStartChestLootChestAndLostWeaponFix()
         {
             using var play = new Play();

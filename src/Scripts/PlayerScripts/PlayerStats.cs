@@ -693,7 +693,7 @@ public class PlayerStats : MonoBehaviour, IDamageable, IResetable, ILoadSave
         UpdateStats();
     }
 
-    private struct CoroutineBox
+    private class CoroutineBox
     {
         public Coroutine Routine;
     }
@@ -717,11 +717,8 @@ public class PlayerStats : MonoBehaviour, IDamageable, IResetable, ILoadSave
             {
                 StopCoroutine(box.Routine);
             }
-            else
-            {
-                gameObject.GetComponent<PlayerMovement>().LockMove(false);
-                InOptionsModeManager.Instance.LockOptions(false);
-            }
+            gameObject.GetComponent<PlayerMovement>().LockMove(false);
+            InOptionsModeManager.Instance.LockOptions(false);
         }
         ColorAssets colorAssets = ColorAssets.Instance;
         TextFeedback.Instance.InitFeedback(0, "Cleansed!", gameObject, false, false, colorAssets.CrowdControlColor);
