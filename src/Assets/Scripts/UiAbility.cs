@@ -148,6 +148,7 @@ public class UiAbility : MonoBehaviour, IResetable
     {
         AbilityIcon.sprite = SlotsAssets.Instance.abilitiesIconsSprite[0];
         isActive = false;
+        onCooldown = false;
         backGround.fillAmount = 1;
         thisCooldownText.gameObject.SetActive(false);
         this.gameObject.SetActive(false);
