@@ -150,7 +150,7 @@ public class PlayerMovement : MonoBehaviour, ILoadSave
         {
             msMod = playerStats.getMovementSpeedMod();
             float mod = msMod / 100f;
-            speed += (speed * mod);
+            speed = 0.7f + (0.7f * mod);
         }
         
 
