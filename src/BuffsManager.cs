@@ -33,6 +33,11 @@ public class BuffsManager : MonoBehaviour, IResetable
         buffsSubCount = 0;
     }
 
+    void OnDestroy()
+    {
+        Buff.expired -= RemoveBuffs;
+    }
+
     public void StopBuffs()
     {
         foreach (Buff buff in new List<Buff>(buffInformationList))

@@ -57,6 +57,9 @@ internal class AbilityInHand : MonoBehaviour
         UiInventory = GameManager.instance.UiInventory;
         Empty = GetComponent<Image>().sprite;
     }
+    void OnDestroy(){
+        WeaponAbility.cooldown -= SetOnCooldown;
+    }
 
     void OnMouseEnter(){
         if(item is null) return;

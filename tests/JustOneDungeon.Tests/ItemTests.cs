@@ -138,6 +138,14 @@ namespace JustOneDungeon.Tests
             shown = play.Do("wait 31", "screen");
             Assert.DoesNotContain("buffPf", shown);
             Assert.Equal(2, stats.getDmg());
+
+            // A buff drunk before the scene is loaded again (U) and one after: the second ends without an exception.
+            Bag.AddItem(new Item { itemType = Item.Itemtype.DamagePotion });
+            play.Do("press Tab", "press Tab", "wait 0.1", "hover " + Icon("Slots/Slot0"), "press Mouse1", "press Tab", "press U", "wait 2");
+            Bag.AddItem(new Item { itemType = Item.Itemtype.DamagePotion });
+            shown = play.Do("press Tab", "wait 0.1", "hover " + Icon("Slots/Slot0"), "press Mouse1", "press Tab", "wait 31", "screen");
+            Assert.DoesNotContain("Exception", shown);
+            Assert.DoesNotContain("buffPf", shown);
         }
     }
 }

@@ -67,6 +67,14 @@ public class PlayerMovement : MonoBehaviour, ILoadSave
         rb = GetComponent<Rigidbody2D>();
     }
 
+    private void OnDestroy()
+    {
+        WeaponAbility.usedWeaponAbility -= autoMove;
+        Staff.OnShoot -= OnShoot;
+        HandProjectile.OnHit -= OnHit;
+        EnemiesCatcher.hitAwall -= StopAutoMove;
+    }
+
     private void OnShoot(Vector2 dir)
     {
         StartCoroutine(ShootAction(0.15f));
