@@ -180,6 +180,14 @@ namespace JustOneDungeon.Tests
             // The loot chest opens as it lands against the player, and its items go into the bag.
             Assert.Equal(ItemAssets.Instance.ItemChestOpened, SceneKit.Find("ChestsContainer/ChestPF(Clone)").GetComponent<SpriteRenderer>().sprite);
             Assert.True(Bag.ListOfItems.Count(i => i != null) > items);
+
+            // Entered again, finished, the player is carried a step down from where it lands.
+            play.Do("wait 3", "press Space");
+            WalkTo(play, 6.85f, -0.5f, upFirst: true);
+            var landed = SceneKit.Find("WorldDungeonEntrance0").transform.GetChild(1).position;
+            play.Do("wait 0.5");
+            Assert.Equal(landed.x, Player.x, 1);
+            Assert.True(Player.y < landed.y - 0.1f);
         }
     }
 }

@@ -107,8 +107,8 @@ public class PlayerMovement : MonoBehaviour, ILoadSave
     }
     public void autoMove(float time, Vector2 dir)
     {
-        autoMoveVector.x = transform.position.x + dir.x;
-        autoMoveVector.y = transform.position.y + dir.y;
+        autoMoveVector.x = dir.x;
+        autoMoveVector.y = dir.y;
         StartCoroutine(AutoMoveTimer(time));
     }
     private void autoMove(float time, int whichWeapon)
