@@ -97,7 +97,7 @@ public class HandProjectile : MonoBehaviour
         {
             foreach (Transform item in HookedList)
             {
-                if (HookedList == null) { return; }
+                if (item == null) { continue; }
                 item.position = Vector2.MoveTowards(item.position, transform.position, 2 * Time.fixedDeltaTime);
             }
         }

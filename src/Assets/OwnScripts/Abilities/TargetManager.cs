@@ -49,9 +49,11 @@ public class TargetManager : MonoBehaviour
             foreach(Ability ability in abilitiesList) //add every found Target in every Ability to their targetlist
             {
                 Transform newTarg = col.GetComponent<Transform>();
-                currentTargets.Add(newTarg);
+                if (!currentTargets.Contains(newTarg)){
+                    currentTargets.Add(newTarg);
+                    foundTarget?.Invoke(newTarg);//invoke delegate
+                }
                 ability.AddTarget(newTarg);
-                foundTarget?.Invoke(newTarg);//invoke delegate
             }
         }
     }

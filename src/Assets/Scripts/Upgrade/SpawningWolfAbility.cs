@@ -53,7 +53,7 @@ public class SpawningWolfAbility : Ability
     public override void Deactivate()
     {
         base.Deactivate();
-        if (lastSprite == null)
+        if (transform.childCount == 0)
         {
             return;
         }

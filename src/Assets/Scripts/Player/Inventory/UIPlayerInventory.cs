@@ -307,6 +307,7 @@ public class UIPlayerInventory : MonoBehaviour
             case 5: //Sword
                 RemoveAllComponents();
                 weaponGo = Instantiate(WeaponEquipAssets.Instance.SwordWeaponPf, Player);
+                weaponGo.GetChild(0).GetComponent<Sword>().ChangeLastAttack(lastAttack);
                 break;
             case 6: //Bow
                 RemoveAllComponents();
