@@ -1,4 +1,5 @@
 // J5 (weapons against the training dummy) and J6 (weapon abilities), and the rules they rest on.
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -84,6 +85,11 @@ namespace JustOneDungeon.Tests
 
             using var staff = Armed(1, "wait 5");
             Assert.Contains("- 50 Damage", staff.Do("press Mouse1", "wait 3", "screen"));
+
+            // The whip's fire trail runs toward the mouse a step apart, though the camera stands back from the player.
+            using var whip = Armed(6, "wait 5", "press Mouse1", "wait 0.35");
+            var from = SceneKit.Find("Player").transform.position;
+            Assert.Contains(SceneKit.Find("WeaponsAbilityStaticContainer").transform.Cast<Transform>(), t => t.position.x > from.x + 1.5f);
         }
 
         [Fact]

@@ -64,7 +64,7 @@ public class WhipAbility : WeaponAbility
     {
         base.OnAbilityUse();
         isSpawning = true;
-        Vector2 dir = (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - GameManager.instance.Player.position).normalized;
+        Vector2 dir = ((Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - GameManager.instance.Player.position)).normalized;
         StartCoroutine(delay(transform.position, dir, 0));
     }
 
