@@ -48,6 +48,20 @@ namespace JustOneDungeon.Tests
             Assert.Equal(3, rain.Split($"- {stats.getDmg(false) + 1} Damage\"").Length - 1);
         }
         [Fact]
+        public void J24_InvincibleCoolsDownSixtySecondsAfterALoadToo()
+        {
+            using var play = new Play();
+            play.Game(Play.StartChest.Concat(new[] { "hold D", "wait 3.43", "release D", "hold W", "wait 2.2", "release W" }).Concat(WithPoints).ToArray());
+            SceneKit.Find("Player").GetComponent<PlayerStats>().ChangeSkillPoints(19);
+            play.Do("press E", "wait 3", "press Return");
+            foreach (var (skill, times) in new[] { (0, 4), (1, 6), (5, 4), (6, 3), (11, 2) })
+                for (int i = 0; i < times; i++) play.Do("click Skill" + skill);
+            Assert.Contains("RAbility/Cooldown: text \"60\"", play.Do("screen"));
+            play.Do("press Escape", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");
+            Assert.Contains("RAbility/Cooldown: text \"60\"", play.Game("wait 0.5", "screen"));
+        }
+
+        [Fact]
         public void TankTreeRefusesWithoutPointParentOrRoomLeft()
         {
             using var play = new Play();

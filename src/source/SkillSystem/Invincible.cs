@@ -11,7 +11,7 @@ public class InvincibleSkill : Skill
     {
         base.ActivateThis(fromLoad);
         MaxUpgrades = 20;
-        InvincibleCooldown = 61 - whichUpgrade;
+        InvincibleCooldown = 60;
         setAbility = skillsManager.UiAbilities[2];
         setAbility.SetAbility(InvincibleCooldown, SlotsAssets.Instance.abilitiesIconsSprite[3], Id ,KeyCode.R, fromLoad);
     }
