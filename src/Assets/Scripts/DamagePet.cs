@@ -63,7 +63,7 @@ public class DamagePet : MonoBehaviour
     }
     void OnTriggerExit2D(Collider2D col)
     {
-        if (col.gameObject.GetComponent<IDamageable>() != null && col.gameObject.GetComponent<IDamageable>() != player.GetComponent<IDamageable>())
+        if (col.gameObject.GetComponent<IDamageable>() != null && col.gameObject.GetComponent<IDamageable>() != player.GetComponent<IDamageable>() && col.transform == target)
         {
             target = null;
         }
