@@ -1,4 +1,5 @@
 // J5 (weapons against the training dummy) and J6 (weapon abilities), and the rules they rest on.
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,24 @@ namespace JustOneDungeon.Tests
             using var play = Armed(4, "wait 3");
             var shown = play.Do("hold LeftControl", "wait 0.5", "release LeftControl", "screen");
             Assert.Contains("text \"- 2 Damage\"", shown);
+        }
+
+        [Fact]
+        public void J5_NunchucksHonourTheShootLock_ADoubleShotStrikesOnceMore()
+        {
+            using var play = Armed(5, "wait 3");
+            play.Do("hold LeftControl", "wait 0.1", "press Tab", "wait 5");
+            Assert.DoesNotContain("Damage", play.Do("wait 3", "screen", "release LeftControl"));
+
+            // At a double-shot chance of 100 % the dagger's and the scythe's strike is followed by one more, not by a chain of them.
+            foreach (var weapon in new[] { 7, 8 })
+            {
+                using var chance = Armed(weapon, "wait 3");
+                SceneKit.Find("Player").GetComponent<PlayerStats>().ChangeDoubleShot(100);
+                var shown = chance.Do("press LeftControl", "wait 0.8", "screen");
+                Assert.Contains("DoubleShot :)!", shown);
+                Assert.DoesNotContain("x DoubleShot", shown);
+            }
         }
 
         [Fact]
@@ -66,6 +85,11 @@ namespace JustOneDungeon.Tests
 
             using var staff = Armed(1, "wait 5");
             Assert.Contains("- 50 Damage", staff.Do("press Mouse1", "wait 3", "screen"));
+
+            // The whip's fire trail runs toward the mouse a step apart, though the camera stands back from the player.
+            using var whip = Armed(6, "wait 5", "press Mouse1", "wait 0.35");
+            var from = SceneKit.Find("Player").transform.position;
+            Assert.Contains(SceneKit.Find("WeaponsAbilityStaticContainer").transform.Cast<Transform>(), t => t.position.x > from.x + 1.5f);
         }
 
         [Fact]

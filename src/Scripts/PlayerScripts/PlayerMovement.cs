@@ -67,6 +67,14 @@ public class PlayerMovement : MonoBehaviour, ILoadSave
         rb = GetComponent<Rigidbody2D>();
     }
 
+    private void OnDestroy()
+    {
+        WeaponAbility.usedWeaponAbility -= autoMove;
+        Staff.OnShoot -= OnShoot;
+        HandProjectile.OnHit -= OnHit;
+        EnemiesCatcher.hitAwall -= StopAutoMove;
+    }
+
     private void OnShoot(Vector2 dir)
     {
         StartCoroutine(ShootAction(0.15f));
@@ -99,8 +107,8 @@ public class PlayerMovement : MonoBehaviour, ILoadSave
     }
     public void autoMove(float time, Vector2 dir)
     {
-        autoMoveVector.x = transform.position.x + dir.x;
-        autoMoveVector.y = transform.position.y + dir.y;
+        autoMoveVector.x = dir.x;
+        autoMoveVector.y = dir.y;
         StartCoroutine(AutoMoveTimer(time));
     }
     private void autoMove(float time, int whichWeapon)
@@ -150,7 +158,7 @@ public class PlayerMovement : MonoBehaviour, ILoadSave
         {
             msMod = playerStats.getMovementSpeedMod();
             float mod = msMod / 100f;
-            speed += (speed * mod);
+            speed = 0.7f + (0.7f * mod);
         }
         
 
