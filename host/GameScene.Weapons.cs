@@ -58,7 +58,7 @@ namespace Host
             var thrower = Area("NunChucksThrowerPf", 0.2f);
             thrower.AddComponent<Rigidbody2D>().isKinematic = true;
             Set(pf[5].GetComponent<NunChuksAbility>(), "NunChucksThrowerPf", thrower.transform);
-            var trail = Area("FireTrailPf", 0.1f);
+            var trail = Area("FireTrailPf", 0.5f); // the whip lays its pieces a unit apart: each reaches the next
             trail.AddComponent<Rigidbody2D>().isKinematic = true;
             Set(pf[6].GetComponent<WhipAbility>(), "FireTrailPf", trail.transform);
 

@@ -68,7 +68,7 @@ namespace JustOneDungeon.Tests
         {
             using var play = Facing(6, 0, 20, paused: true);
             const string skeleton = "DebugClass/SkeletonEnemyPf(Clone)";
-            play.Do("wait 5", "press Mouse1", "wait 6", "press Mouse1", "wait 14");
+            play.Do("wait 5", "press Mouse1", "wait 5.5", "press Mouse1", "wait 14");
             Assert.Equal(71f - 2 * (5 + 10), Health(skeleton));
             Assert.False(Get<EnemyHealthBar>(skeleton + "/HealthBar").HasFlameDebuff());
 

@@ -56,10 +56,10 @@ namespace JustOneDungeon.Tests
             play.Do("press F2", "click AddWeapon6", "press F2", "press Tab", "wait 0.1", "drag Slots/Slot0/ItemUiPf(Clone) Equipment/Weapon", "press Tab");
             Bag.AddItem(new Item { itemType = Item.Itemtype.RitualKey });
             play.Do("hold W", "wait 0.3", "release W", "hold S", "wait 0.5", "release S", "wait 0.1", "mouse 103 -60", "hold D", "wait 1", "release D",
-                "wait 4", "press Mouse1", "wait 6", "press Mouse1", "wait 14");
+                "wait 4", "press Mouse1", "wait 5.5", "press Mouse1", "wait 14");
             var ritual = Object.FindObjectsOfType<BigDungeonEnemy>().Single();
             var done = typeof(BigDungeonEnemy).GetField("DamageDone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            Assert.Equal(2 * (6 + 10), done.GetValue(ritual)); // six ticks of the whip's first flame, ten of the second
+            Assert.Equal(2 * (5 + 10), done.GetValue(ritual)); // five ticks of the whip's first flame, ten of the second
             Assert.False(ritual.HasFlameDebuff());
         }
 
