@@ -156,7 +156,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J11_PauseKeepsTheGreenLightsTimeAndHoldsTheSecondFireball()
+        public void J11_PauseKeepsTheGreenLightsTimeAndTheCastsAndHoldsTheSecondFireball()
         {
             using var doll = Facing(3, 7, 0);
             const string sprite = "show DebugClass/NoInputEnemyPf(Clone)/Sprite";
@@ -170,6 +170,15 @@ namespace JustOneDungeon.Tests
             var held = SceneKit.Find(second).transform.position;
             mage.Do("wait 1");
             Assert.Equal(held, SceneKit.Find(second).transform.position);
+
+            using var boss = new Play();
+            boss.Save("ClassData", "Zoomer23");
+            boss.Game("press F1", "wait 0.2", "press F2", "click BossOn", "type EnemyInput 8", "click SpawnEnemy", "press F2", "hold W", "wait 0.5", "release W");
+            var caster = Get<CircleMageEnemy>("DebugClass/CircleMageEnemyPf(Clone)");
+            var casting = typeof(CircleMageEnemy).GetField("isAnimating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            for (int i = 0; i < 100 && !(bool)casting.GetValue(caster); i++) boss.Do("wait 0.05");
+            boss.Do("press F2", "click PauseEnemies", "wait 3", "click ContinueEnemies", "press F2", "wait 1");
+            Assert.True((bool)casting.GetValue(caster), "the boss's two-second cast keeps the time it had left");
         }
 
         [Fact]
