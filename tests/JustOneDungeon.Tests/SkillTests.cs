@@ -47,6 +47,7 @@ namespace JustOneDungeon.Tests
             var rain = play.Do("wait 17.1", "mouse 2 0", "press Q", "wait 2.1", "screen");
             Assert.Equal(3, rain.Split($"- {stats.getDmg(false) + 1} Damage\"").Length - 1);
         }
+
         [Fact]
         public void J24_InvincibleCoolsDownSixtySecondsAfterALoadToo()
         {
