@@ -91,8 +91,7 @@ public class Ability : MonoBehaviour
         var localAbilityName = getAbilityName();
         var localInputInformation = new List<string>();
         localInputInformation.Add("Press 'G' to change the target of the ability");
-        var info = new ToolTipInformation(localAbilityName, localInputInformation, getDescription(), -1);
-        return info;
+        return new ToolTipInformation(localAbilityName, localInputInformation, getDescription(), -1);
     }
 
     public void Activate(Sprite sprite)
