@@ -54,7 +54,7 @@ public class NotLoneyPetSlot : UpgradeSlot, IResetable, ILoadSave, IPetSlot
                 AudioManager.Instance.UpgradeAudio.PlayOneShot(AudioManager.Instance.PlayerUpgradeSound);
                 StartCoroutine(AudioReset());
             }
-            InitLuckPet();
+            InitLonelyPet();
             var cl = ColorAssets.Instance;
             TextFeedback.Instance.InitFeedback(0, "Activated Lonley Pet", gameObject, true, true, cl.UpgradedColor);
             SetInteractable();
@@ -70,7 +70,7 @@ public class NotLoneyPetSlot : UpgradeSlot, IResetable, ILoadSave, IPetSlot
         if (!isUnlocked)
         {
             var c = ColorAssets.Instance;
-            InitLuckPet();
+            InitLonelyPet();
             TextFeedback.Instance.InitFeedback(0, "Activated Lonley Pet", gameObject, true, true, c.UpgradedColor);
         }
         if (isUnlocked)
@@ -94,7 +94,7 @@ public class NotLoneyPetSlot : UpgradeSlot, IResetable, ILoadSave, IPetSlot
         Destroy(thisPet.gameObject);
     }
 
-    private void InitLuckPet()
+    private void InitLonelyPet()
     {
         if (!bought)
         {
@@ -126,7 +126,7 @@ public class NotLoneyPetSlot : UpgradeSlot, IResetable, ILoadSave, IPetSlot
         bought = data.LonelyPetBought;
         if (isUnlocked)
         {
-            InitLuckPet();
+            InitLonelyPet();
             return;
         }
         if (bought)
