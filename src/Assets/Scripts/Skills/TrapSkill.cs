@@ -73,14 +73,14 @@ public class TrapSkill : Skill
         {
             if (Input.GetKeyDown(KeyCode.Q))
             {
-                SpawnShield();
+                SpawnTrap();
                 setAbility.SetOnCooldown();
             }
         }
     }
 
 
-    private void SpawnShield()
+    private void SpawnTrap()
     {
         Trap = Instantiate(skillsManager.TrapPf, skillsManager.SkillsProjectilePf);
 
