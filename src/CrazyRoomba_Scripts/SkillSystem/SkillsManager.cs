@@ -379,9 +379,9 @@ public class SkillsManager : MonoBehaviour, ILoadSave, IResetable {
     {
         data.UpgradedCountList.Clear();
         data.openedOnce = openedOnce;
-        foreach (var VARIABLE in skillList)
+        foreach (var skill in skillList)
         {
-            data.UpgradedCountList.Add(VARIABLE.getUpgradedCount());
+            data.UpgradedCountList.Add(skill.getUpgradedCount());
         }
     }
 
