@@ -182,9 +182,9 @@ public class HolyStone : MonoBehaviour
             switch (Type)
             {
                 case StoneType.Pulsating:
-                    List<IDamageable> ToRemove = new List<IDamageable>(toDamage);
+                    List<IDamageable> pulseTargets = new List<IDamageable>(toDamage);
 
-                    foreach (var t in ToRemove)
+                    foreach (var t in pulseTargets)
                     {
                         t.takeDamage(damage, -2, null);
                     }
@@ -195,9 +195,9 @@ public class HolyStone : MonoBehaviour
                     break;
 
                 case StoneType.Knockbacking:
-                    List<IDamageable> knockbackToRemove = new List<IDamageable>(toDamage);
+                    List<IDamageable> knockbackTargets = new List<IDamageable>(toDamage);
 
-                    foreach (var t in knockbackToRemove)
+                    foreach (var t in knockbackTargets)
                     {
                         t.takeKnockBack(this.transform.position, 2);
                     }
