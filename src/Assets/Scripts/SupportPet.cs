@@ -71,12 +71,12 @@ public class SupportPet : MonoBehaviour
 
         yield return new WaitForSeconds(timer);
         if (!overrideBuff) {
-            List<BuffType> listSs = new List<BuffType>();
-            listSs.Add(BuffType.Damage);
-            listSs.Add(BuffType.Heal);
-            listSs.Add(BuffType.Immortal);
-            listSs.Add(BuffType.Shield);
-            lastBuff = listSs[Random.Range(0, listSs.Count)];
+            List<BuffType> possibleBuffs = new List<BuffType>();
+            possibleBuffs.Add(BuffType.Damage);
+            possibleBuffs.Add(BuffType.Heal);
+            possibleBuffs.Add(BuffType.Immortal);
+            possibleBuffs.Add(BuffType.Shield);
+            lastBuff = possibleBuffs[Random.Range(0, possibleBuffs.Count)];
         }
 
         AudioManager.Instance.PetsAudio.PlayOneShot(AudioManager.Instance.OnChangeBuffSound);
