@@ -63,13 +63,13 @@ public class FlameRainAbility : Ability
         }
     }
 
-    IEnumerator SpawnLightning()
+    IEnumerator SpawnFlame()
     {
-        Transform lightning = Instantiate(FlamePf, targets[0]);
+        Transform flame = Instantiate(FlamePf, targets[0]);
         yield return new WaitForSeconds(1.5f);
-        if(lightning != null)
+        if(flame != null)
         {
-            Destroy(lightning.gameObject);
+            Destroy(flame.gameObject);
         }
     }
 
