@@ -72,13 +72,13 @@ public class PoisonAbility : Ability
         }
         Destroy(lastSprite.gameObject);
     }
-    IEnumerator SpawnLightning()
+    IEnumerator SpawnPoison()
     {
-        Transform lightning = Instantiate(PoisonPf, targets[0]);
+        Transform poison = Instantiate(PoisonPf, targets[0]);
         yield return new WaitForSeconds(1.5f);
-        if (lightning != null)
+        if (poison != null)
         {
-            Destroy(lightning.gameObject);
+            Destroy(poison.gameObject);
         }
     }
 
