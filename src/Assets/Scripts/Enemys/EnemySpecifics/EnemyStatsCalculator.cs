@@ -18,8 +18,8 @@ public class EnemyStatsCalculator : MonoBehaviour, ILoadSave, IResetable
 
     public Tuple<int,int> Simulate(bool debug) 
     {
-        int temp = DmgMod;
-        int temp2 = HealthMod;
+        int savedDmgMod = DmgMod;
+        int savedHealthMod = HealthMod;
 
         DmgMod = 1;
         HealthMod = 1;
@@ -46,8 +46,8 @@ public class EnemyStatsCalculator : MonoBehaviour, ILoadSave, IResetable
             }
         }
 
-        DmgMod = temp;
-        HealthMod = temp2;
+        DmgMod = savedDmgMod;
+        HealthMod = savedHealthMod;
 
         return result;
     }
