@@ -37,9 +37,7 @@ public class DebuffsManager : MonoBehaviour
             }
         }
         instantiatedDebuffs.Add(AddDebuffContainer(target));
-        List<System.Tuple<Transform, MultipleDebuffsContainer>> tmp = instantiatedDebuffs;
-        int one = tmp.Count - 1;
-        AddDebuff(tmp[one], whichDebuff, isIterateableDebuff);
+        AddDebuff(instantiatedDebuffs[instantiatedDebuffs.Count - 1], whichDebuff, isIterateableDebuff);
     }
 
     private System.Tuple<Transform, MultipleDebuffsContainer> AddDebuffContainer(Transform holdingObject)
