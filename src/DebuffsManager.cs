@@ -42,10 +42,9 @@ public class DebuffsManager : MonoBehaviour
 
     private System.Tuple<Transform, MultipleDebuffsContainer> AddDebuffContainer(Transform holdingObject)
     {
-        MultipleDebuffsContainer _temp = Instantiate(DebuffShowerPf, UiContainer).gameObject.AddComponent<MultipleDebuffsContainer>();
-        _temp.SetContainer(holdingObject);
-        System.Tuple<Transform, MultipleDebuffsContainer> tempTuple = new System.Tuple<Transform, MultipleDebuffsContainer>(holdingObject, _temp);
-        return tempTuple;
+        MultipleDebuffsContainer container = Instantiate(DebuffShowerPf, UiContainer).gameObject.AddComponent<MultipleDebuffsContainer>();
+        container.SetContainer(holdingObject);
+        return new System.Tuple<Transform, MultipleDebuffsContainer>(holdingObject, container);
     }
 
     private void AddDebuff(System.Tuple<Transform, MultipleDebuffsContainer> InfoTuple, int whichDebuff, bool isStackable)
