@@ -258,7 +258,7 @@ public class EnemyHealthBar : MonoBehaviour, IDamageable, IDebuffable, IBuffable
         yield return new WaitForSeconds(1);
 
         if (dmg > 0)
-            takeDamage(dmg, -4, null);
+            takeDamage(dmg, (int)DebuffTypes.PoisonDmg, null);
 
         Coroutine next = StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
         debuffs[whichDebuff] = time > 1 ? next : null; //the last one only decays
@@ -266,7 +266,7 @@ public class EnemyHealthBar : MonoBehaviour, IDamageable, IDebuffable, IBuffable
 
     public bool HasFlameDebuff()
     {
-        return debuffs[0] != null;
+        return debuffs[(int)DebuffTypes.Flame] != null;
     }
     #endregion
 

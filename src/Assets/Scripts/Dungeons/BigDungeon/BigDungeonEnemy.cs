@@ -263,7 +263,7 @@ public class BigDungeonEnemy : MonoBehaviour, IDamageable, IDebuffable
 
         if (dmg > 0)
         {
-            takeDamage(dmg, -4, null);
+            takeDamage(dmg, (int)DebuffTypes.PoisonDmg, null);
         }
         Coroutine next = StartCoroutine(SetDebuffTimer(time - 1, dmg, whichDebuff));
         debuffs[whichDebuff] = time > 1 ? next : null; //the last one only decays
@@ -271,6 +271,6 @@ public class BigDungeonEnemy : MonoBehaviour, IDamageable, IDebuffable
 
     public bool HasFlameDebuff()
     {
-        return debuffs[0] != null;
+        return debuffs[(int)DebuffTypes.Flame] != null;
     }
 }
