@@ -32,8 +32,8 @@ public class DruideEnemy : Enemy, IEnemy
     {
         agent.speed = 1;
         attackSpeedInfo[0] = 1.5f;
-        attackSpeedInfo[1] = 0.5f;
-        attackSpeedInfo[2] = 3;
+        attackSpeedInfo[1] = wolfAttackSpeed;
+        attackSpeedInfo[2] = bearAttackSpeed;
         whichForm = 0;
         spriteRend = transform.GetChild(1).GetComponent<SpriteRenderer>();
         attackSpeed = 4;
@@ -74,12 +74,12 @@ public class DruideEnemy : Enemy, IEnemy
         {
             wolf = Instantiate(SpawnWolf, EnemyManager.Instance.EnemyProjectilesContainer);
             wolf.AddComponent<BearWolf>();
-            wolf.GetComponent<BearWolf>().SetEnemy(Startinghealth / 2, dmg / 2, 1, 0.5f, wolfSpeed, target,
+            wolf.GetComponent<BearWolf>().SetEnemy(Startinghealth / 2, dmg / 2, 1, wolfAttackSpeed, wolfSpeed, target,
                 BearSmashPf, transform.TransformPoint(Vector3.zero)); //Wolf
 
             bear = Instantiate(SpawnBear, EnemyManager.Instance.EnemyProjectilesContainer);
             bear.AddComponent<BearWolf>();
-            bear.GetComponent<BearWolf>().SetEnemy(Startinghealth * 2, dmg * 2, 2, 3, 0.5f, target, 
+            bear.GetComponent<BearWolf>().SetEnemy(Startinghealth * 2, dmg * 2, 2, bearAttackSpeed, bearSpeed, target, 
                 BearSmashPf, transform.TransformPoint(Vector3.zero)); //Bear
         }
     }
