@@ -23,7 +23,7 @@ public class SpinningFireEnemy : Enemy, IEnemy
         DashCd = 7;
         lastDash = -DashCd + 2;
         attackSpeed = 2;
-        agent.speed = .5f;
+        agent.speed = startSpeed;
         if (isBoss)
         {
             ChangeToBoss();
@@ -167,7 +167,7 @@ public class SpinningFireEnemy : Enemy, IEnemy
             burningArea[burningArea.Count - 1].setDamage(dmg, pos, this);
         }
         spinAnim.SetTrigger("EndSpin");
-        agent.speed = .5f;
+        agent.speed = startSpeed;
         agent.isStopped = false;
         isDashing = false;
     }
