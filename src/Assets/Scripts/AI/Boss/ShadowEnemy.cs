@@ -241,7 +241,7 @@ class ShadowCopy : MonoBehaviour
     {
         if (isDashing)
         {
-            transform.position = (Vector2)Vector2.MoveTowards(transform.position, dashPoint, Time.deltaTime * 1.5f);
+            transform.position = Vector2.MoveTowards(transform.position, dashPoint, Time.deltaTime * 1.5f);
         }
     }
 
