@@ -5,7 +5,7 @@ using UnityEngine;
 public class VoidTurretEnchant : MonoBehaviour
 {
     [SerializeField] Transform VoidTurretPf;
-    List<VoidTurret> stunRootAreas = new List<VoidTurret>();
+    List<VoidTurret> voidTurrets = new List<VoidTurret>();
     float SpawnRate;
     float LastSpawned;
 
@@ -31,7 +31,7 @@ public class VoidTurretEnchant : MonoBehaviour
     {
         InOptionsModeManager.paused -= OnPause;
         InOptionsModeManager.continued -= OnContinue;
-        foreach (var tile in stunRootAreas)
+        foreach (var tile in voidTurrets)
         {
             if (tile == null) continue;
             Destroy(tile.gameObject);
@@ -42,7 +42,7 @@ public class VoidTurretEnchant : MonoBehaviour
     void OnPause()
     {
         paused = true;
-        foreach (var tile in stunRootAreas)
+        foreach (var tile in voidTurrets)
         {
             if (tile == null) continue;
             tile.PauseThis();
@@ -52,7 +52,7 @@ public class VoidTurretEnchant : MonoBehaviour
     void OnContinue()
     {
         paused = false;
-        foreach (var tile in stunRootAreas)
+        foreach (var tile in voidTurrets)
         {
             if (tile == null) continue;
             tile.ContinueThis();
@@ -67,17 +67,17 @@ public class VoidTurretEnchant : MonoBehaviour
 
         if (Time.time - LastSpawned > SpawnRate)
         {
-            SpawnStunRootArea();
+            SpawnVoidTurret();
             SpawnRate = Random.Range(3, 4.5f);
             LastSpawned = Time.time;
         }
     }
 
-    void SpawnStunRootArea()
+    void SpawnVoidTurret()
     {
         Transform area = Instantiate(VoidTurretPf, EnemyManager.Instance.EnemyProjectilesContainer);
-        stunRootAreas.Add(area.gameObject.AddComponent<VoidTurret>());
-        Vector3 startingPos = stunRootAreas[stunRootAreas.Count - 1].transform.position;
+        voidTurrets.Add(area.gameObject.AddComponent<VoidTurret>());
+        Vector3 startingPos = voidTurrets[voidTurrets.Count - 1].transform.position;
         Vector3 SpotInNavMesh = Vector3.zero;
 
         do
@@ -87,9 +87,9 @@ public class VoidTurretEnchant : MonoBehaviour
             SpotInNavMesh = RandomNavSphere(GameManager.instance.Player.position, 0.5f, -1);
         } while (Vector2.Distance(SpotInNavMesh, startingPos) < 0.25f);
 
-        stunRootAreas[stunRootAreas.Count - 1].transform.position = SpotInNavMesh;
+        voidTurrets[voidTurrets.Count - 1].transform.position = SpotInNavMesh;
 
-        stunRootAreas[stunRootAreas.Count - 1].SetEnemy(ThisEnemy);
+        voidTurrets[voidTurrets.Count - 1].SetEnemy(ThisEnemy);
     }
 
     public static Vector3 RandomNavSphere(Vector3 origin, float dist, int layermask)
