@@ -225,7 +225,7 @@ public class EnemyManager : MonoBehaviour, IResetable, ILoadSave
                 ContinueAllEnemies();
     }
 
-    private void OnModeChange(bool x)
+    private void OnModeChange(bool isNormalMode)
     {
         RefreshDungeonEnemies();
     }
