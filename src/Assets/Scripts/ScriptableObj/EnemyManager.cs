@@ -479,8 +479,8 @@ public class EnemyManager : MonoBehaviour, IResetable, ILoadSave
         }
         else
         {
-            var enemy2 = checkList.getARandomEnemy();
-            var first = initEnemy(enemy2, isBoss, checkList.getARandomEnchant(), whichSpawn,
+            var who = checkList.getARandomEnemy();
+            var first = initEnemy(who, isBoss, checkList.getARandomEnchant(), whichSpawn,
                 new Vector2(0, 0), currentList, usedPositions, skullKey);
             EnemyAlive.Add(first.Item1);
             skullKey = false;
