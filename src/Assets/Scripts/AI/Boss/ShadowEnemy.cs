@@ -252,8 +252,7 @@ class ShadowCopy : MonoBehaviour
         // calculate end dash position
         float distanceNeeded = (target.position - transform.position).magnitude;
         Ray2D ray = new Ray2D(transform.position, dir);
-        Vector3 temp = ray.GetPoint(distanceNeeded + 2);
-        dashPoint = temp;
+        dashPoint = ray.GetPoint(distanceNeeded + 2);
         StartCoroutine(dash(.8f));
     }
     private IEnumerator dash(float timeRemaining)
