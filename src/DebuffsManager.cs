@@ -37,17 +37,14 @@ public class DebuffsManager : MonoBehaviour
             }
         }
         instantiatedDebuffs.Add(AddDebuffContainer(target));
-        List<System.Tuple<Transform, MultipleDebuffsContainer>> tmp = instantiatedDebuffs;
-        int one = tmp.Count - 1;
-        AddDebuff(tmp[one], whichDebuff, isIterateableDebuff);
+        AddDebuff(instantiatedDebuffs[instantiatedDebuffs.Count - 1], whichDebuff, isIterateableDebuff);
     }
 
     private System.Tuple<Transform, MultipleDebuffsContainer> AddDebuffContainer(Transform holdingObject)
     {
-        MultipleDebuffsContainer _temp = Instantiate(DebuffShowerPf, UiContainer).gameObject.AddComponent<MultipleDebuffsContainer>();
-        _temp.SetContainer(holdingObject);
-        System.Tuple<Transform, MultipleDebuffsContainer> tempTuple = new System.Tuple<Transform, MultipleDebuffsContainer>(holdingObject, _temp);
-        return tempTuple;
+        MultipleDebuffsContainer container = Instantiate(DebuffShowerPf, UiContainer).gameObject.AddComponent<MultipleDebuffsContainer>();
+        container.SetContainer(holdingObject);
+        return new System.Tuple<Transform, MultipleDebuffsContainer>(holdingObject, container);
     }
 
     private void AddDebuff(System.Tuple<Transform, MultipleDebuffsContainer> InfoTuple, int whichDebuff, bool isStackable)

@@ -241,7 +241,7 @@ class ShadowCopy : MonoBehaviour
     {
         if (isDashing)
         {
-            transform.position = (Vector2)Vector2.MoveTowards(transform.position, dashPoint, Time.deltaTime * 1.5f);
+            transform.position = Vector2.MoveTowards(transform.position, dashPoint, Time.deltaTime * 1.5f);
         }
     }
 
@@ -252,8 +252,7 @@ class ShadowCopy : MonoBehaviour
         // calculate end dash position
         float distanceNeeded = (target.position - transform.position).magnitude;
         Ray2D ray = new Ray2D(transform.position, dir);
-        Vector3 temp = ray.GetPoint(distanceNeeded + 2);
-        dashPoint = temp;
+        dashPoint = ray.GetPoint(distanceNeeded + 2);
         StartCoroutine(dash(.8f));
     }
     private IEnumerator dash(float timeRemaining)
