@@ -39,11 +39,11 @@ public class VolumeControlsUi : MonoBehaviour, IControlsUi, ILoadSave
         volume++;
         if (volume == 10)
         {
-            var h2 = 0;
+            var count = 0;
             foreach (var trans in UiSlotsList)
             {
-                h2++;
-                if (h2 == 11) break;
+                count++;
+                if (count == 11) break;
                 trans.GetChild(0).gameObject.SetActive(false);
             }
 
@@ -61,11 +61,11 @@ public class VolumeControlsUi : MonoBehaviour, IControlsUi, ILoadSave
         volume++;
         if (volume == 10)
         {
-            var h2 = 0;
+            var count = 0;
             foreach (var trans in UiSlotsList)
             {
-                h2++;
-                if (h2 == 11) break;
+                count++;
+                if (count == 11) break;
                 trans.GetChild(0).gameObject.SetActive(false);
             }
 
@@ -77,11 +77,11 @@ public class VolumeControlsUi : MonoBehaviour, IControlsUi, ILoadSave
 
     public void LoadData(DataToLoadSave data)
     {
-        var h2 = 0;
+        var count = 0;
         foreach (var trans in UiSlotsList)
         {
-            h2++;
-            if (h2 == 11) break;
+            count++;
+            if (count == 11) break;
             trans.GetChild(0).gameObject.SetActive(false);
         }
 
@@ -90,18 +90,18 @@ public class VolumeControlsUi : MonoBehaviour, IControlsUi, ILoadSave
         switch (WhichVolume)
         {
             case 0:
-                h2 = data.MasterVolumeActivated;
+                count = data.MasterVolumeActivated;
                 break;
             case 1:
-                h2 = data.EffectVolumeActivated;
+                count = data.EffectVolumeActivated;
                 break;
             case 2:
-                h2 = data.MusicVolumeActivated;
+                count = data.MusicVolumeActivated;
                 break;
         }
 
 
-        for (var i = 0; i < h2; i++)
+        for (var i = 0; i < count; i++)
             changeOptionSim();
     }
 
