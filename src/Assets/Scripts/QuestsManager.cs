@@ -300,9 +300,8 @@ public class QuestsManager : MonoBehaviour, ILoadSave
         lastCompletedPf = null;
         if (queuedCompletes.Count > 0)
         {
-            var quests = queuedCompletes;
-            int h = quests.Count-1;
-            StartCoroutine(QuestCompleteAnimation(quests[h]));
+            int h = queuedCompletes.Count-1;
+            StartCoroutine(QuestCompleteAnimation(queuedCompletes[h]));
         }
     }
     private void addQuestToPlayer(Quest quest)
