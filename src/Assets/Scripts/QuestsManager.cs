@@ -300,8 +300,8 @@ public class QuestsManager : MonoBehaviour, ILoadSave
         lastCompletedPf = null;
         if (queuedCompletes.Count > 0)
         {
-            int h = queuedCompletes.Count-1;
-            StartCoroutine(QuestCompleteAnimation(queuedCompletes[h]));
+            int last = queuedCompletes.Count-1;
+            StartCoroutine(QuestCompleteAnimation(queuedCompletes[last]));
         }
     }
     private void addQuestToPlayer(Quest quest)
