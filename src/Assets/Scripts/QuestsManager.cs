@@ -271,7 +271,7 @@ public class QuestsManager : MonoBehaviour, ILoadSave
             
         }
 
-        if (nullQuests == 4)
+        if (nullQuests == MaxQuests)
         {
             NoQuestsAvailableError.gameObject.SetActive(true);
         }
