@@ -175,8 +175,7 @@ public class UnlockShop : MonoBehaviour, IResetable, ILoadSave
 
     public void ResetThis()
     {
-        int checkAction = Action;
-        if (checkAction == -1 || checkAction == -2 || checkAction == -3)
+        if (Action == -1 || Action == -2 || Action == -3)
         {
             canOpen = false;
         }
