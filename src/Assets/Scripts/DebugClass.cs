@@ -145,9 +145,8 @@ public class DebugClass : MonoBehaviour, ILoadSave
     private Transform initDebugEnemy(int which, bool isBoss, int whichEnchant) {
         EnemyManager manager = EnemyManager.Instance;
         Transform enemyInstance = Instantiate(manager.EnemyPfList[which], transform);
-        int newWhichEnchant = whichEnchant;
         List<Enemy> AddedEnemies = new List<Enemy>();
-        enemyInstance.GetComponent<Enemy>().InitCustomEnemy(which, 1, 1, GameManager.instance.Player.GetComponent<PlayerStats>().getEnemySlowMod(), EntitiesAssets.instance.deadEnemies[which], isBoss, Random.Range(0, 3), Random.Range(0, 100), Random.Range(0, 11), newWhichEnchant, manager, manager.targetGiverPf, whichLvL, false, false, ref AddedEnemies);
+        enemyInstance.GetComponent<Enemy>().InitCustomEnemy(which, 1, 1, GameManager.instance.Player.GetComponent<PlayerStats>().getEnemySlowMod(), EntitiesAssets.instance.deadEnemies[which], isBoss, Random.Range(0, 3), Random.Range(0, 100), Random.Range(0, 11), whichEnchant, manager, manager.targetGiverPf, whichLvL, false, false, ref AddedEnemies);
         return enemyInstance;
     }
 
