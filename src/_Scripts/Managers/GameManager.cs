@@ -89,9 +89,9 @@ public class GameManager : MonoBehaviour, IResetable
         LockOptions(lockAll);
     }
 
-    public void LockShoot(bool move)
+    public void LockShoot(bool lockShoot)
     {
-        if (move)
+        if (lockShoot)
         {
             shootLock++;
         }
