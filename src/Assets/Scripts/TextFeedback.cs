@@ -156,10 +156,10 @@ public class TextFeedback : MonoBehaviour
         }
     }
 
-    private IEnumerator Action(Transform InitiatedTextList, int Time)
+    private IEnumerator Action(Transform initiatedText, int Time)
     {
         yield return new WaitForSeconds(Time);
-        DestroyTuple(InitiatedTextList); 
+        DestroyTuple(initiatedText); 
     }
 
     private void DestroyTuple(Transform FeedBackInformation)
