@@ -271,7 +271,7 @@ public class QuestsManager : MonoBehaviour, ILoadSave
             
         }
 
-        if (nullQuests == 4)
+        if (nullQuests == MaxQuests)
         {
             NoQuestsAvailableError.gameObject.SetActive(true);
         }
@@ -300,9 +300,8 @@ public class QuestsManager : MonoBehaviour, ILoadSave
         lastCompletedPf = null;
         if (queuedCompletes.Count > 0)
         {
-            var quests = queuedCompletes;
-            int h = quests.Count-1;
-            StartCoroutine(QuestCompleteAnimation(quests[h]));
+            int last = queuedCompletes.Count-1;
+            StartCoroutine(QuestCompleteAnimation(queuedCompletes[last]));
         }
     }
     private void addQuestToPlayer(Quest quest)
