@@ -4,9 +4,9 @@ using UnityEngine;
 public class Resource : MonoBehaviour
 {
 
-    private int resourceState = 6;
+    private int resourceState = resourceStateStart;
     private const int resourceStateStart = 6;
-    private int spriteState = 2;
+    private int spriteState = spriteStateStart;
     private const int spriteStateStart = 2;
     private Sprite[] resourceSprite;
     private SpriteRenderer thisSprite;
