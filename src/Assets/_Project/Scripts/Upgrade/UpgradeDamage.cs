@@ -4,7 +4,7 @@ using static PlayerStats;
 public class UpgradeDamage : UpgradeSlot, IResetable, ILoadSave
 {
     int DamageIncrease;
-    bool loaded = true;
+    bool notLoaded = true;
 
     protected override void Start()
     {
@@ -22,9 +22,9 @@ public class UpgradeDamage : UpgradeSlot, IResetable, ILoadSave
 
     public void StandartStats()
     {
-        if (!loaded)
+        if (!notLoaded)
         {
-            loaded = true;
+            notLoaded = true;
             return;
         }
         ResetInteractable();
@@ -60,7 +60,7 @@ public class UpgradeDamage : UpgradeSlot, IResetable, ILoadSave
 
     public void LoadData(DataToLoadSave data)
     {
-        loaded = false;
+        notLoaded = false;
         price = data.DamageUpgrade[0];
         upgradeCount = data.DamageUpgrade[1];
         upgradedPriceAmount = data.DamageUpgrade[2];

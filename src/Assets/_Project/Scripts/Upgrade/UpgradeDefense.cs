@@ -4,7 +4,7 @@ using static PlayerStats;
 public class UpgradeDefense : UpgradeSlot, IResetable, ILoadSave
 {
     int DefenseIncrease;
-    bool loaded = true;
+    bool notLoaded = true;
 
     protected override void Start()
     {
@@ -23,9 +23,9 @@ public class UpgradeDefense : UpgradeSlot, IResetable, ILoadSave
 
     public void StandartStats()
     {
-        if (!loaded)
+        if (!notLoaded)
         {
-            loaded = true;
+            notLoaded = true;
             return;
         }
         ResetInteractable();
@@ -64,7 +64,7 @@ public class UpgradeDefense : UpgradeSlot, IResetable, ILoadSave
 
     public void LoadData(DataToLoadSave data)
     {
-        loaded = false;
+        notLoaded = false;
         price = data.DefenseUpgrade[0];
         upgradeCount = data.DefenseUpgrade[1];
         upgradedPriceAmount = data.DefenseUpgrade[2];

@@ -6,7 +6,7 @@ public class UpgradeExpIncome : UpgradeSlot, IResetable, ILoadSave
 {
     int BonusExp;
 
-    bool loaded = true;
+    bool notLoaded = true;
 
     protected override void Start()
     {
@@ -23,9 +23,9 @@ public class UpgradeExpIncome : UpgradeSlot, IResetable, ILoadSave
 
     public void StandartStats()
     {
-        if (!loaded)
+        if (!notLoaded)
         {
-            loaded = true;
+            notLoaded = true;
             return;
         }
         ResetInteractable();
@@ -64,7 +64,7 @@ public class UpgradeExpIncome : UpgradeSlot, IResetable, ILoadSave
 
     public void LoadData(DataToLoadSave data)
     {
-        loaded = false;
+        notLoaded = false;
         price = data.UpgradeExpIncomeData[0];
         upgradeCount = data.UpgradeExpIncomeData[1];
         upgradedPriceAmount = data.UpgradeExpIncomeData[2];

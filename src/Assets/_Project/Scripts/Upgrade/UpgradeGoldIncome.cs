@@ -4,7 +4,7 @@ using static Item;
 public class UpgradeGoldIncome : UpgradeSlot, IResetable, ILoadSave
 {
     int goldDrop;
-    bool loaded = true;
+    bool notLoaded = true;
     protected override void Start()
     {        
         shiftModText = GameManager.instance.shiftModifiableText;
@@ -21,9 +21,9 @@ public class UpgradeGoldIncome : UpgradeSlot, IResetable, ILoadSave
 
     public void StandartStats()
     {
-        if (!loaded)
+        if (!notLoaded)
         {
-            loaded = true;
+            notLoaded = true;
             return;
         }
         ResetInteractable();
@@ -63,7 +63,7 @@ public class UpgradeGoldIncome : UpgradeSlot, IResetable, ILoadSave
 
     public void LoadData(DataToLoadSave data)
     {
-        loaded = false;
+        notLoaded = false;
         price = data.GoldIncome[0];
         upgradeCount = data.GoldIncome[1];
         upgradedPriceAmount = data.GoldIncome[2];

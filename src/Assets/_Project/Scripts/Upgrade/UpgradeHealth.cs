@@ -4,7 +4,7 @@ using static PlayerStats;
 public class UpgradeHealth : UpgradeSlot, IResetable, ILoadSave
 {
     int HealthIncrease;
-    bool loaded = true;
+    bool notLoaded = true;
 
     protected override void Start()
     {
@@ -23,9 +23,9 @@ public class UpgradeHealth : UpgradeSlot, IResetable, ILoadSave
 
     public void StandartStats()
     {
-        if (!loaded)
+        if (!notLoaded)
         {
-            loaded = true;
+            notLoaded = true;
             return;
         }
         ResetInteractable();
@@ -64,7 +64,7 @@ public class UpgradeHealth : UpgradeSlot, IResetable, ILoadSave
 
     public void LoadData(DataToLoadSave data)
     {
-        loaded = false;
+        notLoaded = false;
         price = data.HealthUpgrade[0];
         upgradeCount = data.HealthUpgrade[1];
         upgradedPriceAmount = data.HealthUpgrade[2];
