@@ -91,14 +91,14 @@ public class PersonalPlayerChest : MonoBehaviour, ILoadSave, IResetable, IItemCo
     private void CloseAllTabs()
     {
         int counter = 0;
-        foreach (Transform tabGrey in TabsFront)
+        foreach (Transform tabFront in TabsFront)
         {
-            tabGrey.gameObject.SetActive(true);
+            tabFront.gameObject.SetActive(true);
             counter++;
         }
-        foreach (Transform tabFront in TabsBack)
+        foreach (Transform tabBack in TabsBack)
         {
-            tabFront.gameObject.SetActive(false);
+            tabBack.gameObject.SetActive(false);
         }
         foreach (Transform slotholder in Tabs)
         {
