@@ -326,15 +326,15 @@ public class PersonalPlayerChest : MonoBehaviour, ILoadSave, IResetable, IItemCo
 
     private bool CheckIfChestIsFull()
     {
-        int ResetCounter = 0;
+        int itemCount = 0;
         foreach (var item in ItemsInChest)
         {
             if (item != null)
             {
-                ResetCounter++;
+                itemCount++;
             }
         }
-        SetInventory(ResetCounter == currentSlots);
+        SetInventory(itemCount == currentSlots);
         return isFull;
     }
     private void SetInventory(bool isFull)
