@@ -25,8 +25,8 @@ public class AnimaShop : MonoBehaviour, ILoadSave
                     AbilityPowerSlot.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = SlotsAssets.Instance.animaSlotsSprite[count];
                     break;
                 case 3:
-                    var firstItemSlot = child.AddComponent<UpgradeAnimaStartChest>();
-                    firstItemSlot.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = SlotsAssets.Instance.animaSlotsSprite[count];
+                    var startChestSlot = child.AddComponent<UpgradeAnimaStartChest>();
+                    startChestSlot.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = SlotsAssets.Instance.animaSlotsSprite[count];
                     break;
                 case 4:
                     var healNpcSlot = child.AddComponent<UpgradeHealNpc>();
