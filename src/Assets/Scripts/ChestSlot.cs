@@ -20,8 +20,8 @@ public class ChestSlot : MonoBehaviour, IDropHandler
     public void OnDrop(PointerEventData eventData)
     {
         DragDrop helper = eventData.pointerDrag.GetComponent<DragDrop>();
-        Item i = helper.getItem();
-        int a = helper.ComingFromSlot;
-        chest.ChangeAtSlot(helper, i, SlotNumber, a, helper.isEquipment, helper.FromInventory);
+        Item item = helper.getItem();
+        int oldSlotNumber = helper.ComingFromSlot;
+        chest.ChangeAtSlot(helper, item, SlotNumber, oldSlotNumber, helper.isEquipment, helper.FromInventory);
     }
 }
