@@ -77,23 +77,23 @@ public class UIPlayerInventory : MonoBehaviour
         Player = GameManager.instance.Player;
         PlayerStats = Player.GetComponent<PlayerStats>();
         //Assigning animators and Slot to scripts, so they could identify what slots what animators.
-        int i2 = 0;
+        int slotNumber = 0;
         foreach (Transform t in Inventory)
         {
             InventorySlot x = t.GetComponent<InventorySlot>();
-            ListOfInventoryAnim[i2] = t.GetComponent<Animator>();
+            ListOfInventoryAnim[slotNumber] = t.GetComponent<Animator>();
             UiInventorySlots.Add(x);
-            x.SetSlot(i2);
-            i2++;
+            x.SetSlot(slotNumber);
+            slotNumber++;
         }
 
-        int i3 = 0;
+        int equipSlotNumber = 0;
         foreach (Transform t in Equipment)
         {
             EquipmentSlot x = t.GetComponent<EquipmentSlot>();
-            ListOfEquipAnim[i3] = t.GetComponent<Animator>();
+            ListOfEquipAnim[equipSlotNumber] = t.GetComponent<Animator>();
             UiEquipmentSlots.Add(x);
-            i3++;
+            equipSlotNumber++;
         }
     }
 
