@@ -190,27 +190,27 @@ public class UIPlayerInventory : MonoBehaviour
             throw new System.Exception("Activate Canvas Object you idiot!");
         }
 
-        int x1 = 0;
+        int slotNumber = 0;
         foreach (Item y in inventory.ListOfItems)
         {
             if (y != null)
             {
                 Transform obj = Instantiate(ItemAssets.Instance.ItemUiPf,
-                    UiInventorySlots[x1].transform);
+                    UiInventorySlots[slotNumber].transform);
                 obj.GetComponent<Image>().sprite = y.GetSprite();
                 DragDrop dragdrop = obj.GetComponent<DragDrop>();
                 dragdrop.FromInventory = true;
                 dragdrop.isEquipment = false;
                 dragdrop.item = y;
-                dragdrop.ComingFromSlot = x1;
+                dragdrop.ComingFromSlot = slotNumber;
             }
             else
             {
-                     if (UiInventorySlots[x1].transform.childCount > 0)
-                        Destroy(UiInventorySlots[x1].transform.GetChild(0).gameObject);
+                     if (UiInventorySlots[slotNumber].transform.childCount > 0)
+                        Destroy(UiInventorySlots[slotNumber].transform.GetChild(0).gameObject);
             }
 
-            x1++;
+            slotNumber++;
         }
 
         UpdatingEquipInventory();
@@ -431,15 +431,15 @@ public class UIPlayerInventory : MonoBehaviour
 
     public void UpdatingEquipInventory()
     {
-        int x2 = 0;
+        int equipSlotNumber = 0;
         foreach (Item y in inventory.ListOfEquipment) //Clearing Visual representation
         {
-            foreach (Transform i in UiEquipmentSlots[x2].transform)
+            foreach (Transform i in UiEquipmentSlots[equipSlotNumber].transform)
             {
                 Destroy(i.gameObject);
             }
 
-            x2++;
+            equipSlotNumber++;
         }
 
         int x = 0;
