@@ -75,10 +75,10 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave {
         var pos = (Vector2)transform.position;
 
         if (Random.Range(0, 10) == 8) {
-            var pos3 = (Vector2)transform.position;
-            var pos4 = RandomCircle(pos3, radius);
+            var center = (Vector2)transform.position;
+            var potPos = RandomCircle(center, radius);
             ItemWorldManager.Instance.SpawnItemWorld(new Item() {itemType = Item.Itemtype.Healthpot, Rarity = 1},
-                pos4);
+                potPos);
         }
 
         if (Random.Range(0, 5) == 2) {
@@ -127,11 +127,11 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave {
                     break;
             }
             
-            var pos2 = (Vector2) transform.position;
-            var pos1 = RandomCircle(pos2, radius);
+            var center = (Vector2) transform.position;
+            var itemPos = RandomCircle(center, radius);
 
             if (itt.itemType != Item.Itemtype.None) {
-                ItemWorldManager.Instance.SpawnItemWorld(itt, pos1);
+                ItemWorldManager.Instance.SpawnItemWorld(itt, itemPos);
             }
             else {
                 Debug.Log(what);
@@ -140,7 +140,7 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave {
         }
 
         pos = (Vector2)transform.position;
-        var pos5 = RandomCircle(pos, radius);
+        var equipmentPos = RandomCircle(pos, radius);
         
         var random = Random.Range(0, 101);
         var Rarity = 0;
@@ -185,13 +185,13 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave {
 
         switch (Random.Range(0, 4)) {
             case 0:
-                ItemWorldManager.Instance.SpawnItemWorld(new Head(actualLvl, 0, Rarity), pos5);
+                ItemWorldManager.Instance.SpawnItemWorld(new Head(actualLvl, 0, Rarity), equipmentPos);
                 break;
             case 1:
-                ItemWorldManager.Instance.SpawnItemWorld(new ChestPlate(actualLvl, 0, Rarity), pos5);
+                ItemWorldManager.Instance.SpawnItemWorld(new ChestPlate(actualLvl, 0, Rarity), equipmentPos);
                 break;
             case 2:
-                ItemWorldManager.Instance.SpawnItemWorld(new Weapon(actualLvl, 0, Shop.weaponUnlocked[Random.Range(0, Shop.weaponUnlocked.Count)], Rarity), pos5);
+                ItemWorldManager.Instance.SpawnItemWorld(new Weapon(actualLvl, 0, Shop.weaponUnlocked[Random.Range(0, Shop.weaponUnlocked.Count)], Rarity), equipmentPos);
                 break;
         }
 
