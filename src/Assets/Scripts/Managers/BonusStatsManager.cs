@@ -36,7 +36,7 @@ public class BonusStatsManager : MonoBehaviour, IResetable
         UpdateStats(false);
     }
 
-    private void OnDeloadBonusStatsFinished(bool h)
+    private void OnDeloadBonusStatsFinished(bool onLoad)
     {
         PlayerStats.ChangeAbilityPower(BonusAp);
         PlayerStats.ChangeDmg(BonusDmg);
