@@ -189,22 +189,22 @@ public class SaveLoadManager : MonoBehaviour
             string[] SplitRecipesUndQuests = splitEchtePlayerDatenUndRecipes[1].Split(KeyWordForQuests);
             string[] recipeList = SplitRecipesUndQuests[0].Split("\n");
             string[] mainShopList = SplitRecipesUndQuests[1].Split(KeyWordForMainShop);
-            string[] echteMainItemList = mainShopList[0].Split("\n");
-            string[] echteMainItemPrices = mainShopList[1].Split("\n");
+            string[] questStrings = mainShopList[0].Split("\n");
+            string[] mainShopItemStrings = mainShopList[1].Split("\n");
             List<string> RecipeListEcht = new List<string>();
             List<string> EchteQuestList = new List<string>();
             List<string> EchteMainList = new List<string>();
-            for (int i = 0; i < echteMainItemList.Length - 1; i++)
+            for (int i = 0; i < questStrings.Length - 1; i++)
             {
-                EchteQuestList.Add(echteMainItemList[i]);
+                EchteQuestList.Add(questStrings[i]);
             }
             for (int i = 0; i < recipeList.Length - 1; i++)
             {
                 RecipeListEcht.Add(recipeList[i]);
             }
-            for (int i = 0; i < echteMainItemPrices.Length - 1; i++)
+            for (int i = 0; i < mainShopItemStrings.Length - 1; i++)
             {
-                EchteMainList.Add(echteMainItemPrices[i]);
+                EchteMainList.Add(mainShopItemStrings[i]);
             }
             thisLoadAndSaveData.DeSerializeListOfRecipes(RecipeListEcht);
             thisLoadAndSaveData.DeserializeQuests(EchteQuestList);
