@@ -571,9 +571,8 @@ public class PlayerInventory : MonoBehaviour, IResetable, ILoadSave {
         var saved = ListOfItems[SlotNumber];
         if (!FromInventory) {
             if (oldSlotNumber == -1) return; // an item from a slot outside the chest (a chest mod...) goes only onto an empty slot
-            var otherChest = personalPlayerChest;
             ListOfItems[SlotNumber] = item;
-            otherChest.ItemsInChest[oldSlotNumber] = saved;
+            personalPlayerChest.ItemsInChest[oldSlotNumber] = saved;
             UiInventory.UpdateInventory();
             return;
         }
