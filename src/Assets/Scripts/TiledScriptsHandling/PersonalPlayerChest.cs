@@ -91,14 +91,14 @@ public class PersonalPlayerChest : MonoBehaviour, ILoadSave, IResetable, IItemCo
     private void CloseAllTabs()
     {
         int counter = 0;
-        foreach (Transform tabGrey in TabsFront)
+        foreach (Transform tabFront in TabsFront)
         {
-            tabGrey.gameObject.SetActive(true);
+            tabFront.gameObject.SetActive(true);
             counter++;
         }
-        foreach (Transform tabFront in TabsBack)
+        foreach (Transform tabBack in TabsBack)
         {
-            tabFront.gameObject.SetActive(false);
+            tabBack.gameObject.SetActive(false);
         }
         foreach (Transform slotholder in Tabs)
         {
@@ -326,15 +326,15 @@ public class PersonalPlayerChest : MonoBehaviour, ILoadSave, IResetable, IItemCo
 
     private bool CheckIfChestIsFull()
     {
-        int ResetCounter = 0;
+        int itemCount = 0;
         foreach (var item in ItemsInChest)
         {
             if (item != null)
             {
-                ResetCounter++;
+                itemCount++;
             }
         }
-        SetInventory(ResetCounter == currentSlots);
+        SetInventory(itemCount == currentSlots);
         return isFull;
     }
     private void SetInventory(bool isFull)
