@@ -1,6 +1,6 @@
 // The Game scene's passive abilities and pets: the ability shop with its six slots, the ability prefabs and what they
 // spawn, the target trigger around the player, the HUD's active-ability icon; the pet shop with its six slots, the
-// pet prefabs and their projectiles (jobs J16, J17, J31's pet buff).
+// pet prefabs and their projectiles.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 // The Game scene's crafting table and bank: the broken table's prompt, its workbench and recipe tabs, the recipe
-// prefab and messages; the bank's unlock slot and its window with the amount field (jobs J21 and J22).
+// prefab and messages; the bank's unlock slot and its window with the amount field.
 using System;
 using System.Collections.Generic;
 using System.Linq;

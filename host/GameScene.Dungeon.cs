@@ -1,4 +1,4 @@
-// The Game scene's dungeon run (J10): the town portal and the spot before it, the next-level portal prefabs with
+// The Game scene's dungeon run: the town portal and the spot before it, the next-level portal prefabs with
 // the hard-mode one, the boss room's portal behind ChangeDungeonLvlManager's collider, the "Press E" prompt, the timer
 // and boss bar on the HUD, and the quick-mode room with its portal in and its way out.
 using System.Linq;

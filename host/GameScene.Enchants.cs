@@ -1,5 +1,5 @@
 // The Game scene's enemy enchants: the prefabs EnemyEnchantedAssets hands out and the enchant labels that
-// EnchantManager puts over enchanted enemies (job J12).
+// EnchantManager puts over enchanted enemies.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

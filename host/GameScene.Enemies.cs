@@ -1,6 +1,6 @@
 // The Game scene's enemies: the fourteen enemy prefabs in EnemyManager's list, in the order its level ranges and
 // EnemyStatsCalculator read them, with what each throws or raises, and the debug panel's boss, level and enchant
-// inputs (jobs J11 and the enemy debuffs of J31).
+// inputs.
 using System;
 using System.Collections.Generic;
 using System.Linq;

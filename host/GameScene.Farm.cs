@@ -1,6 +1,6 @@
 // The Game scene's gathering and farm: the resource prefabs ResourceManager spawns (rocks, trees, herbs, cows) and
 // their art, the pickaxe, axe and hoe the player holds, the farm unlock NPC with the fence before the farm door, and
-// the farm room with its table, three item slots and their spawn points (job J23).
+// the farm room with its table, three item slots and their spawn points.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 // The Game scene's items: the hotbar, the equipped weapon's prefab, items lying in the world and their labels,
-// the chests, the personal chest and the buff icons (jobs J7, J8, J9 and the buffs of J31).
+// the chests, the personal chest and the buff icons.
 using System;
 using System.Collections.Generic;
 using System.Linq;

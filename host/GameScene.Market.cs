@@ -1,4 +1,4 @@
-// The Game scene's market (jobs J18, J19, J20): the market hall with the weapon unlock shop, the artifact shop (its HUD
+// The Game scene's market: the market hall with the weapon unlock shop, the artifact shop (its HUD
 // slots and the artifact prefab), the fragment slots with the weapon exchange window and the clear-inventory NPC; and in
 // the town the main shop with its tabs, stock, sell slot and stat extract/insert.
 using System;
@@ -43,7 +43,7 @@ namespace Host
             Set(assets, "ArtifactSprites", Enumerable.Range(0, 10).Select(i => Blank<Sprite>("ArtifactSprites" + i)).ToArray());
             Set(assets, "ArtifactPf", GameObject.CreatePrefab("ArtifactPf", typeof(SpriteRenderer), typeof(Artifact)).transform);
 
-            // J18: one stand per weapon to unlock, one per artifact, the HUD's three artifact slots.
+            // One stand per weapon to unlock, one per artifact, the HUD's three artifact slots.
             var weapons = Obj("BuyWeaponsShop");
             for (int i = 0; i < 8; i++) Stand("BuyWeaponSlot" + i, weapons.transform, -1.75f + 0.5f * i, -31);
             shops.Add(weapons.AddComponent<BuyWeaponsShop>());
@@ -63,7 +63,7 @@ namespace Host
             Set(inventory, "artiShop", artifactShop);
             Set(inventory, "inventoryArtifactContainer", Obj("Artifacts", inventory.transform).transform);
 
-            // J19: the fragment stands (anima, exp, gold, the exchange window), the exchange window's buttons, the clear-inventory NPC.
+            // The fragment stands (anima, exp, gold, the exchange window), the exchange window's buttons, the clear-inventory NPC.
             var fragments = Obj("FragmentsShop");
             var stands = new[] { "FragmentChangeAnimaSlot", "FragmentChangeExpSlot", "FragmentChangeGoldSlot", "FragmentUpgradeHoldingWeaponSlot" };
             for (int i = 0; i < stands.Length; i++) Stand(stands[i], fragments.transform, 2.75f + 0.5f * i, -31);

@@ -1,6 +1,6 @@
 // The Game scene's quests, achievements and gates: the quest table's window and its quest prefab, the player's quest
 // on the HUD, Iwan and Gorgon whom quests send the player to, the achievement statues under AchievementManager with
-// their gate, and the gates that keys, the hammer and the start chest open under BlockingObjectManager (jobs J25 and J26).
+// their gate, and the gates that keys, the hammer and the start chest open under BlockingObjectManager.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

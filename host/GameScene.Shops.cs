@@ -1,4 +1,4 @@
-// The Game scene's gold and anima shops (jobs J14 and J15): the upgrade shop and its slots, the defense slot beside them,
+// The Game scene's gold and anima shops: the upgrade shop and its slots, the defense slot beside them,
 // the level-up and heal NPCs, the anima shop, and the reset NPC moved beside the high-score NPC.
 using System.Linq;
 using UnityEngine;

@@ -1,5 +1,5 @@
 // The Game scene's skill tree: the skill station's window with its points, refusals and tooltip, the HUD's three
-// ability slots (Space, Q, R), what the active skills spawn and the paladin's holy stones (job J24).
+// ability slots (Space, Q, R), what the active skills spawn and the paladin's holy stones.
 using System;
 using System.Collections.Generic;
 using TMPro;

@@ -1,6 +1,6 @@
 // The Game scene's talk and hints: the tutorial's steps and their NPCs, speech bubbles, the sign, the
-// popup and hint triggers and the water in the house (J27); the item collection and the enemy codex in the inventory
-// (J30); the debug panel's other inputs and buttons and the tile click log (J32).
+// popup and hint triggers and the water in the house; the item collection and the enemy codex in the inventory;
+// the debug panel's other inputs and buttons and the tile click log.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 // The Game scene's weapons: the nine weapon prefabs and their projectiles, the weapon abilities and what they spawn,
-// the debuff icons, the companion skeleton and the training dummy (jobs J5 and J6).
+// the debuff icons, the companion skeleton and the training dummy.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The Game scene's world dungeons and ritual dungeon (J13): the three skull-key entrances in town, the blocking objects
+// The Game scene's world dungeons and ritual dungeon: the three skull-key entrances in town, the blocking objects
 // before the second and third, each dungeon's halls with its group positions, doors (the first's wall button, the
 // third's ports) and the places the player is put after a win or a death; the town portal that takes a ritual key,
 // the ritual room with its damage totem, the 30 s timer and loot-state icon, and the leave portal with its prompt.

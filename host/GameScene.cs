@@ -1,5 +1,5 @@
 // The Game scene: the managers, the player, the HUD and canvas, the camera, the town with its walls, door and
-// ladder, and the options room, built as the Unity scene holds them. Later jobs add their objects here.
+// ladder, and the options room, built as the Unity scene holds them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -199,7 +199,7 @@ namespace Host
             Fill(change);
         }
 
-        /// <summary>The tables and shops other managers point at; their own jobs complete them.</summary>
+        /// <summary>The tables and shops other managers point at; their own builders complete them.</summary>
         private static List<Component> Shops(Transform canvas, GameManager gameManager, GameObject chestGo)
         {
             var made = new List<Component>();
