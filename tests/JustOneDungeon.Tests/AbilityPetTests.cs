@@ -29,7 +29,7 @@ namespace JustOneDungeon.Tests
             .Concat(new[] { "release LeftControl" }).Concat(Walk(2, 4.2f)).ToArray();
 
         [Fact]
-        public void J16_AbilityBoughtAndUpgradedWithAnimaStrikesTheDummy()
+        public void AbilityBoughtAndUpgradedWithAnimaStrikesTheDummy()
         {
             using var play = new Play();
             play.Game(Walk(-3, 3.3f));
@@ -46,7 +46,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J16_DruideWolfRunsToTheDummyAndBites()
+        public void DruideWolfRunsToTheDummyAndBites()
         {
             using var play = new Play();
             play.Game(Walk(-1, 3.3f));
@@ -57,7 +57,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J16_OneAbilityActive_SwitchingBackIsFree()
+        public void OneAbilityActive_SwitchingBackIsFree()
         {
             using var play = new Play();
             play.Game(Walk(-3, 3.3f));
@@ -76,7 +76,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J17_DamagePetBoughtWithGoldShootsTheDummy()
+        public void DamagePetBoughtWithGoldShootsTheDummy()
         {
             using var play = new Play();
             play.Game(new[] { "wait 1", "press KeypadMultiply" }.Concat(Levelled()).Concat(Enumerable.Repeat("press KeypadDivide", 5)).ToArray());
@@ -93,7 +93,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J17_OnePetAtATime_SupportBuffWithTimer_ReactivatingIsFree()
+        public void OnePetAtATime_SupportBuffWithTimer_ReactivatingIsFree()
         {
             using var play = new Play();
             play.Game(Enumerable.Repeat("press KeypadMultiply", 5).Concat(Levelled()).Concat(Walk(0.5f, 0)).Concat(HoldE).ToArray());
@@ -116,7 +116,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J17_AntiProjectilePetOnR_AoePetHitsAnArea_LonelyPet()
+        public void AntiProjectilePetOnR_AoePetHitsAnArea_LonelyPet()
         {
             using var play = new Play();
             play.Game(Enumerable.Repeat("press KeypadMultiply", 8).Concat(Levelled()).Concat(Walk(1.5f, 0)).Concat(HoldE)
@@ -134,7 +134,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J16_GChangesTheTargetTheAbilityStrikes()
+        public void GChangesTheTargetTheAbilityStrikes()
         {
             using var play = new Play();
             play.Game(Enumerable.Repeat("press KeypadMultiply", 5).Concat(Levelled()).Concat(Walk(-3f, 0)).ToArray());

@@ -24,7 +24,7 @@ namespace JustOneDungeon.Tests
         private static string Use(Play play, int slot) => play.Do("press Tab", "wait 0.1", $"hover Slots/Slot{slot}/ItemUiPf(Clone)", "press Mouse1", "wait 0.1", "press Tab");
 
         [Fact]
-        public void J21_HammerRepairsTableRecipeTeachesCraftingTakesTheIngredients()
+        public void HammerRepairsTableRecipeTeachesCraftingTakesTheIngredients()
         {
             using var play = new Play();
             play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A");
@@ -51,7 +51,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J21_CraftRefusedWithoutRecipeOrIngredients_FullBagCraftsIntoTheChest()
+        public void CraftRefusedWithoutRecipeOrIngredients_FullBagCraftsIntoTheChest()
         {
             using var play = new Play();
             play.Game("wait 1", "press U", "wait 1");
@@ -77,7 +77,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J21_ARecipeLearnedAgainTakesNoSecondSlot_AlsoAfterALoad_TheOpenTableLocksShooting()
+        public void ARecipeLearnedAgainTakesNoSecondSlot_AlsoAfterALoad_TheOpenTableLocksShooting()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -118,7 +118,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J22_BankOpensAtLevel20_DepositAndWithdrawMoveGold()
+        public void BankOpensAtLevel20_DepositAndWithdrawMoveGold()
         {
             using var play = new Play();
             play.Game("wait 1", "press KeypadMultiply");
@@ -153,7 +153,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J22_LoanRepaidAfterABoss_ItemsTakenWhenGoldIsShort_InterestOnSavings()
+        public void LoanRepaidAfterABoss_ItemsTakenWhenGoldIsShort_InterestOnSavings()
         {
             using var play = new Play();
             play.Game("wait 1", "press KeypadMultiply", "press Keypad0", "wait 10.5");
@@ -202,7 +202,7 @@ namespace JustOneDungeon.Tests
         private static int Count(Item.Itemtype type) => Bag.ListOfItems.Count(i => i?.itemType == type);
 
         [Fact]
-        public void J23_PickaxeAxeAndHoeGatherStoneWoodAndHerbs_TheAxeLeavesTheRock_TheRockComesBack()
+        public void PickaxeAxeAndHoeGatherStoneWoodAndHerbs_TheAxeLeavesTheRock_TheRockComesBack()
         {
             using var play = new Play();
             play.Game();
@@ -230,7 +230,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J23_CowsWanderInsideTheWalls_NunchucksGetMeatFromAFleeingCow()
+        public void CowsWanderInsideTheWalls_NunchucksGetMeatFromAFleeingCow()
         {
             using var play = new Play();
             play.Game("wait 1", "press F2", "click AddWeapon5", "press F2", "wait 150");
@@ -260,7 +260,7 @@ namespace JustOneDungeon.Tests
             .Count(t => t.name == "StoneResourcePf(Clone)" && Vector2.Distance(t.position, new Vector2(18, -20)) < 1.5f);
 
         [Fact]
-        public void J23_FarmUnlocksAtLevel20_GrowsTheStonePutInIt_RefusesAWeapon()
+        public void FarmUnlocksAtLevel20_GrowsTheStonePutInIt_RefusesAWeapon()
         {
             using var play = new Play();
             play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A");

@@ -32,7 +32,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J10_PortalInKillAndNextLevel()
+        public void PortalInKillAndNextLevel()
         {
             using var play = new Play();
             play.Game(new[] { "wait 1", "press U", "wait 1" }.Concat(Sword).ToArray()); // U reloads the scene: the portals are those of the new one
@@ -66,7 +66,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J10_DropsBossEveryTenLevelsAndDeathDropsTheLevel()
+        public void DropsBossEveryTenLevelsAndDeathDropsTheLevel()
         {
             using var play = new Play();
             play.Game(Sword.Concat(Enumerable.Repeat("press L", 10)).Concat(new[] { "wait 2.6", "press Space", "wait 2.6", "press Space" }).ToArray()); // the kill and level statues' cards
@@ -100,7 +100,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J10_RaisedWorldLevelSpawnsMostlyItsNewestEnemies()
+        public void RaisedWorldLevelSpawnsMostlyItsNewestEnemies()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -117,7 +117,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J10_TimerQuickModeAndSaveAndQuit()
+        public void TimerQuickModeAndSaveAndQuit()
         {
             using var play = new Play();
             play.Game("wait 1", "hold S", "wait 4.07", "release S", "hold D", "wait 6.43", "release D", "hold S", "wait 3", "release S");

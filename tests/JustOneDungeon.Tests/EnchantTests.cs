@@ -32,7 +32,7 @@ namespace JustOneDungeon.Tests
         private static int Hud(string screen) => int.Parse(System.Text.RegularExpressions.Regex.Match(screen, "Canvas/Health: text \"(\\d+)/").Groups[1].Value);
 
         [Fact]
-        public void J12_TheButcherShowsItsLabelAndHooksThePlayer()
+        public void TheButcherShowsItsLabelAndHooksThePlayer()
         {
             using var play = Enchanted(0, false, 0, (8, 0));
             var shown = play.Do("wait 4", "screen");
@@ -42,7 +42,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J12_AuraBuffsNeighboursAndScalingGrows()
+        public void AuraBuffsNeighboursAndScalingGrows()
         {
             using var aura = Enchanted(11, true, 0, (0, 9), (-1, 0));
             aura.Do("wait 1");
@@ -63,7 +63,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J12_IceAreaPausedInItsFirstMomentOutlastsTheOptionsRoom()
+        public void IceAreaPausedInItsFirstMomentOutlastsTheOptionsRoom()
         {
             using var play = new Play();
             play.Save("ClassData", "Zoomer23");
@@ -77,7 +77,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J12_ExplosiveBlowsUpOnDeathAndGreedTakesGold()
+        public void ExplosiveBlowsUpOnDeathAndGreedTakesGold()
         {
             using var explosive = Enchanted(0, false, 0, (6, 0));
             explosive.Do("wait 1", "hold LeftControl", "wait 1", "release LeftControl");

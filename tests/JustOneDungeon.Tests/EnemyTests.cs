@@ -31,7 +31,7 @@ namespace JustOneDungeon.Tests
             .GetValue(Get<EnemyHealthBar>(enemy + "/HealthBar"));
 
         [Fact]
-        public void J11_SkeletonHitsThePlayerAndDiesWithItsDrops()
+        public void SkeletonHitsThePlayerAndDiesWithItsDrops()
         {
             using var play = Facing(3, 0, 2);
             Assert.Contains("Canvas/Health: text \"7/10\"", play.Do("wait 1", "screen"));
@@ -46,7 +46,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J31_WhipFlameOnAnEnemyShowsItsIconTicksAndEnds()
+        public void WhipFlameOnAnEnemyShowsItsIconTicksAndEnds()
         {
             using var play = Facing(6, 0, 20, paused: true);
             const string skeleton = "DebugClass/SkeletonEnemyPf(Clone)";
@@ -64,7 +64,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J31_FlameAgainRestartsItsTenTicks_TheLastEndsIt_OnEveryEnemyKind()
+        public void FlameAgainRestartsItsTenTicks_TheLastEndsIt_OnEveryEnemyKind()
         {
             using var play = Facing(6, 0, 20, paused: true);
             const string skeleton = "DebugClass/SkeletonEnemyPf(Clone)";
@@ -78,7 +78,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J31_FourthFistHitStunsTheEnemyForItsTime()
+        public void FourthFistHitStunsTheEnemyForItsTime()
         {
             using var play = Facing(0, 0, 20, paused: true);
             play.Do("wait 1", "hold W", "wait 0.4", "release W", "wait 1");
@@ -96,7 +96,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J11_ProjectilesStunAndSummonsHit()
+        public void ProjectilesStunAndSummonsHit()
         {
             using var necromancer = Facing(3, 9, 0);
             necromancer.Do("wait 1");
@@ -111,7 +111,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J11_BossLevelScalesTheBossAndTheDebugBossFightsWithItsBar()
+        public void BossLevelScalesTheBossAndTheDebugBossFightsWithItsBar()
         {
             using var play = new Play();
             play.Game("press L", "press L", "press L", "press L", "press L", "press L", "press L", "press L", "press L", "press L", "wait 3");
@@ -132,7 +132,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J11_FireDashesAwayFromThePlayer_JumperLandsOnItsCircleAndTurnsSolid_WallTouchHurts()
+        public void FireDashesAwayFromThePlayer_JumperLandsOnItsCircleAndTurnsSolid_WallTouchHurts()
         {
             using var fire = Facing(3, 1, 0);
             fire.Do("wait 1.5");
@@ -156,7 +156,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J11_PauseKeepsTheGreenLightsTimeAndTheCastsAndHoldsTheSecondFireball()
+        public void PauseKeepsTheGreenLightsTimeAndTheCastsAndHoldsTheSecondFireball()
         {
             using var doll = Facing(3, 7, 0);
             const string sprite = "show DebugClass/NoInputEnemyPf(Clone)/Sprite";
@@ -182,7 +182,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J11_CircleMageBossRingSpawnsAroundThePlayer_OpensAfterTwoSeconds_HitsForMaxHealthWhenItCloses()
+        public void CircleMageBossRingSpawnsAroundThePlayer_OpensAfterTwoSeconds_HitsForMaxHealthWhenItCloses()
         {
             using var play = new Play();
             play.Save("ClassData", "Zoomer23");

@@ -7,7 +7,7 @@ namespace JustOneDungeon.Tests
     public class GameTests
     {
         [Fact]
-        public void J3_GameStartsWithHud()
+        public void GameStartsWithHud()
         {
             using var play = new Play();
             var shown = play.Game("wait 1", "screen");
@@ -20,7 +20,7 @@ namespace JustOneDungeon.Tests
         [Theory]
         [InlineData("ClassData", "garbage", "Player Class File was Corrupted")]
         [InlineData("NameData", "ab", "Player Name File was Corrupted")]
-        public void J3_CorruptedFileQuits(string file, string content, string error)
+        public void CorruptedFileQuits(string file, string content, string error)
         {
             using var play = new Play();
             play.Save(file, content);
@@ -30,7 +30,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J4_WalkingDoorAndLadder()
+        public void WalkingDoorAndLadder()
         {
             using var play = new Play();
             play.Game("wait 1", "hold D", "wait 1", "release D");
@@ -49,7 +49,7 @@ namespace JustOneDungeon.Tests
         private static Vector3 Player => Host.SceneKit.Find("Player").transform.position;
 
         [Fact]
-        public void J4_WallStopsMovement()
+        public void WallStopsMovement()
         {
             using var play = new Play();
             Assert.Contains("Player: active at (-7.4, 0)", play.Game("wait 1", "hold A", "wait 12", "release A", "show Player"));
@@ -57,7 +57,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J28_OptionsRoomVolumeAndScreenMode()
+        public void OptionsRoomVolumeAndScreenMode()
         {
             using var play = new Play();
             Assert.Contains("Player: active at (0, 50)", play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "press Escape", "show Player"));
@@ -71,7 +71,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J29_SaveNpcKeepsGoldAndDeleteNpcRemovesSave()
+        public void SaveNpcKeepsGoldAndDeleteNpcRemovesSave()
         {
             using var play = new Play();
             play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "press KeypadMultiply", "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E");

@@ -12,7 +12,7 @@ namespace JustOneDungeon.Tests
         private static string Icon(string slot) => slot + "/ItemUiPf(Clone)";
 
         [Fact]
-        public void J7_EquipUseDropAndHotbar()
+        public void EquipUseDropAndHotbar()
         {
             using var play = new Play();
             play.Game("wait 1", "press Keypad0", "press N", "press N", "press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " Equipment/Weapon");
@@ -43,7 +43,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J7_ItemWithNoUseStays_FullBagLeavesItemOnGround()
+        public void ItemWithNoUseStays_FullBagLeavesItemOnGround()
         {
             using var play = new Play();
             play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "press Tab", "wait 0.1");
@@ -59,7 +59,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J7_EquipmentBonusesStopAtTheCapTogether()
+        public void EquipmentBonusesStopAtTheCapTogether()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -77,7 +77,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J7_MirrorCleansesAStun_ALaterStunLastsItsTime()
+        public void MirrorCleansesAStun_ALaterStunLastsItsTime()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -95,7 +95,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J8_PickupStartChestLootChestAndLostWeaponFix()
+        public void PickupStartChestLootChestAndLostWeaponFix()
         {
             using var play = new Play();
             var shown = play.Game("wait 1", "hold S", "wait 2.2", "release S", "hold A", "wait 4", "release A", "screen");
@@ -114,7 +114,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J8_LootedExtraStatsRollEveryStat_LifestealAndThornsToo()
+        public void LootedExtraStatsRollEveryStat_LifestealAndThornsToo()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -124,7 +124,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J9_PersonalChestTakesItemsUnlocksTabsAndKeepsThem()
+        public void PersonalChestTakesItemsUnlocksTabsAndKeepsThem()
         {
             using var play = new Play();
             play.Game("wait 1", "press Keypad0", "press Tab", "wait 0.1");
@@ -149,7 +149,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J9_RemovedModClosesItsTab_ItemsFromModSlotsGoOnlyOntoEmptySlots()
+        public void RemovedModClosesItsTab_ItemsFromModSlotsGoOnlyOntoEmptySlots()
         {
             using var play = new Play();
             play.Game("wait 1", "hold W", "wait 5.7", "release W", "hold A", "wait 8.4", "release A");
@@ -170,7 +170,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J31_DamagePotionBuffShowsAndEnds()
+        public void DamagePotionBuffShowsAndEnds()
         {
             using var play = new Play();
             play.Save("ClassData", "Zoomer23");

@@ -50,7 +50,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J18_WeaponUnlockAndThreeArtifactsOnTheHud()
+        public void WeaponUnlockAndThreeArtifactsOnTheHud()
         {
             using var play = new Play();
             play.Game("wait 1", "press KeypadMultiply");
@@ -74,7 +74,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J18_ArtifactsPickedUpHealNothing()
+        public void ArtifactsPickedUpHealNothing()
         {
             using var play = new Play();
             play.Game("wait 1", "press N", "press N");
@@ -83,7 +83,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J18_UnlockNeedsLevelAndGold_KeptInSave()
+        public void UnlockNeedsLevelAndGold_KeptInSave()
         {
             using var play = new Play();
             play.Game(Play.StartChest);
@@ -104,7 +104,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J18_FourthArtifactRefused_UpgradeTakesThreeArtifacts()
+        public void FourthArtifactRefused_UpgradeTakesThreeArtifacts()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -140,7 +140,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J19_ClearedBagGivesFragmentsForAnimaAndWeaponExchange()
+        public void ClearedBagGivesFragmentsForAnimaAndWeaponExchange()
         {
             using var play = new Play();
             play.Game("wait 1", "press Keypad0", "press Tab", "wait 0.1", "drag " + Icon("Slots/Slot0") + " Equipment/Weapon", "press Tab");
@@ -163,7 +163,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J19_FragmentSlotsTakeOnlyWhatIsThere_ExchangeNeedsWeaponAndFragments()
+        public void FragmentSlotsTakeOnlyWhatIsThere_ExchangeNeedsWeaponAndFragments()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -185,7 +185,7 @@ namespace JustOneDungeon.Tests
         private static List<Item> Stock => SceneKit.Find("ItemSlots").transform.GetComponentsInChildren<MainShopSlot>().Select(s => s.getItem()).ToList();
 
         [Fact]
-        public void J20_MainShopBuyAndSell()
+        public void MainShopBuyAndSell()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -206,7 +206,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J20_StockKeptInSaveAndRefreshedWhenItsTimeIsUp()
+        public void StockKeptInSaveAndRefreshedWhenItsTimeIsUp()
         {
             using var play = new Play();
             play.Game(Play.StartChest.Concat(new[] { "press Escape", "hold A", "wait 4.3", "release A", "hold S", "wait 1.5", "release S", "hold E", "wait 1.2", "release E" }).ToArray());
@@ -226,7 +226,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J20_StatExtractedFromOneItemAndInsertedIntoAnother()
+        public void StatExtractedFromOneItemAndInsertedIntoAnother()
         {
             using var play = new Play();
             play.Game("wait 1");

@@ -21,7 +21,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J25_TutorialQuestsAtTheTable_TalkCountsAndPaysTheBounty()
+        public void TutorialQuestsAtTheTable_TalkCountsAndPaysTheBounty()
         {
             using var play = new Play();
             play.Game("wait 1", "hold S", "wait 1", "release S", "hold D", "wait 9.3", "release D", "hold S", "wait 5.6", "release S", "wait 17");
@@ -46,7 +46,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J25_QuestsCountByType_OnlyTheActiveOne_ThirdCompletionOffersANewQuest_FifthIsNotTaken()
+        public void QuestsCountByType_OnlyTheActiveOne_ThirdCompletionOffersANewQuest_FifthIsNotTaken()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -89,7 +89,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J26_StatuesCountAndUnlock_AllUnlockedOpenTheirGate()
+        public void StatuesCountAndUnlock_AllUnlockedOpenTheirGate()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -113,7 +113,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J26_GatesStayShutWithoutTheirKeyOrChest_OpenWithIt_StayOpenAfterSaveAndLoad()
+        public void GatesStayShutWithoutTheirKeyOrChest_OpenWithIt_StayOpenAfterSaveAndLoad()
         {
             using var play = new Play();
             Assert.Contains("Player: active at (0, 0)", play.Game("wait 1", "press Escape", "wait 0.1", "show Player"));

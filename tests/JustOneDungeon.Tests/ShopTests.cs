@@ -24,7 +24,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J14_LevelUpAtNpcThenBuyCrit()
+        public void LevelUpAtNpcThenBuyCrit()
         {
             using var play = new Play();
             play.Game("wait 1", "press KeypadMultiply");
@@ -42,7 +42,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J14_HealForGold_RefusedWithoutGold_ShiftBuysTen_PriceGrows()
+        public void HealForGold_RefusedWithoutGold_ShiftBuysTen_PriceGrows()
         {
             using var play = new Play();
             play.Game(new[] { "wait 1" }.Concat(Enumerable.Repeat(new[] { "press N", "wait 0.1" }, 7).SelectMany(c => c)).ToArray());
@@ -69,7 +69,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J15_ResetPaysAnimaGivesRewardsAndSaves()
+        public void ResetPaysAnimaGivesRewardsAndSaves()
         {
             using var play = new Play();
             play.Game("wait 1", "press F", "wait 1.2");
@@ -95,7 +95,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J15_AnimaUpgradesBought_RefusedWithoutAnima_KeptByReset()
+        public void AnimaUpgradesBought_RefusedWithoutAnima_KeptByReset()
         {
             using var play = new Play();
             play.Game("wait 1", "press KeypadMultiply");
@@ -135,7 +135,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J15_HighScoreKeptAcrossResetAndNewStart_ResetNeedsLevel101()
+        public void HighScoreKeptAcrossResetAndNewStart_ResetNeedsLevel101()
         {
             using var play = new Play();
             play.Game("wait 1", "press L", "press L", "press L", "wait 0.5", "press KeypadMultiply", "wait 2.6", "press Space"); // the kill statue's card

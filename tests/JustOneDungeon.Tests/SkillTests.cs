@@ -18,7 +18,7 @@ namespace JustOneDungeon.Tests
         private static string Points(Play play) => play.Do("screen").Split("SkillTreeUi/Points: text \"")[1].Split('"')[0];
 
         [Fact]
-        public void J24_PointBuysTheDashWhichFiresOnSpace_TheArrowRainHitsTheDummyOnceATick()
+        public void PointBuysTheDashWhichFiresOnSpace_TheArrowRainHitsTheDummyOnceATick()
         {
             using var play = new Play();
             play.Game(WithPoints);
@@ -49,7 +49,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J24_InvincibleCoolsDownSixtySecondsAfterALoadToo()
+        public void InvincibleCoolsDownSixtySecondsAfterALoadToo()
         {
             using var play = new Play();
             play.Game(Play.StartChest.Concat(new[] { "hold D", "wait 3.43", "release D", "hold W", "wait 2.2", "release W" }).Concat(WithPoints).ToArray());

@@ -7,7 +7,7 @@ namespace JustOneDungeon.Tests
     public class StartTests
     {
         [Fact]
-        public void J1_OnlineStartShowsTheDownloadedVersion()
+        public void OnlineStartShowsTheDownloadedVersion()
         {
             using var play = new Play("0");
             var shown = play.Start("wait 6.9", "screen", "wait 0.2", "screen");
@@ -21,7 +21,7 @@ namespace JustOneDungeon.Tests
         [InlineData("1", true)]
         [InlineData("2", false)]
         [InlineData(null, true)]
-        public void J1_OfflineStatusShowsCantConnect_AndRetryReturns(string status, bool saveKept)
+        public void OfflineStatusShowsCantConnect_AndRetryReturns(string status, bool saveKept)
         {
             using var play = new Play(status ?? "0");
             if (status == null) play.StopServer();
@@ -40,7 +40,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J2_NewGameAsksNameThenClass()
+        public void NewGameAsksNameThenClass()
         {
             using var play = new Play();
             play.Start("wait 7.1", "click StartButton", "type NameField Hero", "wait 1.6");
@@ -55,7 +55,7 @@ namespace JustOneDungeon.Tests
         [InlineData("ab")]
         [InlineData("with space")]
         [InlineData("elevenchars")]
-        public void J2_BadNameShowsTheErrorAndStays(string name)
+        public void BadNameShowsTheErrorAndStays(string name)
         {
             using var play = new Play();
             play.Start("wait 7.1", "click StartButton");
@@ -67,7 +67,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J2_SavedNameAndClassGoStraightToGame()
+        public void SavedNameAndClassGoStraightToGame()
         {
             using var play = new Play();
             play.Save("NameData", "Hero");

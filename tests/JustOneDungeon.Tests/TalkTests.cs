@@ -10,7 +10,7 @@ namespace JustOneDungeon.Tests
         private const string IntoTheHouse = "hold W|wait 5.7|release W|hold D|wait 8.6|release D";
 
         [Fact]
-        public void J27_SignBubblePopupAndTutorialStep()
+        public void SignBubblePopupAndTutorialStep()
         {
             using var play = new Play();
             // The first tutorial's cutscene, then the load-save NPC it shows speaks while the player stands by it.
@@ -31,7 +31,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J30_ItemCollectionUnlocksAndIsKept()
+        public void ItemCollectionUnlocksAndIsKept()
         {
             using var play = new Play();
             var shown = play.Game("wait 1", "press Tab", "click ItemsTabFront", "wait 0.1", "screen");
@@ -46,7 +46,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J32_DebugPanelAndKeys()
+        public void DebugPanelAndKeys()
         {
             using var play = new Play();
             var shown = play.Game("wait 1", "press F2", "type textLvL abc", "type textEnchant 15", "type EnemyInput 14", "screen");

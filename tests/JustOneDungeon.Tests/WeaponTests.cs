@@ -20,7 +20,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J5_SpearHitsTheDummy()
+        public void SpearHitsTheDummy()
         {
             using var play = Armed(4, "wait 3");
             var shown = play.Do("hold LeftControl", "wait 0.5", "release LeftControl", "screen");
@@ -28,7 +28,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J5_NunchucksHonourTheShootLock_ADoubleShotStrikesOnceMore()
+        public void NunchucksHonourTheShootLock_ADoubleShotStrikesOnceMore()
         {
             using var play = Armed(5, "wait 3");
             play.Do("hold LeftControl", "wait 0.1", "press Tab", "wait 5");
@@ -46,7 +46,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J5_CooldownAndShootLock()
+        public void CooldownAndShootLock()
         {
             using var play = Armed(2, "wait 3");
             Assert.Contains("text \"- 2 Damage\"", play.Do("hold Mouse0", "wait 1.5", "release Mouse0", "screen"));
@@ -61,7 +61,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J5_EffectivenessByWeapon()
+        public void EffectivenessByWeapon()
         {
             using var play = new Play();
             play.Game("wait 1");
@@ -75,7 +75,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J6_AbilitiesAndTheirCooldown()
+        public void AbilitiesAndTheirCooldown()
         {
             using var play = Armed(3, "wait 5");
             var shown = play.Do("press Mouse1", "wait 1.5", "screen");
@@ -93,7 +93,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J6_ScytheMarkedKillRaisesACompanionSkeleton()
+        public void ScytheMarkedKillRaisesACompanionSkeleton()
         {
             using var play = Armed(8, "press F2", "type EnemyInput 0", "click SpawnEnemy", "press F2", "press F1", "wait 5", "hold W", "wait 0.5", "release W", "mouse -30 0");
             play.Do("press Mouse1", "hold LeftControl", "wait 1", "release LeftControl", "wait 0.5");

@@ -16,7 +16,7 @@ namespace JustOneDungeon.Tests
         private static readonly string[] ToRitualPortal = { "hold S", "wait 0.5", "release S", "hold A", "wait 5", "release A", "hold S", "wait 1", "release S" };
 
         [Fact]
-        public void J13_RitualKeyRaceAndPayout()
+        public void RitualKeyRaceAndPayout()
         {
             using var play = new Play();
             play.Save("ClassData", "Zoomer23");
@@ -48,7 +48,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J13_RitualAfterASceneReload_FlameAgainRestartsItsTicks_TheLastEndsIt()
+        public void RitualAfterASceneReload_FlameAgainRestartsItsTicks_TheLastEndsIt()
         {
             using var play = new Play();
             play.Save("ClassData", "Zoomer23");
@@ -64,7 +64,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J13_ThirdWorldDungeonSpawnsEachGroupItsOwnEnemies()
+        public void ThirdWorldDungeonSpawnsEachGroupItsOwnEnemies()
         {
             string save;
             using (var first = new Play())
@@ -143,7 +143,7 @@ namespace JustOneDungeon.Tests
         private static string Gold(string screen) => screen.Split('\n').First(l => l.Contains("Canvas/Gold:"));
 
         [Fact]
-        public void J13_DyingInTheRitualPaysNothingAndKeepsTheDungeonLevel()
+        public void DyingInTheRitualPaysNothingAndKeepsTheDungeonLevel()
         {
             using var play = new Play();
             play.Game("wait 1", "press L", "press L");
@@ -161,7 +161,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J13_EntranceNeedsAKeyOnce_DeathPutsThePlayerBack_BlockedUntilTheFirstIsDone()
+        public void EntranceNeedsAKeyOnce_DeathPutsThePlayerBack_BlockedUntilTheFirstIsDone()
         {
             using var play = new Play();
             var shown = play.Game("wait 1", "hold S", "wait 1", "release S", "hold D", "wait 10", "release D", "wait 0.2", "screen");
@@ -188,7 +188,7 @@ namespace JustOneDungeon.Tests
         }
 
         [Fact]
-        public void J13_SkullKeyOpensTheFirstWorldDungeon_ClearedItRaisesTheWorldLevel()
+        public void SkullKeyOpensTheFirstWorldDungeon_ClearedItRaisesTheWorldLevel()
         {
             using var play = new Play();
             Strong(play);
