@@ -1,5 +1,5 @@
-// J16 (the ability shop and its six passive abilities), J17 (the pet shop and its six pets) and the support pet's
-// buff of J31, and the rules they rest on.
+// The ability shop and its six passive abilities, the pet shop and its six pets and the support pet's
+// buff, and the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using Host;

@@ -1,4 +1,4 @@
-// J21 (crafting), J22 (bank) and J23 (gathering and farm), and the rules they rest on.
+// Crafting, the bank, gathering and the farm, and the rules they rest on.
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -141,7 +141,7 @@ namespace JustOneDungeon.Tests
             Assert.True(GameManager.instance.getShootLock());
         }
 
-        /// <summary>A boss from the debug panel (main's J32 panel switches bosses on with BossOn), killed by what the scripts call when its health runs out.</summary>
+        /// <summary>A boss from the debug panel (its BossOn button switches bosses on), killed by what the scripts call when its health runs out.</summary>
         private static string KillBoss(Play play)
         {
             SceneKit.Find("DebugClass").GetComponent<DebugClass>().ChangeBoss(true);

@@ -1,4 +1,4 @@
-// J10 (the dungeon run) and the rules it rests on: level progression and the boss level, death and retry, the timer,
+// The dungeon run and the rules it rests on: level progression and the boss level, death and retry, the timer,
 // the quick mode.
 using System.Linq;
 using Host;
@@ -104,7 +104,7 @@ namespace JustOneDungeon.Tests
         {
             using var play = new Play();
             play.Game("wait 1");
-            EnemyManager.Instance.thisWorldLevel = new worldLevelInformation(2); // as the first world dungeon leaves it (J13)
+            EnemyManager.Instance.thisWorldLevel = new worldLevelInformation(2); // as the first world dungeon leaves it
             var spawned = new System.Collections.Generic.List<string>();
             for (int lvl = 1; lvl < 20; lvl++)
             {

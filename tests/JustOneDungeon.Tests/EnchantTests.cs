@@ -1,4 +1,4 @@
-// J12 (enemy enchants from the debug panel's enchant input), and the enchant rules they rest on.
+// Enemy enchants from the debug panel's enchant input, and the enchant rules they rest on.
 using Host;
 using UnityEngine;
 using Xunit;

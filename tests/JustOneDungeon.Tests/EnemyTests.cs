@@ -1,4 +1,4 @@
-// J11 (enemy kinds from the debug panel and EnemyManager) and the enemy debuffs of J31, and the rules they rest on.
+// Enemy kinds from the debug panel and EnemyManager and the enemy debuffs, and the rules they rest on.
 using Host;
 using UnityEngine;
 using Xunit;

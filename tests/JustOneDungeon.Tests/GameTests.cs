@@ -1,4 +1,4 @@
-// J3 (game start), J4 (moving), J28 (options room) and J29 (save and load), played in the Game scene.
+// Game start, moving, the options room and save and load, played in the Game scene.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J7 (inventory and equipment), J8 (items in the world), J9 (personal chest) and the buffs of J31.
+// Inventory and equipment, items in the world, the personal chest and the buffs.
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -83,7 +83,7 @@ namespace JustOneDungeon.Tests
             play.Game("wait 1");
             var player = SceneKit.Find("Player").transform;
             Bag.AddItem(new Item { itemType = Item.Itemtype.Mirror });
-            player.GetComponent<PlayerStats>().StunPlayer(2); // an enemy's stun (J11)
+            player.GetComponent<PlayerStats>().StunPlayer(2); // an enemy's stun
             play.Do("press Tab", "wait 0.1", "hover " + Icon("Slots/Slot0"), "press Mouse1", "press Tab");
             var from = player.position;
             play.Do("hold D", "wait 0.5", "release D");

@@ -1,4 +1,4 @@
-// J18 (weapon unlocks and artifacts), J19 (fragments, exchange window, clear-inventory NPC) and J20 (main shop).
+// Weapon unlocks and artifacts; fragments, the exchange window and the clear-inventory NPC; the main shop.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -55,7 +55,7 @@ namespace JustOneDungeon.Tests
             using var play = new Play();
             play.Game("wait 1", "press KeypadMultiply");
             Stats.LvLUp();
-            Stats.LvLUp(); // the level-up NPC's work (J14): the Fists need LvL 2
+            Stats.LvLUp(); // the level-up NPC's work: the Fists need LvL 2
             play.Do(ToMarket());
             var shown = play.Do(Walk(-1.75f, -31).Concat(HoldE).Append("screen").ToArray());
             Assert.Contains("UnlockCard/Title: text \"Fists can be dropped now!\"", shown);

@@ -1,4 +1,4 @@
-// J25 (quests) and J26 (achievements and gates), and the rules they rest on.
+// Quests, achievements and gates, and the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using Host;

@@ -1,4 +1,4 @@
-// J14 (upgrade shop, level-up and heal NPCs) and J15 (anima shop, reset, high score), played in the Game scene's town.
+// The upgrade shop, the level-up and heal NPCs, the anima shop, the reset and the high score, played in the Game scene's town.
 using System;
 using System.Linq;
 using Host;

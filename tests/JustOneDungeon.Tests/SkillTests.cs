@@ -1,4 +1,4 @@
-// J24 (the skill tree and the active skills) and the tree's rules.
+// The skill tree and the active skills, and the tree's rules.
 using System.Linq;
 using Host;
 using UnityEngine;

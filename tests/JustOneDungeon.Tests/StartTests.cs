@@ -1,4 +1,4 @@
-// J1 (online check and version) and J2 (new game: name and class), played through the host's scenes.
+// The online check and version, and a new game (name and class), played through the host's scenes.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J27 (tutorial and talk), J30 (collections) and J32 (debug keys), played in the Game scene.
+// Tutorial and talk, collections and debug keys, played in the Game scene.
 using System.Linq;
 using Host;
 using Xunit;

@@ -1,4 +1,4 @@
-// J5 (weapons against the training dummy) and J6 (weapon abilities), and the rules they rest on.
+// Weapons against the training dummy and weapon abilities, and the rules they rest on.
 using System.Linq;
 using Host;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J13: the world dungeons' entrances and the ritual dungeon, and the rules they rest on.
+// The world dungeons' entrances and the ritual dungeon, and the rules they rest on.
 using System.Globalization;
 using System.Linq;
 using Host;
