@@ -107,11 +107,11 @@ public class QuestsManager : MonoBehaviour, ILoadSave
             int howMuch;
             if (activeQuests == 0)
             {
-                howMuch = Random.Range(1, 4 - activeQuests);
+                howMuch = Random.Range(1, MaxQuests - activeQuests);
             }
             else
             {
-                howMuch = Random.Range(0, 4 - activeQuests);
+                howMuch = Random.Range(0, MaxQuests - activeQuests);
             }
 
             foreach (var i in table.GetRecipesNotUsed())
